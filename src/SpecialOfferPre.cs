@@ -1,0 +1,4 @@
+// define : Pop window Controller for special offer
+public class SpecialOfferPre : UiWindow
+{
+}
