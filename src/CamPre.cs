@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
-using RTCData;
+using static RTCData;
 
 //--------------------------------------------------
 //  Desc   : Popup of video chat - state manager

@@ -1,10 +1,8 @@
 using System;
-using dFirebase;
 using System.Collections.Generic;
 using UnityEngine;
 using CYDARIA.Packet;
 using SA.Common.Pattern;
-using SA.Android.App;
 
 public partial class DataManager : MonoBehaviour
 {
@@ -177,7 +175,7 @@ public partial class DataManager : MonoBehaviour
 
 
         SPFacebook.OnInitCompleteAction += OnInitFB;
-        Singleton<SPFacebook>.Instance.Init();
+        SA.Common.Pattern.Singleton<SPFacebook>.Instance.Init();
     }
 
     /// <summary>
@@ -191,7 +189,7 @@ public partial class DataManager : MonoBehaviour
 
         if (SITE_CODE.SITE_CODE_FB == result)
         {
-            Singleton<SPFacebook>.Instance.Logout();
+            SA.Common.Pattern.Singleton<SPFacebook>.Instance.Logout();
         }
 
         PlayerPrefs.DeleteKey("SITE_CODE_LAST");
@@ -223,13 +221,13 @@ public partial class DataManager : MonoBehaviour
 
         if (SITE_CODE.SITE_CODE_GUEST == mSiteCode)
         {
-            if (Singleton<SPFacebook>.Instance.IsLoggedIn)
+            if (SA.Common.Pattern.Singleton<SPFacebook>.Instance.IsLoggedIn)
             {
                 SPFacebook.OnUserDataRequestCompleteAction += OnUserDataLoaded;
-                Singleton<SPFacebook>.Instance.LoadUserData();
+                SA.Common.Pattern.Singleton<SPFacebook>.Instance.LoadUserData();
 
                 mSiteCode = SITE_CODE.SITE_CODE_FB;
-                mAuthId = Singleton<SPFacebook>.Instance.FB.UserId;
+                mAuthId = SA.Common.Pattern.Singleton<SPFacebook>.Instance.FB.UserId;
 
                 SA_StatusBar.text = "user already Login -> " + mAuthId;
 
@@ -238,7 +236,7 @@ public partial class DataManager : MonoBehaviour
             else
             {
                 SPFacebook.OnAuthCompleteAction += OnAuthFB;
-                Singleton<SPFacebook>.Instance.Login();
+                SA.Common.Pattern.Singleton<SPFacebook>.Instance.Login();
             }
         }
     }
@@ -251,13 +249,13 @@ public partial class DataManager : MonoBehaviour
     {
         SPFacebook.OnAuthCompleteAction -= OnAuthFB;
 
-        if (Singleton<SPFacebook>.Instance.IsLoggedIn)
+        if (SA.Common.Pattern.Singleton<SPFacebook>.Instance.IsLoggedIn)
         {
             SPFacebook.OnUserDataRequestCompleteAction += OnUserDataLoaded;
-            Singleton<SPFacebook>.Instance.LoadUserData();
+            SA.Common.Pattern.Singleton<SPFacebook>.Instance.LoadUserData();
 
             mSiteCode = SITE_CODE.SITE_CODE_FB;
-            mAuthId = Singleton<SPFacebook>.Instance.FB.UserId;
+            mAuthId = SA.Common.Pattern.Singleton<SPFacebook>.Instance.FB.UserId;
 
             SA_StatusBar.text = "user already Login -> " + mAuthId;
         }

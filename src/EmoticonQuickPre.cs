@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using DG.Tweening;
 using CYDARIA.Packet;
-using Firebase;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -5,7 +5,6 @@ using UnityEngine;
 
 using Facebook.Unity;
 using Facebook.MiniJSON;
-using SimpleJSON;
 using System;
 
 /// <summary>

@@ -1,4 +1,3 @@
-using com.ralrerix.HighlowBattle;
 using UnityEngine;
 using System;
 

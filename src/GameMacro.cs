@@ -62,16 +62,6 @@ public enum TypeScene
     Tournament
 }
 
-public enum TypeUserAction
-{
-	//Join, Chip Send/Sendedm Invite/NotInvite	FB_GUEST 포함
-	JOIN,
-	CHIP_SEND,
-	CHIP_SENTED,
-	INVITE,
-	INVITE_NOT
-
-}
 public enum TypeAddInfo
 {
     DEALER, //Dealer
@@ -145,6 +135,7 @@ public enum TypeIcon
     ReachLevel, // : 레벨
     DailyWins, //승 데일리
     TopHand, //핸드 최고
+    MissionType = ReachLevel,
 }
 
 /// <summary>
@@ -217,7 +208,8 @@ public enum TypeProtocol
     FRIEND_UPDATE_RES,
     FRIEND_REQ_REFUSEL_RES,
     FRIEND_REQ_ACCEPTL_RES,
-    CHIP_RES_LOBBY
+    CHIP_RES_LOBBY,
+    USER_INFO = MY_INFOR
 }
 public enum TypeTmNext { TM_NONE, TM_HAVE_NEXT, TM_NORMAL_LOCAL, TM_NORMAL_WORLD }
 public enum TypeTmTexture { BG, CHIP_WINNER, CHIP_GAME, PRIZE_LOBBY, PRIZE_INGAME }

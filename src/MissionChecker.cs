@@ -6,6 +6,11 @@ using DG.Tweening;
 /// </summary>
 public class MissionChecker
 {
+    public enum MISSION_STATUS
+    {
+        ING = (int)MissionState.PLAY
+    }
+
     private string[] _spritePath            = new string[] {
         "Bold Icon/ic_mis_level", "Bold Icon/ic_daily_win"
     };

@@ -59,7 +59,7 @@ public static class MoneyFormatter
         return "$" + String.Format("{0:0.#}", dMoney / 1000000) + "M";
     }
 
-    public static string ToStringActionBtns(ulong money)
+    public static string ToStringActionBtns(this ulong money)
     {
         // Below 100000 the full amount is shown, for example "$99,999". Larger amounts go through
         // the double overload.

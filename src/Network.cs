@@ -255,7 +255,7 @@ public class Network : MonoBehaviour
             }, 
             () =>
             {
-                Invoke("ConnectGameServer", 3);
+                DG.Tweening.DOVirtual.DelayedCall(3, () => ConnectGameServer(eventConnected));
             });
     }
 }

@@ -100,7 +100,7 @@ public class PlayHistoryView : MonoBehaviour {
 
 		SetText(_textBiggestPot, CheckDataToComma(gameStats.biggest_winning), string.Empty);
 
-		List<TOURNAMENT_STATS> listTournStatus = new List<TOURNAMENT_STATS>();
+		List<CYDARIA.Packet.TOURNAMENT_STATS> listTournStatus = new List<CYDARIA.Packet.TOURNAMENT_STATS>();
         // The tournament list depends on IsPressedMyInfor, which ProfilePre clears when it closes.
         listTournStatus = GameData.IsPressedMyInfor ? DataManager.instance.mTournamentStatusInforMine : DataManager.instance.mTournamentStatusInforOther;
 

@@ -460,8 +460,8 @@ public class PlayerCommandUI : MonoBehaviour
     }
 
     /// <summary>
-    /// After disable is set, SetState and EndTurn return immediately. Nothing in this class clears
-    /// the flag.
+    /// After disable is set, SetState and EndTurn return immediately, until Init starts the next
+    /// hand.
     /// </summary>
     public void SetDisable()
     {
@@ -474,6 +474,7 @@ public class PlayerCommandUI : MonoBehaviour
     {
         table = t;
         emoUI = ui;
+        disable = false;
 
         InitButton(ref btn1, root, "Btn_01", OnClickBtn1);
         InitButton(ref btn2, root, "Btn_02", OnClickBtn2);

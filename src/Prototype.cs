@@ -384,9 +384,9 @@ public class Prototype : MonoBehaviour
             iTween.ScaleTo(go, iTween.Hash("scale", t.localScale,
                 "time", time, "easetype", iTween.EaseType.easeOutExpo));
             iTween.RotateTo(go, iTween.Hash("rotation", t.localRotation.eulerAngles,
-                "time", time, "easytype", easeType));
+                "time", time, "easetype", easeType));
             iTween.MoveTo(go, iTween.Hash("position", t.position,
-                "time", time, "easytype", easeType));
+                "time", time, "easetype", easeType));
             yield return new WaitForSeconds(interval);
         }
         // After the last card starts, this waits the remaining 1.3 s (1.5 - 0.2) so every card has
@@ -464,7 +464,7 @@ public class Prototype : MonoBehaviour
         var easeType = iTween.EaseType.easeOutQuart;
         var tr = Instantiate(cardPrefab, GetCardInstanceRoot());
         tr.SetActive(true);
-        iTween.MoveTo(tr, iTween.Hash("position", t.position, "time", time, "easytype", easeType));
+        iTween.MoveTo(tr, iTween.Hash("position", t.position, "time", time, "easetype", easeType));
         iTween.ScaleTo(tr, iTween.Hash("scale", t.localScale, "time", time, "easetype", easeType));
         return tr;
     }
@@ -912,7 +912,7 @@ public class Prototype : MonoBehaviour
         for (int i = 0; i < 20; i++)
         {
             var chip = CreateChip();
-            iTween.MoveTo(chip, iTween.Hash("position", end.position, "time", time, "easytype", easeType));
+            iTween.MoveTo(chip, iTween.Hash("position", end.position, "time", time, "easetype", easeType));
             StartAction(time + 0.1f, () => { chip.SetActive(false); Destroy(chip); });
             yield return new WaitForSeconds(interval);
         }
@@ -927,8 +927,9 @@ public class Prototype : MonoBehaviour
         StartCoroutine(CoroutineChipAnim(ui));
         SetWinFX(ui);
 
-        // A new game starts after 5 s. The winner panel and its effect are hidden at 4.5 s, just
-        // before the restart.
+        // A new game starts after 5 s, once however many winners share the pot. The winner panel
+        // and its effect are hidden at 4.5 s, just before the restart.
+        CancelInvoke("PlayWithInitialize");
         Invoke("PlayWithInitialize", 5f);
 
         StartAction(4.5f, () => winnerUi.SetActive(false));

@@ -15,9 +15,6 @@ public class RankManager : MonoBehaviour
     private DAILY_RANKING_INFO _dailyRankInforOther = null;
     private DAILY_RANKING_USER_INFO _dailyRankInforMine = null;
     private ulong _daily_ranking_uid = 99999;
-    /// <summary>
-    /// This field is not what GetPrize returns; GetPrize has its own storage and starts null.
-    /// </summary>
     private RankPrize _prize = new RankPrize(0, 0, 0, 0);
     private List<RankInfo> _rankList = new List<RankInfo>();
     private Dictionary<ulong, Texture> _spriteProfileDic = new Dictionary<ulong, Texture>();
@@ -41,7 +38,7 @@ public class RankManager : MonoBehaviour
         }
     }
 
-    public RankPrize GetPrize { get; set; }
+    public RankPrize GetPrize { get { return _prize; } set { _prize = value; } }
 
     public DAILY_RANKING_INFO GetRankInforOther
     {
@@ -88,7 +85,6 @@ public class RankManager : MonoBehaviour
 
     public bool HasThrPrize()
     {
-        // Throws if GetPrize has not been set.
         if (GetPrize._prize_chip != 0 && GetPrize._prize_ranking <= 3)
             return true; //상금 사용
         else

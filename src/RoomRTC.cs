@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Byn.Common;
 using Byn.Media;
 using Byn.Net;
 using UnityEngine;
@@ -448,7 +447,7 @@ public class RoomRTC : MonoBehaviour
                 CheckRetry(LeaveType.ConnectionFailed);
                 break;
             case CallEventType.ConnectionFailed:
-                ErrorEventArgs err = e as ErrorEventArgs;
+                Byn.Media.ErrorEventArgs err = e as Byn.Media.ErrorEventArgs;
                 Debug.LogError(err.ErrorMessage);
                 CheckRetry(LeaveType.ConnectionFailed);
                 break;

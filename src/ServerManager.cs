@@ -7,7 +7,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Purchasing;
-using UnityEngine.Purchasing.Security;
 
 /// <summary>
 /// Single gateway between the network layer and the game: each request method registers its
@@ -101,22 +100,22 @@ public class ServerManager : MonoBehaviour
     {
         DataManager.instance.Init();
 
-        EventManager.StartListening(this, "net_" + DISCONNECT_NOTI.Key, DISCONNECT_NOTI);
+        EventManager.StartListening(this, "net_" + CYDARIA.Packet.DISCONNECT_NOTI.Key, DISCONNECT_NOTI);
 
-        EventManager.StartListening(this, "net_" + LOGIN_RES.Key, LOGIN_RES);
+        EventManager.StartListening(this, "net_" + CYDARIA.Packet.LOGIN_RES.Key, LOGIN_RES);
 
-        EventManager.StartListening(this, "net_" + ENTER_LOBBY_RES.Key, ENTER_LOBBY_RES);
+        EventManager.StartListening(this, "net_" + CYDARIA.Packet.ENTER_LOBBY_RES.Key, ENTER_LOBBY_RES);
 
-        EventManager.StartListening(this, "net_" + BUY_IN_NOTI.Key, BUY_IN_NOTI);
+        EventManager.StartListening(this, "net_" + CYDARIA.Packet.BUY_IN_NOTI.Key, BUY_IN_NOTI);
         // The invite-friend notice is handled by REQUEST_FRIEND_NOTI, so the key and the handler
         // name differ on purpose.
         EventManager.StartListening(this, "net_" + INVITE_FRIEND_NOTI.Key, REQUEST_FRIEND_NOTI);
-        EventManager.StartListening(this, "net_" + UPDATE_FRIEND_NOTI.Key, UPDATE_FRIEND_NOTI);
+        EventManager.StartListening(this, "net_" + CYDARIA.Packet.UPDATE_FRIEND_NOTI.Key, UPDATE_FRIEND_NOTI);
 
-        EventManager.StartListening(this, "net_" + INVITE_FRIEND_TO_TABLE_NOTI.Key, INVITE_FRIEND_TO_TABLE_NOTI);
-        EventManager.StartListening(this, "net_" + UPDATE_GIFT_NOTI.Key, UPDATE_GIFT_NOTI);
+        EventManager.StartListening(this, "net_" + CYDARIA.Packet.INVITE_FRIEND_TO_TABLE_NOTI.Key, INVITE_FRIEND_TO_TABLE_NOTI);
+        EventManager.StartListening(this, "net_" + CYDARIA.Packet.UPDATE_GIFT_NOTI.Key, UPDATE_GIFT_NOTI);
 
-        EventManager.StartListening(this, "net_" + UPDATE_USER_MISSION_NOTI.Key, UPDATE_USER_MISSION_NOTI);
+        EventManager.StartListening(this, "net_" + CYDARIA.Packet.UPDATE_USER_MISSION_NOTI.Key, UPDATE_USER_MISSION_NOTI);
     }
 
     /// <summary>
@@ -208,7 +207,7 @@ public class ServerManager : MonoBehaviour
 
     public void GET_MYINFOR_REQ()
     {
-        EventManager.StartListening("net_" + GET_MYINFO_RES.Key, GET_MYINFO_RES);
+        EventManager.StartListening("net_" + CYDARIA.Packet.GET_MYINFO_RES.Key, GET_MYINFO_RES);
 
         GET_MYINFO_REQ packetReq = new GET_MYINFO_REQ();
         packetReq.auth_token = DataManager.instance.mAuthToken;
@@ -232,12 +231,12 @@ public class ServerManager : MonoBehaviour
             }
         }
 
-        EventManager.StopListening("net_" + GET_MYINFO_RES.Key, GET_MYINFO_RES);
+        EventManager.StopListening("net_" + CYDARIA.Packet.GET_MYINFO_RES.Key, GET_MYINFO_RES);
     }
 
     public void CHANGE_USERNAME_REQ(string newName)
     {
-        EventManager.StartListening("net_" + CHANGE_USERNAME_RES.Key, CHANGE_USERNAME_RES);
+        EventManager.StartListening("net_" + CYDARIA.Packet.CHANGE_USERNAME_RES.Key, CHANGE_USERNAME_RES);
 
         CHANGE_USERNAME_REQ packetReq = new CHANGE_USERNAME_REQ();
         packetReq.auth_token = DataManager.instance.mAuthToken;
@@ -267,7 +266,7 @@ public class ServerManager : MonoBehaviour
             }
         }
 
-        EventManager.StopListening("net_" + CHANGE_USERNAME_RES.Key, CHANGE_USERNAME_RES);
+        EventManager.StopListening("net_" + CYDARIA.Packet.CHANGE_USERNAME_RES.Key, CHANGE_USERNAME_RES);
     }
 
     public void GET_OTHERINFOR_REQ(ulong targetUserUid, Action onCompleteOtherInforRes = null)
@@ -276,7 +275,7 @@ public class ServerManager : MonoBehaviour
         // callback.
         _onCompleteOtherInforRes = onCompleteOtherInforRes;
 
-        EventManager.StartListening("net_" + GET_OTHERINFO_RES.Key, OTHER_USERINFO_RES);
+        EventManager.StartListening("net_" + CYDARIA.Packet.GET_OTHERINFO_RES.Key, OTHER_USERINFO_RES);
 
         GET_OTHERINFO_REQ packetReq = new GET_OTHERINFO_REQ();
         packetReq.auth_token = DataManager.instance.mAuthToken;
@@ -308,13 +307,13 @@ public class ServerManager : MonoBehaviour
             }
         }
 
-        EventManager.StopListening("net_" + GET_OTHERINFO_RES.Key, OTHER_USERINFO_RES);
+        EventManager.StopListening("net_" + CYDARIA.Packet.GET_OTHERINFO_RES.Key, OTHER_USERINFO_RES);
     }
 
 
     public void CHANGE_COUNTRY_REQ(string countryCode)
     {
-        EventManager.StartListening("net_" + CHOOSE_COUNTRY_RES.Key, CHANGE_COUNTRY_RES);
+        EventManager.StartListening("net_" + CYDARIA.Packet.CHOOSE_COUNTRY_RES.Key, CHANGE_COUNTRY_RES);
 
         CHOOSE_COUNTRY_REQ packetReq = new CHOOSE_COUNTRY_REQ();
         packetReq.auth_token = DataManager.instance.mAuthToken;
@@ -332,12 +331,12 @@ public class ServerManager : MonoBehaviour
         {
         }
 
-        EventManager.StopListening("net_" + CHOOSE_COUNTRY_RES.Key, CHANGE_COUNTRY_RES);
+        EventManager.StopListening("net_" + CYDARIA.Packet.CHOOSE_COUNTRY_RES.Key, CHANGE_COUNTRY_RES);
     }
 
     public void GET_PRODUCT_LIST_REQ(STORE_TYPE storeType)
     {
-        EventManager.StartListening("net_" + GET_PRODUCT_LIST_RES.Key, GET_PRODUCT_LIST_RES);
+        EventManager.StartListening("net_" + CYDARIA.Packet.GET_PRODUCT_LIST_RES.Key, GET_PRODUCT_LIST_RES);
 
         GET_PRODUCT_LIST_REQ packetReq = new GET_PRODUCT_LIST_REQ();
         packetReq.auth_token = DataManager.instance.mAuthToken;
@@ -376,12 +375,12 @@ public class ServerManager : MonoBehaviour
             }
         }
 
-        EventManager.StopListening("net_" + GET_PRODUCT_LIST_RES.Key, GET_PRODUCT_LIST_RES);
+        EventManager.StopListening("net_" + CYDARIA.Packet.GET_PRODUCT_LIST_RES.Key, GET_PRODUCT_LIST_RES);
     }
 
     public void PURCHASE_PRODUCT_REQ(string productCode)
     {
-        EventManager.StartListening("net_" + PURCHASE_PRODUCT_RES.Key, PURCHASE_PRODUCT_RES);
+        EventManager.StartListening("net_" + CYDARIA.Packet.PURCHASE_PRODUCT_RES.Key, PURCHASE_PRODUCT_RES);
 
         PURCHASE_PRODUCT_REQ packetReq = new PURCHASE_PRODUCT_REQ();
         packetReq.auth_token = DataManager.instance.mAuthToken;
@@ -403,7 +402,7 @@ public class ServerManager : MonoBehaviour
             }
         }
 
-        EventManager.StopListening("net_" + PURCHASE_PRODUCT_RES.Key, PURCHASE_PRODUCT_RES);
+        EventManager.StopListening("net_" + CYDARIA.Packet.PURCHASE_PRODUCT_RES.Key, PURCHASE_PRODUCT_RES);
     }
 
     /// <summary>
@@ -412,13 +411,13 @@ public class ServerManager : MonoBehaviour
     /// </summary>
     public void PLAY_RES_RESET()
     {
-        EventManager.StopListening("net_" + PLAY_NOW_RES.Key, PLAY_NOW_RES);
-        EventManager.StopListening("net_" + SELECT_TABLE_RES.Key, SELECT_TABLE_RES);
+        EventManager.StopListening("net_" + CYDARIA.Packet.PLAY_NOW_RES.Key, PLAY_NOW_RES);
+        EventManager.StopListening("net_" + CYDARIA.Packet.SELECT_TABLE_RES.Key, SELECT_TABLE_RES);
     }
 
     public void PLAY_NOW_REQ()
     {
-        EventManager.StartListening("net_" + PLAY_NOW_RES.Key, PLAY_NOW_RES);
+        EventManager.StartListening("net_" + CYDARIA.Packet.PLAY_NOW_RES.Key, PLAY_NOW_RES);
 
         PLAY_NOW_REQ packetReq = new PLAY_NOW_REQ();
         packetReq.auth_token = DataManager.instance.mAuthToken;
@@ -453,12 +452,12 @@ public class ServerManager : MonoBehaviour
                 Ui.ShowUi<UiWindow>(TypeUiPop.TABLE_IN_NORMAL);
             });
         }
-        EventManager.StopListening("net_" + PLAY_NOW_RES.Key, PLAY_NOW_RES);
+        EventManager.StopListening("net_" + CYDARIA.Packet.PLAY_NOW_RES.Key, PLAY_NOW_RES);
     }
 
     public void SELECT_TABLE_REQ()
     {
-        EventManager.StartListening("net_" + SELECT_TABLE_RES.Key, SELECT_TABLE_RES);
+        EventManager.StartListening("net_" + CYDARIA.Packet.SELECT_TABLE_RES.Key, SELECT_TABLE_RES);
 
         SELECT_TABLE_REQ packetReq = new SELECT_TABLE_REQ();
         packetReq.auth_token = DataManager.instance.mAuthToken;
@@ -487,7 +486,7 @@ public class ServerManager : MonoBehaviour
                 InitGame();
             });
         }
-        EventManager.StopListening("net_" + SELECT_TABLE_RES.Key, SELECT_TABLE_RES);
+        EventManager.StopListening("net_" + CYDARIA.Packet.SELECT_TABLE_RES.Key, SELECT_TABLE_RES);
     }
 
     public void BUY_IN_REQ(Action onCompleteListenerBuyInReq = null)
@@ -496,7 +495,7 @@ public class ServerManager : MonoBehaviour
         // without a callback, which replaces any callback already waiting.
         _onCompleteListenerBuyInReq = onCompleteListenerBuyInReq;
 
-        EventManager.StartListening("net_" + BUY_IN_RES.Key, BUY_IN_RES);
+        EventManager.StartListening("net_" + CYDARIA.Packet.BUY_IN_RES.Key, BUY_IN_RES);
 
         BUY_IN_REQ packetReq = new BUY_IN_REQ();
         packetReq.auth_token = DataManager.instance.mAuthToken;
@@ -531,12 +530,12 @@ public class ServerManager : MonoBehaviour
                 _onCompleteListenerBuyInReq = null;
             }
         }
-        EventManager.StopListening("net_" + BUY_IN_RES.Key, BUY_IN_RES);
+        EventManager.StopListening("net_" + CYDARIA.Packet.BUY_IN_RES.Key, BUY_IN_RES);
     }
 
     public void BUY_CHIP_REQ(ulong purchaseChip)
     {
-        EventManager.StartListening("net_" + BUY_CHIP_RES.Key, BUY_CHIP_RES);
+        EventManager.StartListening("net_" + CYDARIA.Packet.BUY_CHIP_RES.Key, BUY_CHIP_RES);
 
         BUY_CHIP_REQ packetReq = new BUY_CHIP_REQ();
         packetReq.auth_token = DataManager.instance.mAuthToken;
@@ -559,7 +558,7 @@ public class ServerManager : MonoBehaviour
                 _eReceiveResData(TypeProtocol.STORE_BUY_CHIP_RES);
             }
         }
-        EventManager.StopListening("net_" + BUY_CHIP_RES.Key, BUY_CHIP_RES);
+        EventManager.StopListening("net_" + CYDARIA.Packet.BUY_CHIP_RES.Key, BUY_CHIP_RES);
     }
 
     /// <summary>
@@ -569,7 +568,7 @@ public class ServerManager : MonoBehaviour
     public void BUY_CHIP_REQ_LOBBY(ulong purchaseChip)
     {
         SceneLoader.Instance.SetIndicator(true);
-        EventManager.StartListening("net_" + BUY_CHIP_RES.Key, BUY_CHIP_RES_LOBBY);
+        EventManager.StartListening("net_" + CYDARIA.Packet.BUY_CHIP_RES.Key, BUY_CHIP_RES_LOBBY);
 
         BUY_CHIP_REQ packetReq = new BUY_CHIP_REQ();
         packetReq.auth_token = DataManager.instance.mAuthToken;
@@ -595,7 +594,7 @@ public class ServerManager : MonoBehaviour
                 _eReceiveResData(TypeProtocol.CHIP_RES_LOBBY);
             }
         }
-        EventManager.StopListening("net_" + BUY_CHIP_RES.Key, BUY_CHIP_RES_LOBBY);
+        EventManager.StopListening("net_" + CYDARIA.Packet.BUY_CHIP_RES.Key, BUY_CHIP_RES_LOBBY);
     }
 
     public void BUY_GEM_REQ_LOBBY(long purchaseGem)
@@ -629,35 +628,35 @@ public class ServerManager : MonoBehaviour
     {
         Debug.Log("############## enter table req ");
 
-        EventManager.StartListening("net_" + ENTER_PLAYER_NOTI.Key, ENTER_PLAYER_NOTI);
-        EventManager.StartListening("net_" + EXIT_PLAYER_NOTI.Key, EXIT_PLAYER_NOTI);
+        EventManager.StartListening("net_" + CYDARIA.Packet.ENTER_PLAYER_NOTI.Key, ENTER_PLAYER_NOTI);
+        EventManager.StartListening("net_" + CYDARIA.Packet.EXIT_PLAYER_NOTI.Key, EXIT_PLAYER_NOTI);
 
-        EventManager.StartListening("net_" + START_NEW_GAME_NOTI.Key, START_NEW_GAME_NOTI);
-        EventManager.StartListening("net_" + DEAL_HAND_CARD_NOTI.Key, DEAL_HAND_CARD_NOTI);
-        EventManager.StartListening("net_" + DEAL_FLOP_CARD_NOTI.Key, DEAL_FLOP_CARD_NOTI);
-        EventManager.StartListening("net_" + DEAL_TURN_CARD_NOTI.Key, DEAL_TURN_CARD_NOTI);
-        EventManager.StartListening("net_" + DEAL_RIVER_CARD_NOTI.Key, DEAL_RIVER_CARD_NOTI);
+        EventManager.StartListening("net_" + CYDARIA.Packet.START_NEW_GAME_NOTI.Key, START_NEW_GAME_NOTI);
+        EventManager.StartListening("net_" + CYDARIA.Packet.DEAL_HAND_CARD_NOTI.Key, DEAL_HAND_CARD_NOTI);
+        EventManager.StartListening("net_" + CYDARIA.Packet.DEAL_FLOP_CARD_NOTI.Key, DEAL_FLOP_CARD_NOTI);
+        EventManager.StartListening("net_" + CYDARIA.Packet.DEAL_TURN_CARD_NOTI.Key, DEAL_TURN_CARD_NOTI);
+        EventManager.StartListening("net_" + CYDARIA.Packet.DEAL_RIVER_CARD_NOTI.Key, DEAL_RIVER_CARD_NOTI);
 
-        EventManager.StartListening("net_" + BET_START_NOTI.Key, BET_START_NOTI);
-        EventManager.StartListening("net_" + BET_NOTI.Key, BET_NOTI);
-        EventManager.StartListening("net_" + BET_FINISH_NOTI.Key, BET_FINISH_NOTI);
+        EventManager.StartListening("net_" + CYDARIA.Packet.BET_START_NOTI.Key, BET_START_NOTI);
+        EventManager.StartListening("net_" + CYDARIA.Packet.BET_NOTI.Key, BET_NOTI);
+        EventManager.StartListening("net_" + CYDARIA.Packet.BET_FINISH_NOTI.Key, BET_FINISH_NOTI);
 
-        EventManager.StartListening("net_" + SHOWDOWN_NOTI.Key, SHOWDOWN_NOTI);
+        EventManager.StartListening("net_" + CYDARIA.Packet.SHOWDOWN_NOTI.Key, SHOWDOWN_NOTI);
 
         EventManager.StartListening("net_" + VIDEO_CHAT_START_NOTI.Key, VIDEO_CHAT_NOTI);
 
         EventManager.StartListening("net_" + EMOTICON_SHOW_NOTI.Key, EMOTICON_NOTI);
-        EventManager.StartListening("net_" + CHAT_NOTI.Key, CHAT_NOTI);
+        EventManager.StartListening("net_" + CYDARIA.Packet.CHAT_NOTI.Key, CHAT_NOTI);
 
-        EventManager.StartListening("net_" + ENTER_TABLE_RES.Key, ENTER_TABLE_RES);
-        EventManager.StartListening("net_" + ENTER_TOURNAMENT_GAME_RES.Key, ENTER_TOURNAMENT_GAME_RES);
-        EventManager.StartListening("net_" + TOURNAMENT_RESULT_NOTI.Key, TOURNAMENT_RESULT_NOTI);
-        EventManager.StartListening("net_" + UPDATE_TOURNAMENT_BLIND_NOTI.Key, UPDATE_TOURNAMENT_BLIND_NOTI);
+        EventManager.StartListening("net_" + CYDARIA.Packet.ENTER_TABLE_RES.Key, ENTER_TABLE_RES);
+        EventManager.StartListening("net_" + CYDARIA.Packet.ENTER_TOURNAMENT_GAME_RES.Key, ENTER_TOURNAMENT_GAME_RES);
+        EventManager.StartListening("net_" + CYDARIA.Packet.TOURNAMENT_RESULT_NOTI.Key, TOURNAMENT_RESULT_NOTI);
+        EventManager.StartListening("net_" + CYDARIA.Packet.UPDATE_TOURNAMENT_BLIND_NOTI.Key, UPDATE_TOURNAMENT_BLIND_NOTI);
 
-        EventManager.StartListening("net_" + UPDATE_PLAYER_NOTI.Key, UPDATE_PLAYER_NOTI);
+        EventManager.StartListening("net_" + CYDARIA.Packet.UPDATE_PLAYER_NOTI.Key, UPDATE_PLAYER_NOTI);
 
         // The auto-fold listener is the only one here registered with this object as owner.
-        EventManager.StartListening(this, "net_" + AUTO_FOLD_NOTI.Key, AUTOFOLD_NOTI);
+        EventManager.StartListening(this, "net_" + CYDARIA.Packet.AUTO_FOLD_NOTI.Key, AUTOFOLD_NOTI);
 
         ENTER_TABLE_REQ packetReq = new ENTER_TABLE_REQ();
         packetReq.auth_token = DataManager.instance.mAuthToken;
@@ -671,12 +670,12 @@ public class ServerManager : MonoBehaviour
     {
         // Table notices are forwarded as raw bytes with their key, so TableManager decodes them
         // itself.
-        TableManager.aTableListener(ENTER_PLAYER_NOTI.Key, cmd, stream);
+        TableManager.aTableListener(CYDARIA.Packet.ENTER_PLAYER_NOTI.Key, cmd, stream);
     }
 
     void EXIT_PLAYER_NOTI(uint cmd, byte[] stream)
     {
-        TableManager.aTableListener(EXIT_PLAYER_NOTI.Key, cmd, stream);
+        TableManager.aTableListener(CYDARIA.Packet.EXIT_PLAYER_NOTI.Key, cmd, stream);
     }
 
     void ENTER_TABLE_RES(uint cmd, byte[] stream)
@@ -702,7 +701,7 @@ public class ServerManager : MonoBehaviour
                 GameData.IsBuyInComplted = true;
 
             }
-            TableManager.aTableListener(ENTER_TABLE_RES.Key, cmd, stream);
+            TableManager.aTableListener(CYDARIA.Packet.ENTER_TABLE_RES.Key, cmd, stream);
         }
     }
 
@@ -735,7 +734,7 @@ public class ServerManager : MonoBehaviour
 
     void ENTER_TOURNAMENT_GAME_RES(uint cmd, byte[] stream)
     {
-        TableManager.aTableListener(ENTER_TOURNAMENT_GAME_RES.Key, cmd, stream);
+        TableManager.aTableListener(CYDARIA.Packet.ENTER_TOURNAMENT_GAME_RES.Key, cmd, stream);
     }
 
     void TOURNAMENT_RESULT_NOTI(uint cmd, byte[] stream)
@@ -748,7 +747,7 @@ public class ServerManager : MonoBehaviour
             // The result is stored before forwarding, so the table side can read it from
             // DataManager.
             DataManager.instance.mTMResult = packetRes;
-            TableManager.aTableListener(TOURNAMENT_RESULT_NOTI.Key, cmd, stream);
+            TableManager.aTableListener(CYDARIA.Packet.TOURNAMENT_RESULT_NOTI.Key, cmd, stream);
         }
     }
 
@@ -771,35 +770,35 @@ public class ServerManager : MonoBehaviour
     /// </summary>
     public void EXIT_GAME_RESET()
     {
-        EventManager.StopListening("net_" + ENTER_PLAYER_NOTI.Key, ENTER_PLAYER_NOTI);
-        EventManager.StopListening("net_" + EXIT_PLAYER_NOTI.Key, EXIT_PLAYER_NOTI);
+        EventManager.StopListening("net_" + CYDARIA.Packet.ENTER_PLAYER_NOTI.Key, ENTER_PLAYER_NOTI);
+        EventManager.StopListening("net_" + CYDARIA.Packet.EXIT_PLAYER_NOTI.Key, EXIT_PLAYER_NOTI);
 
-        EventManager.StopListening("net_" + START_NEW_GAME_NOTI.Key, START_NEW_GAME_NOTI);
-        EventManager.StopListening("net_" + DEAL_HAND_CARD_NOTI.Key, DEAL_HAND_CARD_NOTI);
-        EventManager.StopListening("net_" + DEAL_FLOP_CARD_NOTI.Key, DEAL_FLOP_CARD_NOTI);
-        EventManager.StopListening("net_" + DEAL_TURN_CARD_NOTI.Key, DEAL_TURN_CARD_NOTI);
-        EventManager.StopListening("net_" + DEAL_RIVER_CARD_NOTI.Key, DEAL_RIVER_CARD_NOTI);
+        EventManager.StopListening("net_" + CYDARIA.Packet.START_NEW_GAME_NOTI.Key, START_NEW_GAME_NOTI);
+        EventManager.StopListening("net_" + CYDARIA.Packet.DEAL_HAND_CARD_NOTI.Key, DEAL_HAND_CARD_NOTI);
+        EventManager.StopListening("net_" + CYDARIA.Packet.DEAL_FLOP_CARD_NOTI.Key, DEAL_FLOP_CARD_NOTI);
+        EventManager.StopListening("net_" + CYDARIA.Packet.DEAL_TURN_CARD_NOTI.Key, DEAL_TURN_CARD_NOTI);
+        EventManager.StopListening("net_" + CYDARIA.Packet.DEAL_RIVER_CARD_NOTI.Key, DEAL_RIVER_CARD_NOTI);
 
-        EventManager.StopListening("net_" + BET_START_NOTI.Key, BET_START_NOTI);
-        EventManager.StopListening("net_" + BET_NOTI.Key, BET_NOTI);
-        EventManager.StopListening("net_" + BET_FINISH_NOTI.Key, BET_FINISH_NOTI);
+        EventManager.StopListening("net_" + CYDARIA.Packet.BET_START_NOTI.Key, BET_START_NOTI);
+        EventManager.StopListening("net_" + CYDARIA.Packet.BET_NOTI.Key, BET_NOTI);
+        EventManager.StopListening("net_" + CYDARIA.Packet.BET_FINISH_NOTI.Key, BET_FINISH_NOTI);
 
-        EventManager.StopListening("net_" + SHOWDOWN_NOTI.Key, SHOWDOWN_NOTI);
+        EventManager.StopListening("net_" + CYDARIA.Packet.SHOWDOWN_NOTI.Key, SHOWDOWN_NOTI);
 
         EventManager.StopListening("net_" + VIDEO_CHAT_START_NOTI.Key, VIDEO_CHAT_NOTI);
 
         EventManager.StopListening("net_" + EMOTICON_SHOW_NOTI.Key, EMOTICON_NOTI);
-        EventManager.StopListening("net_" + CHAT_NOTI.Key, CHAT_NOTI);
+        EventManager.StopListening("net_" + CYDARIA.Packet.CHAT_NOTI.Key, CHAT_NOTI);
 
-        EventManager.StopListening("net_" + TOURNAMENT_RESULT_NOTI.Key, TOURNAMENT_RESULT_NOTI);
-        EventManager.StopListening("net_" + UPDATE_TOURNAMENT_BLIND_NOTI.Key, UPDATE_TOURNAMENT_BLIND_NOTI);
+        EventManager.StopListening("net_" + CYDARIA.Packet.TOURNAMENT_RESULT_NOTI.Key, TOURNAMENT_RESULT_NOTI);
+        EventManager.StopListening("net_" + CYDARIA.Packet.UPDATE_TOURNAMENT_BLIND_NOTI.Key, UPDATE_TOURNAMENT_BLIND_NOTI);
 
-        EventManager.StopListening("net_" + UPDATE_PLAYER_NOTI.Key, UPDATE_PLAYER_NOTI);
+        EventManager.StopListening("net_" + CYDARIA.Packet.UPDATE_PLAYER_NOTI.Key, UPDATE_PLAYER_NOTI);
 
-        EventManager.StopListening("net_" + AUTO_FOLD_NOTI.Key, AUTOFOLD_NOTI);
+        EventManager.StopListening("net_" + CYDARIA.Packet.AUTO_FOLD_NOTI.Key, AUTOFOLD_NOTI);
 
-        EventManager.StopListening("net_" + ENTER_TABLE_RES.Key, ENTER_TABLE_RES);
-        EventManager.StopListening("net_" + ENTER_TOURNAMENT_GAME_RES.Key, ENTER_TOURNAMENT_GAME_RES);
+        EventManager.StopListening("net_" + CYDARIA.Packet.ENTER_TABLE_RES.Key, ENTER_TABLE_RES);
+        EventManager.StopListening("net_" + CYDARIA.Packet.ENTER_TOURNAMENT_GAME_RES.Key, ENTER_TOURNAMENT_GAME_RES);
     }
 
     /// <summary>
@@ -822,7 +821,7 @@ public class ServerManager : MonoBehaviour
 
         EXIT_GAME_RESET();
 
-        EventManager.StartListening("net_" + EXIT_TABLE_RES.Key, EXIT_TABLE_RES);
+        EventManager.StartListening("net_" + CYDARIA.Packet.EXIT_TABLE_RES.Key, EXIT_TABLE_RES);
 
         EXIT_TABLE_REQ packetReq = new EXIT_TABLE_REQ();
         packetReq.auth_token = DataManager.instance.mAuthToken;
@@ -843,11 +842,11 @@ public class ServerManager : MonoBehaviour
             // removed and the connection check still runs.
             Network.instance.CloseConnection(Network.CONNECTION_TYPE.CONNECTION_TYPE_GAME);
 
-            EventManager.StopListening("net_" + EXIT_TABLE_RES.Key, EXIT_TABLE_RES);
+            EventManager.StopListening("net_" + CYDARIA.Packet.EXIT_TABLE_RES.Key, EXIT_TABLE_RES);
         }
         else
         {
-            EventManager.StopListening("net_" + EXIT_TABLE_RES.Key, EXIT_TABLE_RES);
+            EventManager.StopListening("net_" + CYDARIA.Packet.EXIT_TABLE_RES.Key, EXIT_TABLE_RES);
         }
 
 
@@ -879,52 +878,52 @@ public class ServerManager : MonoBehaviour
 
     void START_NEW_GAME_NOTI(uint cmd, byte[] stream)
     {
-        TableManager.aTableListener(START_NEW_GAME_NOTI.Key, cmd, stream);
+        TableManager.aTableListener(CYDARIA.Packet.START_NEW_GAME_NOTI.Key, cmd, stream);
     }
 
     void DEAL_HAND_CARD_NOTI(uint cmd, byte[] stream)
     {
-        TableManager.aTableListener(DEAL_HAND_CARD_NOTI.Key, cmd, stream);
+        TableManager.aTableListener(CYDARIA.Packet.DEAL_HAND_CARD_NOTI.Key, cmd, stream);
     }
 
     void DEAL_FLOP_CARD_NOTI(uint cmd, byte[] stream)
     {
-        TableManager.aTableListener(DEAL_FLOP_CARD_NOTI.Key, cmd, stream);
+        TableManager.aTableListener(CYDARIA.Packet.DEAL_FLOP_CARD_NOTI.Key, cmd, stream);
     }
 
     void DEAL_TURN_CARD_NOTI(uint cmd, byte[] stream)
     {
-        TableManager.aTableListener(DEAL_TURN_CARD_NOTI.Key, cmd, stream);
+        TableManager.aTableListener(CYDARIA.Packet.DEAL_TURN_CARD_NOTI.Key, cmd, stream);
     }
 
     void DEAL_RIVER_CARD_NOTI(uint cmd, byte[] stream)
     {
-        TableManager.aTableListener(DEAL_RIVER_CARD_NOTI.Key, cmd, stream);
+        TableManager.aTableListener(CYDARIA.Packet.DEAL_RIVER_CARD_NOTI.Key, cmd, stream);
     }
 
     void BET_START_NOTI(uint cmd, byte[] stream)
     {
-        TableManager.aTableListener(BET_START_NOTI.Key, cmd, stream);
+        TableManager.aTableListener(CYDARIA.Packet.BET_START_NOTI.Key, cmd, stream);
     }
 
     void BET_NOTI(uint cmd, byte[] stream)
     {
-        TableManager.aTableListener(BET_NOTI.Key, cmd, stream);
+        TableManager.aTableListener(CYDARIA.Packet.BET_NOTI.Key, cmd, stream);
     }
 
     void BET_FINISH_NOTI(uint cmd, byte[] stream)
     {
-        TableManager.aTableListener(BET_FINISH_NOTI.Key, cmd, stream);
+        TableManager.aTableListener(CYDARIA.Packet.BET_FINISH_NOTI.Key, cmd, stream);
     }
 
     void SHOWDOWN_NOTI(uint cmd, byte[] stream)
     {
-        TableManager.aTableListener(SHOWDOWN_NOTI.Key, cmd, stream);
+        TableManager.aTableListener(CYDARIA.Packet.SHOWDOWN_NOTI.Key, cmd, stream);
     }
 
     void BUY_IN_NOTI(uint cmd, byte[] stream)
     {
-        TableManager.aTableListener(BUY_IN_NOTI.Key, cmd, stream);
+        TableManager.aTableListener(CYDARIA.Packet.BUY_IN_NOTI.Key, cmd, stream);
     }
 
     public void TOURNAMENT_LIST_REQ()
@@ -1050,7 +1049,7 @@ public class ServerManager : MonoBehaviour
             }
         }
 
-        EventManager.StartListening("net_" + GET_DAILY_RANKING_RES.Key, GET_DAILY_RANKING_RES);
+        EventManager.StartListening("net_" + CYDARIA.Packet.GET_DAILY_RANKING_RES.Key, GET_DAILY_RANKING_RES);
 
         GET_DAILY_RANKING_REQ packetReq = new GET_DAILY_RANKING_REQ();
         packetReq.auth_token = DataManager.instance.mAuthToken;
@@ -1106,7 +1105,7 @@ public class ServerManager : MonoBehaviour
             }
         }
 
-        EventManager.StopListening("net_" + GET_DAILY_RANKING_RES.Key, GET_DAILY_RANKING_RES);
+        EventManager.StopListening("net_" + CYDARIA.Packet.GET_DAILY_RANKING_RES.Key, GET_DAILY_RANKING_RES);
     }
 
     public void CLAIM_DAILY_RANKING_PRIZE_REQ()
@@ -1124,7 +1123,7 @@ public class ServerManager : MonoBehaviour
             }
         }
 
-        EventManager.StartListening("net_" + CLAIM_DAILY_RANKING_PRIZE_RES.Key, CLAIM_DAILY_RANKING_PRIZE_RES);
+        EventManager.StartListening("net_" + CYDARIA.Packet.CLAIM_DAILY_RANKING_PRIZE_RES.Key, CLAIM_DAILY_RANKING_PRIZE_RES);
 
         CLAIM_DAILY_RANKING_PRIZE_REQ packetReq = new CLAIM_DAILY_RANKING_PRIZE_REQ();
         packetReq.auth_token = DataManager.instance.mAuthToken;
@@ -1147,7 +1146,7 @@ public class ServerManager : MonoBehaviour
             }
         }
 
-        EventManager.StopListening("net_" + CLAIM_DAILY_RANKING_PRIZE_RES.Key, CLAIM_DAILY_RANKING_PRIZE_RES);
+        EventManager.StopListening("net_" + CYDARIA.Packet.CLAIM_DAILY_RANKING_PRIZE_RES.Key, CLAIM_DAILY_RANKING_PRIZE_RES);
     }
 
     void UPDATE_DAILY_RANKING_BONUS_NOTI(uint cmd, byte[] stream)
@@ -1163,7 +1162,7 @@ public class ServerManager : MonoBehaviour
 
     public void GET_FRIEND_LIST_REQ()
     {
-        EventManager.StartListening("net_" + GET_FRIEND_LIST_RES.Key, GET_FRIEND_LIST_RES);
+        EventManager.StartListening("net_" + CYDARIA.Packet.GET_FRIEND_LIST_RES.Key, GET_FRIEND_LIST_RES);
 
         GET_FRIEND_LIST_REQ packetReq = new GET_FRIEND_LIST_REQ();
         packetReq.auth_token = DataManager.instance.mAuthToken;
@@ -1185,7 +1184,7 @@ public class ServerManager : MonoBehaviour
                 _eReceiveResData(TypeProtocol.FRIENDS_LIST_REQ);
             }
         }
-        EventManager.StopListening("net_" + GET_FRIEND_LIST_RES.Key, GET_FRIEND_LIST_RES);
+        EventManager.StopListening("net_" + CYDARIA.Packet.GET_FRIEND_LIST_RES.Key, GET_FRIEND_LIST_RES);
     }
 
     public void REQUEST_FRIEND_REQ(ulong uidFriend)
@@ -1219,7 +1218,7 @@ public class ServerManager : MonoBehaviour
 
     public void ACCEPT_FRIEND_REQ(ulong uid)
     {
-        EventManager.StartListening("net_" + ACCEPT_FRIEND_RES.Key, ACCEPT_FRIEND_RES);
+        EventManager.StartListening("net_" + CYDARIA.Packet.ACCEPT_FRIEND_RES.Key, ACCEPT_FRIEND_RES);
 
         ACCEPT_FRIEND_REQ packetReq = new ACCEPT_FRIEND_REQ();
         packetReq.auth_token = DataManager.instance.mAuthToken;
@@ -1241,12 +1240,12 @@ public class ServerManager : MonoBehaviour
             }
         }
 
-        EventManager.StopListening("net_" + ACCEPT_FRIEND_RES.Key, ACCEPT_FRIEND_RES);
+        EventManager.StopListening("net_" + CYDARIA.Packet.ACCEPT_FRIEND_RES.Key, ACCEPT_FRIEND_RES);
     }
 
     public void REFUSE_FRIEND_REQ(ulong uid)
     {
-        EventManager.StartListening("net_" + REFUSE_FRIEND_RES.Key, REFUSE_FRIEND_RES);
+        EventManager.StartListening("net_" + CYDARIA.Packet.REFUSE_FRIEND_RES.Key, REFUSE_FRIEND_RES);
 
         REFUSE_FRIEND_REQ packetReq = new REFUSE_FRIEND_REQ();
         packetReq.auth_token = DataManager.instance.mAuthToken;
@@ -1268,12 +1267,12 @@ public class ServerManager : MonoBehaviour
             }
         }
 
-        EventManager.StopListening("net_" + REFUSE_FRIEND_RES.Key, REFUSE_FRIEND_RES);
+        EventManager.StopListening("net_" + CYDARIA.Packet.REFUSE_FRIEND_RES.Key, REFUSE_FRIEND_RES);
     }
 
     public void DELETE_FRIEND_REQ(ulong uid)
     {
-        EventManager.StartListening("net_" + DELETE_FRIEND_RES.Key, DELETE_FRIEND_RES);
+        EventManager.StartListening("net_" + CYDARIA.Packet.DELETE_FRIEND_RES.Key, DELETE_FRIEND_RES);
 
         DELETE_FRIEND_REQ packetReq = new DELETE_FRIEND_REQ();
         packetReq.auth_token = DataManager.instance.mAuthToken;
@@ -1296,7 +1295,7 @@ public class ServerManager : MonoBehaviour
             UiAlert.ShowUiAlert<UiWindow>(TypeSysAlert.FRIEND_REMOVE_COMPLETE.ToString(), null);
         }
 
-        EventManager.StopListening("net_" + DELETE_FRIEND_RES.Key, DELETE_FRIEND_RES);
+        EventManager.StopListening("net_" + CYDARIA.Packet.DELETE_FRIEND_RES.Key, DELETE_FRIEND_RES);
     }
 
     void REQUEST_FRIEND_NOTI(uint cmd, byte[] stream)
@@ -1312,7 +1311,7 @@ public class ServerManager : MonoBehaviour
             // hidden and shown again so it shows the new request.
             if (GameData.CurrentScene == TypeScene.Lobby)
             {
-                if (Ui.IsActive<UiWindow>(TypeUiPop.FRIEND_REQUEST) == true)
+                if (Ui.IsActive<UiWindow>(TypeUiPop.FRIEND_REQUEST) == 1)
                 {
                     Ui.HideUi<UiWindow>(TypeUiPop.FRIEND_REQUEST);
                 }
@@ -1335,7 +1334,7 @@ public class ServerManager : MonoBehaviour
 
     public void JOIN_TABLE_REQ(ulong tableUid)
     {
-        EventManager.StartListening("net_" + JOIN_TABLE_RES.Key, JOIN_TABLE_RES);
+        EventManager.StartListening("net_" + CYDARIA.Packet.JOIN_TABLE_RES.Key, JOIN_TABLE_RES);
 
         JOIN_TABLE_REQ packetReq = new JOIN_TABLE_REQ();
         packetReq.auth_token = DataManager.instance.mAuthToken;
@@ -1361,12 +1360,12 @@ public class ServerManager : MonoBehaviour
                 InitGame();
             });
         }
-        EventManager.StopListening("net_" + JOIN_TABLE_RES.Key, JOIN_TABLE_RES);
+        EventManager.StopListening("net_" + CYDARIA.Packet.JOIN_TABLE_RES.Key, JOIN_TABLE_RES);
     }
 
     public void INVITE_FRIEND_TO_TABLE_REQ(ulong friendUid)
     {
-        EventManager.StartListening("net_" + INVITE_FRIEND_TO_TABLE_RES.Key, INVITE_FRIEND_TO_TABLE_RES);
+        EventManager.StartListening("net_" + CYDARIA.Packet.INVITE_FRIEND_TO_TABLE_RES.Key, INVITE_FRIEND_TO_TABLE_RES);
 
         INVITE_FRIEND_TO_TABLE_REQ packetReq = new INVITE_FRIEND_TO_TABLE_REQ();
         packetReq.auth_token = DataManager.instance.mAuthToken;
@@ -1384,7 +1383,7 @@ public class ServerManager : MonoBehaviour
         {
 
         }
-        EventManager.StopListening("net_" + INVITE_FRIEND_TO_TABLE_RES.Key, INVITE_FRIEND_TO_TABLE_RES);
+        EventManager.StopListening("net_" + CYDARIA.Packet.INVITE_FRIEND_TO_TABLE_RES.Key, INVITE_FRIEND_TO_TABLE_RES);
     }
 
     void INVITE_FRIEND_TO_TABLE_NOTI(uint cmd, byte[] stream)
@@ -1410,7 +1409,7 @@ public class ServerManager : MonoBehaviour
         // cleared.
         _onCompleteGetTableInfo = onCompleteGetTableInfo;
 
-        EventManager.StartListening("net_" + GET_TABLE_INFO_RES.Key, GET_TABLE_INFO_RES);
+        EventManager.StartListening("net_" + CYDARIA.Packet.GET_TABLE_INFO_RES.Key, GET_TABLE_INFO_RES);
 
         GET_TABLE_INFO_REQ packetReq = new GET_TABLE_INFO_REQ();
         packetReq.auth_token = DataManager.instance.mAuthToken;
@@ -1432,13 +1431,13 @@ public class ServerManager : MonoBehaviour
                 _onCompleteGetTableInfo = null;
             }
         }
-        EventManager.StopListening("net_" + GET_TABLE_INFO_RES.Key, GET_TABLE_INFO_RES);
+        EventManager.StopListening("net_" + CYDARIA.Packet.GET_TABLE_INFO_RES.Key, GET_TABLE_INFO_RES);
     }
 
 
     public void GET_GIFT_LIST_REQ()
     {
-        EventManager.StartListening("net_" + GET_GIFT_LIST_RES.Key, GET_GIFT_LIST_RES);
+        EventManager.StartListening("net_" + CYDARIA.Packet.GET_GIFT_LIST_RES.Key, GET_GIFT_LIST_RES);
 
         GET_GIFT_LIST_REQ packetReq = new GET_GIFT_LIST_REQ();
         packetReq.auth_token = DataManager.instance.mAuthToken;
@@ -1460,7 +1459,7 @@ public class ServerManager : MonoBehaviour
             }
         }
 
-        EventManager.StopListening("net_" + GET_GIFT_LIST_RES.Key, GET_GIFT_LIST_RES);
+        EventManager.StopListening("net_" + CYDARIA.Packet.GET_GIFT_LIST_RES.Key, GET_GIFT_LIST_RES);
     }
 
     void UPDATE_GIFT_NOTI(uint cmd, byte[] stream)
@@ -1481,7 +1480,7 @@ public class ServerManager : MonoBehaviour
 
     public void SEND_GIFT_REQ(ulong friendUid)
     {
-        EventManager.StartListening("net_" + SEND_GIFT_RES.Key, SEND_GIFT_RES);
+        EventManager.StartListening("net_" + CYDARIA.Packet.SEND_GIFT_RES.Key, SEND_GIFT_RES);
 
         SEND_GIFT_REQ packetReq = new SEND_GIFT_REQ();
         packetReq.auth_token = DataManager.instance.mAuthToken;
@@ -1503,12 +1502,12 @@ public class ServerManager : MonoBehaviour
             }
         }
 
-        EventManager.StopListening("net_" + SEND_GIFT_RES.Key, SEND_GIFT_RES);
+        EventManager.StopListening("net_" + CYDARIA.Packet.SEND_GIFT_RES.Key, SEND_GIFT_RES);
     }
 
     public void CLAIM_GIFT_REQ(ulong uid)
     {
-        EventManager.StartListening("net_" + CLAIM_GIFT_RES.Key, CLAIM_GIFT_RES);
+        EventManager.StartListening("net_" + CYDARIA.Packet.CLAIM_GIFT_RES.Key, CLAIM_GIFT_RES);
 
         CLAIM_GIFT_REQ packetReq = new CLAIM_GIFT_REQ();
         packetReq.auth_token = DataManager.instance.mAuthToken;
@@ -1530,13 +1529,13 @@ public class ServerManager : MonoBehaviour
             }
         }
 
-        EventManager.StopListening("net_" + CLAIM_GIFT_RES.Key, CLAIM_GIFT_RES);
+        EventManager.StopListening("net_" + CYDARIA.Packet.CLAIM_GIFT_RES.Key, CLAIM_GIFT_RES);
     }
 
 
     public void GET_USER_MISSION_LIST_REQ()
     {
-        EventManager.StartListening("net_" + GET_USER_MISSION_LIST_RES.Key, GET_USER_MISSION_LIST_RES);
+        EventManager.StartListening("net_" + CYDARIA.Packet.GET_USER_MISSION_LIST_RES.Key, GET_USER_MISSION_LIST_RES);
 
         GET_USER_MISSION_LIST_REQ packetReq = new GET_USER_MISSION_LIST_REQ();
         packetReq.auth_token = DataManager.instance.mAuthToken;
@@ -1558,14 +1557,14 @@ public class ServerManager : MonoBehaviour
             }
         }
 
-        EventManager.StopListening("net_" + GET_USER_MISSION_LIST_RES.Key, GET_USER_MISSION_LIST_RES);
+        EventManager.StopListening("net_" + CYDARIA.Packet.GET_USER_MISSION_LIST_RES.Key, GET_USER_MISSION_LIST_RES);
     }
 
     public void CLAIM_USER_MISSION_REQ(int missionSlot)
     {
         // The indicator is shown here; the claim response does not hide it itself.
         SceneLoader.Instance.SetIndicator(true);
-        EventManager.StartListening("net_" + CLAIM_USER_MISSION_RES.Key, CLAIM_USER_MISSION_RES);
+        EventManager.StartListening("net_" + CYDARIA.Packet.CLAIM_USER_MISSION_RES.Key, CLAIM_USER_MISSION_RES);
 
         CLAIM_USER_MISSION_REQ packetReq = new CLAIM_USER_MISSION_REQ();
         packetReq.auth_token = DataManager.instance.mAuthToken;
@@ -1588,7 +1587,7 @@ public class ServerManager : MonoBehaviour
             GET_USER_MISSION_LIST_REQ();
         }
 
-        EventManager.StopListening("net_" + CLAIM_USER_MISSION_RES.Key, CLAIM_USER_MISSION_RES);
+        EventManager.StopListening("net_" + CYDARIA.Packet.CLAIM_USER_MISSION_RES.Key, CLAIM_USER_MISSION_RES);
     }
 
     public void UPDATE_USER_MISSION_NOTI(uint cmd, byte[] stream)
@@ -1638,9 +1637,9 @@ public class ServerManager : MonoBehaviour
     void CHAT_NOTI(uint cmd, byte[] stream)
     {
         // 채팅 리스트로 쏴주기
-        TableManager.aTableListener(CHAT_NOTI.Key, cmd, stream);
+        TableManager.aTableListener(CYDARIA.Packet.CHAT_NOTI.Key, cmd, stream);
         // Chat notices go to both the table and the chat list, in that order.
-        ChatManager.aChatListener(CHAT_NOTI.Key, cmd, stream);
+        ChatManager.aChatListener(CYDARIA.Packet.CHAT_NOTI.Key, cmd, stream);
     }
 
     // vediochat
@@ -1701,7 +1700,7 @@ public class ServerManager : MonoBehaviour
 
     public void GET_DAILY_BONUS_INFO_REQ()
     {
-        EventManager.StartListening("net_" + GET_DAILY_BONUS_INFO_RES.Key, GET_DAILY_BONUS_INFO_RES);
+        EventManager.StartListening("net_" + CYDARIA.Packet.GET_DAILY_BONUS_INFO_RES.Key, GET_DAILY_BONUS_INFO_RES);
 
         GET_DAILY_BONUS_INFO_REQ packetReq = new GET_DAILY_BONUS_INFO_REQ();
         packetReq.auth_token = DataManager.instance.mAuthToken;
@@ -1724,12 +1723,12 @@ public class ServerManager : MonoBehaviour
             }
         }
 
-        EventManager.StopListening("net_" + GET_DAILY_BONUS_INFO_RES.Key, GET_DAILY_BONUS_INFO_RES);
+        EventManager.StopListening("net_" + CYDARIA.Packet.GET_DAILY_BONUS_INFO_RES.Key, GET_DAILY_BONUS_INFO_RES);
     }
 
     public void CLAIM_DAILY_BONUS_REQ()
     {
-        EventManager.StartListening("net_" + CLAIM_DAILY_BONUS_RES.Key, CLAIM_DAILY_BONUS_RES);
+        EventManager.StartListening("net_" + CYDARIA.Packet.CLAIM_DAILY_BONUS_RES.Key, CLAIM_DAILY_BONUS_RES);
 
         CLAIM_DAILY_BONUS_REQ packetReq = new CLAIM_DAILY_BONUS_REQ();
         packetReq.auth_token = DataManager.instance.mAuthToken;
@@ -1752,12 +1751,12 @@ public class ServerManager : MonoBehaviour
             }
         }
 
-        EventManager.StopListening("net_" + CLAIM_DAILY_BONUS_RES.Key, CLAIM_DAILY_BONUS_RES);
+        EventManager.StopListening("net_" + CYDARIA.Packet.CLAIM_DAILY_BONUS_RES.Key, CLAIM_DAILY_BONUS_RES);
     }
 
     public void GET_TIME_BONUS_INFO_REQ()
     {
-        EventManager.StartListening("net_" + GET_TIME_BONUS_INFO_RES.Key, GET_TIME_BONUS_INFO_RES);
+        EventManager.StartListening("net_" + CYDARIA.Packet.GET_TIME_BONUS_INFO_RES.Key, GET_TIME_BONUS_INFO_RES);
 
         GET_TIME_BONUS_INFO_REQ packetReq = new GET_TIME_BONUS_INFO_REQ();
         packetReq.auth_token = DataManager.instance.mAuthToken;
@@ -1780,12 +1779,12 @@ public class ServerManager : MonoBehaviour
             }
         }
 
-        EventManager.StopListening("net_" + GET_TIME_BONUS_INFO_RES.Key, GET_TIME_BONUS_INFO_RES);
+        EventManager.StopListening("net_" + CYDARIA.Packet.GET_TIME_BONUS_INFO_RES.Key, GET_TIME_BONUS_INFO_RES);
     }
 
     public void CLAIM_TIME_BONUS_REQ()
     {
-        EventManager.StartListening("net_" + CLAIM_TIME_BONUS_RES.Key, CLAIM_TIME_BONUS_RES);
+        EventManager.StartListening("net_" + CYDARIA.Packet.CLAIM_TIME_BONUS_RES.Key, CLAIM_TIME_BONUS_RES);
 
         CLAIM_TIME_BONUS_REQ packetReq = new CLAIM_TIME_BONUS_REQ();
         packetReq.auth_token = DataManager.instance.mAuthToken;
@@ -1808,12 +1807,12 @@ public class ServerManager : MonoBehaviour
             }
         }
 
-        EventManager.StopListening("net_" + CLAIM_TIME_BONUS_RES.Key, CLAIM_TIME_BONUS_RES);
+        EventManager.StopListening("net_" + CYDARIA.Packet.CLAIM_TIME_BONUS_RES.Key, CLAIM_TIME_BONUS_RES);
     }
 
     public void GET_MEGA_BONUS_SPIN_INFO_REQ()
     {
-        EventManager.StartListening("net_" + GET_MEGA_BONUS_SPIN_INFO_RES.Key, GET_MEGA_BONUS_SPIN_INFO_RES);
+        EventManager.StartListening("net_" + CYDARIA.Packet.GET_MEGA_BONUS_SPIN_INFO_RES.Key, GET_MEGA_BONUS_SPIN_INFO_RES);
 
         GET_MEGA_BONUS_SPIN_INFO_REQ packetReq = new GET_MEGA_BONUS_SPIN_INFO_REQ();
         packetReq.auth_token = DataManager.instance.mAuthToken;
@@ -1836,12 +1835,12 @@ public class ServerManager : MonoBehaviour
             }
         }
 
-        EventManager.StopListening("net_" + GET_MEGA_BONUS_SPIN_INFO_RES.Key, GET_MEGA_BONUS_SPIN_INFO_RES);
+        EventManager.StopListening("net_" + CYDARIA.Packet.GET_MEGA_BONUS_SPIN_INFO_RES.Key, GET_MEGA_BONUS_SPIN_INFO_RES);
     }
 
     public void SPIN_MEGA_BONUS_SPIN_REQ()
     {
-        EventManager.StartListening("net_" + SPIN_MEGA_BONUS_SPIN_RES.Key, SPIN_MEGA_BONUS_SPIN_RES);
+        EventManager.StartListening("net_" + CYDARIA.Packet.SPIN_MEGA_BONUS_SPIN_RES.Key, SPIN_MEGA_BONUS_SPIN_RES);
 
         SPIN_MEGA_BONUS_SPIN_REQ packetReq = new SPIN_MEGA_BONUS_SPIN_REQ();
         packetReq.auth_token = DataManager.instance.mAuthToken;
@@ -1864,7 +1863,7 @@ public class ServerManager : MonoBehaviour
             }
         }
 
-        EventManager.StopListening("net_" + SPIN_MEGA_BONUS_SPIN_RES.Key, SPIN_MEGA_BONUS_SPIN_RES);
+        EventManager.StopListening("net_" + CYDARIA.Packet.SPIN_MEGA_BONUS_SPIN_RES.Key, SPIN_MEGA_BONUS_SPIN_RES);
     }
 
 
@@ -1872,7 +1871,7 @@ public class ServerManager : MonoBehaviour
 
     public void CHANGE_GUEST_TO_FACEBOOK()
     {
-        EventManager.StartListening("net_" + CONNECT_RES.Key, CONNECT_RES);
+        EventManager.StartListening("net_" + CYDARIA.Packet.CONNECT_RES.Key, CONNECT_RES);
 
         CONNECT_REQ packetReq = new CONNECT_REQ();
         packetReq.auth_token = DataManager.instance.mAuthToken;
@@ -1903,7 +1902,7 @@ public class ServerManager : MonoBehaviour
             }
         }
 
-        EventManager.StopListening("net_" + CONNECT_RES.Key, CONNECT_RES);
+        EventManager.StopListening("net_" + CYDARIA.Packet.CONNECT_RES.Key, CONNECT_RES);
     }
 
     private void UPDATE_PLAYER_NOTI(uint cmd, byte[] stream)
@@ -1922,7 +1921,7 @@ public class ServerManager : MonoBehaviour
                 _eReceiveResData(TypeProtocol.CHANGE_CAM_STATUS);
             }
 
-            TableManager.aTableListener(UPDATE_PLAYER_NOTI.Key, cmd, stream);
+            TableManager.aTableListener(CYDARIA.Packet.UPDATE_PLAYER_NOTI.Key, cmd, stream);
         }
     }
 
@@ -1947,7 +1946,7 @@ public class ServerManager : MonoBehaviour
 
     public void SET_CAMERA_STATE_REQ(int isCamon)
     {
-        EventManager.StartListening("net_" + SET_CAMERA_STATE_RES.Key, SET_CAMERA_STATE_RES);
+        EventManager.StartListening("net_" + CYDARIA.Packet.SET_CAMERA_STATE_RES.Key, SET_CAMERA_STATE_RES);
 
         SET_CAMERA_STATE_REQ packetReq = new SET_CAMERA_STATE_REQ();
         packetReq.auth_token = DataManager.instance.mAuthToken;
@@ -1967,12 +1966,12 @@ public class ServerManager : MonoBehaviour
         {
         }
 
-        EventManager.StopListening("net_" + SET_CAMERA_STATE_RES.Key, SET_CAMERA_STATE_RES);
+        EventManager.StopListening("net_" + CYDARIA.Packet.SET_CAMERA_STATE_RES.Key, SET_CAMERA_STATE_RES);
     }
 
     public void SET_CAMERA_INFO_REQ(int[] cam_info)
     {
-        EventManager.StartListening("net_" + SET_CAMERA_INFO_RES.Key, SET_CAMERA_INFO_RES);
+        EventManager.StartListening("net_" + CYDARIA.Packet.SET_CAMERA_INFO_RES.Key, SET_CAMERA_INFO_RES);
 
         SET_CAMERA_INFO_REQ packetReq = new SET_CAMERA_INFO_REQ();
         packetReq.auth_token = DataManager.instance.mAuthToken;
@@ -1990,12 +1989,12 @@ public class ServerManager : MonoBehaviour
         {
         }
 
-        EventManager.StopListening("net_" + SET_CAMERA_INFO_RES.Key, SET_CAMERA_INFO_RES);
+        EventManager.StopListening("net_" + CYDARIA.Packet.SET_CAMERA_INFO_RES.Key, SET_CAMERA_INFO_RES);
     }
 
     public void USE_ITEM_REQ(int itemCode)
     {
-        EventManager.StartListening("net_" + USE_ITEM_RES.Key, USE_ITEM_RES);
+        EventManager.StartListening("net_" + CYDARIA.Packet.USE_ITEM_RES.Key, USE_ITEM_RES);
 
         USE_ITEM_REQ packetReq = new USE_ITEM_REQ();
         packetReq.auth_token = DataManager.instance.mAuthToken;
@@ -2018,7 +2017,7 @@ public class ServerManager : MonoBehaviour
                 _eReceiveResData(TypeProtocol.STORE_USE_ITEM_RES);
             }
         }
-        EventManager.StopListening("net_" + USE_ITEM_RES.Key, USE_ITEM_RES);
+        EventManager.StopListening("net_" + CYDARIA.Packet.USE_ITEM_RES.Key, USE_ITEM_RES);
     }
 
     void UPDATE_MAINTENANCE_NOTI(uint cmd, byte[] stream)

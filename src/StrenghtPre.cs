@@ -44,7 +44,7 @@ public class StrenghtPre : MonoBehaviour, IReceive
 
 	public void OnPressedBtnConfirm()
 	{
-		Ui.ShowUi<UiWindow>(TypeUiPop.STORE_STRENGHT, completeAction: () =>
+		Ui.ShowUi<UiWindow>(TypeUiPop.STORE_STRENGHT, onComplete: () =>
 		{
 			OnCompletedPurchase();
 		});
@@ -55,7 +55,7 @@ public class StrenghtPre : MonoBehaviour, IReceive
 		RefreshView();
 		// The popup may already be closed by its own completion path, so hide it only if it is
 		// open.
-		if (Ui.IsActive<UiWindow>(TypeUiPop.STORE_STRENGHT) == true)
+		if (Ui.IsActive<UiWindow>(TypeUiPop.STORE_STRENGHT) == 1)
 		{
 			Ui.HideUi<UiWindow>(TypeUiPop.STORE_STRENGHT);
 		}

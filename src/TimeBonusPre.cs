@@ -1,4 +1,3 @@
-using CYDARIA.Stat;
 using System;
 using UnityEngine;
 

@@ -49,7 +49,7 @@ public static class VideoChatFacade
         // The call is keyed by this player's uid, the same key the other side passes to
         // WebRTC.Listen.
         string mySeat = DataManager.instance.mMyInfo.uid.ToString();
-        WebRTC.Call(mySeat);
+        WebRTC.Call(mySeat, null, null);
     }
 
     public static void CancelListening()

@@ -1,6 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
-using RTCData;
+using static RTCData;
 
 
 //--------------------------------------------------

@@ -107,6 +107,6 @@ public class ViewTimeBonusTimer : MonoBehaviour, IReceive
 
   private void OnPressedBtnTimeBonus()
   {
-    Ui.ShowUi<UiWindow>(TypeUiPop.DAILY_TIME_BONUS, (object) null, (Action) null);
+    Ui.ShowUi<UiWindow>(TypeUiPop.DAILY_TIME_BONUS, (string) null, (Action) null);
   }
 }

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Byn.Common;
 using CYDARIA.Packet;
 
 /// <summary>

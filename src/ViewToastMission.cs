@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System;
-using Byn.Common;
 using CYDARIA.Packet;
 
 public class ViewToastMission : ViewToast 

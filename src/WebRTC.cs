@@ -1,4 +1,3 @@
-using Byn.Common;
 using Byn.Media;
 using Byn.Net;
 using System.Collections;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Common;
 using System.Text;
 using System.Runtime.InteropServices;
 using System.IO;

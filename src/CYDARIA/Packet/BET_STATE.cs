@@ -1,0 +1,19 @@
+namespace CYDARIA.Packet
+{
+	public enum BET_STATE
+	{
+		BET_STATE_NOT_BET = 0,
+		NONE = 0,
+		BET_STATE_FOLD = 1,
+		FOLD = 1,
+		BET_STATE_CHECK = 2,
+		CHECK = 2,
+		BET_STATE_BET = 3,
+		BET_STATE_CALL = 4,
+		BET_STATE_RAISE = 5,
+		BET_STATE_ALLIN = 6,
+		ALLIN = 6,
+		BET_STATE_SMALL_BLIND = 7,
+		BET_STATE_BIG_BLIND = 8
+	}
+}

@@ -1,0 +1,7 @@
+namespace CYDARIA.Packet
+{
+	public enum ERRCODE
+	{
+		ERR_NONE = 0
+	}
+}

@@ -1,0 +1,16 @@
+namespace CYDARIA.Packet
+{
+	public enum HAND_RANKING
+	{
+		HR_HIGH_CARD = 0,
+		HR_ONE_PAIR = 1,
+		HR_TWO_PAIR = 2,
+		HR_THREE_OF_A_KIND = 3,
+		HR_STRAIGHT = 4,
+		HR_FLUSH = 5,
+		HR_FULL_HOUSE = 6,
+		HR_FOUR_OF_A_KIND = 7,
+		HR_STRAIGHT_FLUSH = 8,
+		HR_ROYAL_FLUSH = 9
+	}
+}

@@ -1,0 +1,7 @@
+namespace CYDARIA.Packet
+{
+	public enum TABLE_TYPE
+	{
+		TABLE_TYPE_TOURNAMENT = 1
+	}
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Type of Tournament's file checker field; Tournament checks its files itself.
+/// </summary>
+public class FileCheckerTm
+{
+}

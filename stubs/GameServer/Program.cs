@@ -1,0 +1,36 @@
+// stand-in for the game's server
+using System;
+using System.Runtime.InteropServices;
+using System.Threading;
+
+namespace GameServer
+{
+    public static class Program
+    {
+        static PosixSignalRegistration[] _signals;
+
+        /// <summary>--listen host:port (default 127.0.0.1:7000); runs until killed or a line "quit".</summary>
+        public static void Main(string[] args)
+        {
+            string listen = "127.0.0.1:7000";
+            for (int i = 0; i + 1 < args.Length; i++)
+            {
+                if (args[i] == "--listen")
+                    listen = args[i + 1];
+            }
+            int colon = listen.LastIndexOf(':');
+            Server server = new Server();
+            int port = server.Start(listen.Substring(0, colon), int.Parse(listen.Substring(colon + 1)));
+            Console.WriteLine("game server on " + server.Host + ":" + port);
+            // Links are reset on the way out: the client takes a polite close for more data.
+            _signals = new[] { PosixSignalRegistration.Create(PosixSignal.SIGTERM, c => server.Stop()), PosixSignalRegistration.Create(PosixSignal.SIGINT, c => server.Stop()) };
+            string line;
+            while ((line = Console.ReadLine()) != "quit")
+            {
+                if (line == null)
+                    Thread.Sleep(Timeout.Infinite);
+            }
+            server.Stop();
+        }
+    }
+}

@@ -1,0 +1,108 @@
+using System.Reflection;
+using CYDARIA.Packet;
+using UnityEngine;
+using UnityHost;
+using Xunit;
+using static ProgramRun;
+
+/// <summary>The Intro jobs, each from the program's start: privacy policy, camera permission, sign-in.</summary>
+[Collection("program")]
+public class SignInTests
+{
+    [Fact]
+    public void J01_PrivacyPolicyOnFirstRun_OkHidesIt_CancelQuits()
+    {
+        using (var run = new ProgramRun())
+        {
+            Assert.True(run.Until(() => Active("PrivacyPolicy")));
+            Click("PrivacyPolicy/_btnOk");
+            Assert.False(Active("PrivacyPolicy"));
+            Assert.True(Active("Init/_btns/_btnGuest"));
+
+            run.Start();
+            Assert.True(run.Until(() => Active("PrivacyPolicy")));
+            Click("PrivacyPolicy/_btnCancle");
+            Assert.True(Host.QuitRequested);
+        }
+    }
+
+    [Fact]
+    public void J02_CameraPermissionAtStartUp_GrantedLetsSignInGoOn()
+    {
+        using (var run = new ProgramRun())
+        {
+            Assert.True(run.Until(() => Active("Init/_btns/_btnGuest")));
+            Assert.True(Host.Find("AndroidPermissionChecker").GetComponent<AndroidPermissionChecker>().PermissionStatus);
+        }
+    }
+
+    [Fact]
+    public void J03_GuestSignsInToTheLobbyWithTheirChipsInTheHeader()
+    {
+        using (var run = new ProgramRun())
+        {
+            run.SignIn();
+            Assert.Equal(TypeScene.Lobby, SceneLoader.Instance.CurrentSene());
+            Assert.Equal(SITE_CODE.SITE_CODE_GUEST, (SITE_CODE)run.Me.SiteCode);
+            Assert.True(run.Until(() => Shows("UiLobby/_textChip: " + MoneyFormatter.ToStringComma(run.Me.Chip, true))));
+            run.Until(() => false, 3);
+            Assert.Empty(Host.Exceptions);
+        }
+    }
+
+    [Fact]
+    public void J04_FacebookSignInWithTheStandInIdentityReachesTheLobby()
+    {
+        // A picture link shaped like the real one (the code reads its expiry from the fifth '=' piece); no download happens.
+        System.Environment.SetEnvironmentVariable("FB_STANDIN_PICTURE_URL", "file:///none/picture?asid=1&height=240&width=240&ext=1700000000&hash=x");
+        using (var run = new ProgramRun())
+        {
+            run.SignIn("Init/_btns/_btnFacebook");
+            Assert.Equal(SITE_CODE.SITE_CODE_FB, (SITE_CODE)run.Me.SiteCode);
+            Assert.Equal(Facebook.Unity.AccessToken.CurrentAccessToken.UserId, run.Me.SignInId);
+            Assert.Equal(run.Me.SignInId, PlayerPrefs.GetString("SITE_FB"));
+        }
+    }
+
+    [Fact]
+    public void J05_AReturningGuestSignsInAutomaticallyAsTheSameUser()
+    {
+        using (var run = new ProgramRun())
+        {
+            run.SignIn();
+            var first = run.Me;
+
+            run.Start();
+            bool buttonsShown = false;
+            Assert.True(run.Until(() => { buttonsShown |= Active("Init/_btns"); return InLobby; }));
+            Assert.False(buttonsShown);
+            Assert.Same(first, run.Me);
+        }
+    }
+
+    [Fact]
+    public void LoginStatusComesFromTheStoredSiteCode()
+    {
+        using (var run = new ProgramRun(false))
+        {
+            Host.PersistentDataPath = run.Data;
+            Assert.Equal(TypeLogin.FIRST, new Login().CheckLoginStatus());
+            PlayerPrefs.SetInt("SITE_CODE_LAST", (int)SITE_CODE.SITE_CODE_FB);
+            Assert.Equal(TypeLogin.AUTO, new Login().CheckLoginStatus());
+        }
+    }
+
+    [Fact]
+    public void AFailedSignInStartsOverWithANewStoredGuestId()
+    {
+        using (var run = new ProgramRun())
+        {
+            run.SignIn();
+            string old = PlayerPrefs.GetString("SITE_GUEST");
+            DataManager.instance.InitAccount();
+            Assert.NotEqual(old, PlayerPrefs.GetString("SITE_GUEST"));
+            Assert.Equal(DataManager.instance.mAuthId, PlayerPrefs.GetString("SITE_GUEST"));
+            Assert.Equal((int)SITE_CODE.SITE_CODE_GUEST, PlayerPrefs.GetInt("SITE_CODE_LAST"));
+        }
+    }
+}
