@@ -593,6 +593,8 @@ public class NetworkConnection
             {
                 numberOfReadBytes = m_clientSocket.GetStream().EndRead(iar);
             }
+            if (numberOfReadBytes == 0)
+                throw new IOException("Connection closed by the server");
 
             m_readBufferOffset += numberOfReadBytes;
 

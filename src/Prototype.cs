@@ -927,8 +927,8 @@ public class Prototype : MonoBehaviour
         StartCoroutine(CoroutineChipAnim(ui));
         SetWinFX(ui);
 
-        // A new game starts after 5 s, once however many winners share the pot. The winner panel
-        // and its effect are hidden at 4.5 s, just before the restart.
+        // A new game starts after 5 s. The winner panel and its effect are hidden at 4.5 s, just
+        // before the restart.
         CancelInvoke("PlayWithInitialize");
         Invoke("PlayWithInitialize", 5f);
 

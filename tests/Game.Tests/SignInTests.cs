@@ -53,8 +53,6 @@ public class SignInTests
     [Fact]
     public void J04_FacebookSignInWithTheStandInIdentityReachesTheLobby()
     {
-        // A picture link shaped like the real one (the code reads its expiry from the fifth '=' piece); no download happens.
-        System.Environment.SetEnvironmentVariable("FB_STANDIN_PICTURE_URL", "file:///none/picture?asid=1&height=240&width=240&ext=1700000000&hash=x");
         using (var run = new ProgramRun())
         {
             run.SignIn("Init/_btns/_btnFacebook");
