@@ -8,11 +8,13 @@ namespace Player
 {
     public static class Program
     {
-        /// <summary>--server host:port (account server, default 127.0.0.1:7000), --data DIR (PlayerPrefs folder, default ./player-data).
+        /// <summary>--server host:port (account server, default 127.0.0.1:7000), --data DIR (PlayerPrefs folder, default ./player-data),
+        /// --offline (starts at the offline table's seat-count choice, no server).
         /// Typed lines: click PATH, type PATH TEXT, screen, quit.</summary>
         public static void Main(string[] args)
         {
             var settings = new Settings();
+            bool offline = Array.IndexOf(args, "--offline") >= 0;
             for (int i = 0; i + 1 < args.Length; i++)
             {
                 if (args[i] == "--server") settings.Server = args[++i];
@@ -23,8 +25,9 @@ namespace Player
 
             Console.WriteLine("typed lines: click PATH | type PATH TEXT | screen | quit");
             Scenes.Register(settings);
+            if (offline) OfflineScenes.Register();
             Host.UseRealTime();
-            Host.LoadScene(TypeScene.Intro.ToString());
+            Host.LoadScene(offline ? OfflineScenes.Start : TypeScene.Intro.ToString());
             while (!Host.QuitRequested)
             {
                 while (lines.TryDequeue(out var line))

@@ -17,6 +17,7 @@ namespace Player
             Host.PersistentDataPath = System.IO.Path.GetFullPath(settings.Data);
             Host.RegisterScene(TypeScene.Intro.ToString(), () => IntroScene.Build(settings));
             Host.RegisterScene(TypeScene.Lobby.ToString(), LobbyScene.Build);
+            Host.RegisterScene(TypeScene.Game.ToString(), GameScene.Build);
             Windows.Register();
         }
     }

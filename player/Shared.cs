@@ -7,8 +7,8 @@ namespace Player
 {
     static class Shared
     {
-        /// <summary>Ui; wiring gives it its roots (windows open under Ui/_rootPop) and chip targets.</summary>
-        public static void Ui() => Add<Ui>("Ui");
+        /// <summary>Ui with the mission toast; wiring gives it its roots (windows open under Ui/_rootPop) and chip targets.</summary>
+        public static void Ui() => BonusWindows.MissionToast(Add<Ui>("Ui"));
 
         /// <summary>UiAlert with its hidden pop_sys_alert(Root) window (ViewSystem).</summary>
         public static void Alert()

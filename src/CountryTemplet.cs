@@ -37,9 +37,8 @@ public class CountryTemplet : AbsInfiniteItem
 
     public override void UpdateItem(int count)
     {
-        // Looked up by the old Index, but the row is then filled and reindexed by count; past the
-        // list end it is hidden.
-        _vo = _viewCountry.GetCountry(Index);
+        // Looked up and filled by count, then reindexed; past the list end it is hidden.
+        _vo = _viewCountry.GetCountry(count);
         if (_vo == null)
         {
             gameObject.SetActive(false);

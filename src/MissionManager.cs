@@ -98,6 +98,9 @@ public class MissionManager : MonoBehaviour
 
     public void CheckMissionReachLevel()
     {
+        // The reach-level mission shows the player's level, so its listeners redraw.
+        if (_eOnChangeNotify != null)
+            _eOnChangeNotify();
     }
 
     public void CheckMissionDailyWins()

@@ -133,7 +133,7 @@ public class PlayHistoryView : MonoBehaviour {
 				if(!spilitTemp[i].Equals("0")) {
 					if (curPlayedMax == -1) {
 						curPlayedMax = i;
-					} else if (spilitTemp[curPlayedMax].CompareTo(spilitTemp[i]) <= 0) {
+					} else if (int.Parse(spilitTemp[curPlayedMax]) <= int.Parse(spilitTemp[i])) {
 						curPlayedMax = i;
 					}
 				}

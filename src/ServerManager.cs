@@ -367,6 +367,7 @@ public class ServerManager : MonoBehaviour
             else
             {
                 DataManager.instance.mStoreProduct = packetRes.products;
+                Singleton<StoreManager>.Instance.InitProduct();
 
                 if (_eReceiveResData != null)
                 {

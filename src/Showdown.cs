@@ -23,9 +23,9 @@ public class WinnerPlayer
     public bool IsDraw { get; set; }
     public void FindRank()
     {
-        // FindRank runs once per player. A non-empty main list means the ranks are already built,
-        // so RankSort can call it on every comparison.
-        if (_rankMain.Count != 0)
+        // FindRank runs once per player. A non-empty main or sub list means the ranks are already
+        // built, so RankSort can call it on every comparison.
+        if (_rankMain.Count != 0 || _rankSub.Count != 0)
             return;
 
         bool sortFlag = true;

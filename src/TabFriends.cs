@@ -55,7 +55,7 @@ public class TabFriends : MonoBehaviour{
             _friendsList.SetActive(true);
         }
 
-        else if (DataManager.instance.mSiteCode == CYDARIA.Packet.SITE_CODE.SITE_CODE_NONE)  // 게스트 일 때 (친구 없음)
+        else if (DataManager.instance.mSiteCode == CYDARIA.Packet.SITE_CODE.SITE_CODE_GUEST)  // 게스트 일 때 (친구 없음)
         {
 			_friendsList.SetActive(false);
 			_haveNoFriends.gameObject.SetActive(false);

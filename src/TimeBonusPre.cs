@@ -52,6 +52,7 @@ public class TimeBonusPre : UiWindow, IReceive
     // Moves the popup to the last sibling so it draws above the wheel, with the mega-bonus confirm
     // button shown.
     this._timeBonusPop.transform.SetAsLastSibling();
+    GameData.IsMegeBonus = true;
     this._timeBonusPop.SetActive(true);
     this._rootTImeBonus.SetActive(false);
     this._btnMegabonusConfirm.SetActive(true);

@@ -349,9 +349,9 @@ public class ViewActionButtons : MonoBehaviour
       if (this._actionBtns[index].CurrentSelectedStatus)
       {
         this._isPrebutton = true;
-        // A preselected fold becomes a check (index 1) when the owed amount matches the free
-        // level: zero after the flop, the big blind before it.
-        if (index == 0 && this._actionBtns[index].CurrentPreAction == BtnPreAction.FOLD)
+        // A preselected fold or check/fold becomes a check (index 1) when the owed amount matches
+        // the free level: zero after the flop, the big blind before it.
+        if (index == 0 && (this._actionBtns[index].CurrentPreAction == BtnPreAction.FOLD || this._actionBtns[index].CurrentPreAction == BtnPreAction.CHECK_FOLD))
         {
           ulong num = 0;
           if (this._isPreFlop)

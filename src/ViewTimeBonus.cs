@@ -71,6 +71,7 @@ public class ViewTimeBonus : MonoBehaviour, IReceive
   {
     if (this._listStatus.Count == 0)
       return;
+    this._isSendRequest = false;
     for (int index = 0; index < this._curGettingIndex; ++index)
       this._listStatus[index].SetActive(false);
     this.gameObject.SetActive(false);
@@ -78,7 +79,7 @@ public class ViewTimeBonus : MonoBehaviour, IReceive
 
   private void ClaimCommon()
   {
-    // _isSendRequest is never reset here, so each instance sends the claim request only once.
+    // _isSendRequest is reset when the window closes, so each opening sends the claim request once.
     if (this._isSendRequest)
       return;
     UiLobby.aUpdateTextChipOrGemPreventOnce(true, false);

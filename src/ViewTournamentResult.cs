@@ -187,9 +187,8 @@ public class ViewTournamentResult : MonoBehaviour
 
     private void SetTitleWithRank(int rank)
     {
-        // Only ranks 1 and 2 get their own suffix; every other rank, 3 included, gets "th". For
-        // example, rank 3 shows as 3th.
-        _textRank.text = string.Format(TEXT_TITLE_RANK, rank, (rank == 1) ? "st" : ((rank == 2) ? "nd" : "th"));
+        // Ranks 1, 2 and 3 get their own suffix; every other rank gets "th".
+        _textRank.text = string.Format(TEXT_TITLE_RANK, rank, (rank == 1) ? "st" : ((rank == 2) ? "nd" : ((rank == 3) ? "rd" : "th")));
 
         if (rank == 1 && isChipWon)
         {

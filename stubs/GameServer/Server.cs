@@ -34,6 +34,13 @@ namespace GameServer
             InitAccount();
             InitLobby();
             InitFriends();
+            InitProfiles();
+            InitBonus();
+            InitTables();
+            InitStore();
+            InitTournaments();
+            InitTmTables();
+            InitTableExtras();
         }
 
         /// <summary>Binds host:port (0 = a free port) and returns the bound port.</summary>
@@ -53,6 +60,7 @@ namespace GameServer
         {
             if (_listener != null)
                 _listener.Stop();
+            StopTables();
             lock (_gate)
             {
                 foreach (Session s in _sessions.ToArray())

@@ -26,8 +26,15 @@ namespace GameServer
         public int TimeBonusIndex;
         public ulong LastDailyBonus;
         public int DailyBonusDay;
+        /// <summary>The cash table the user sits at (0 none), for the friend list's joined_table_uid.</summary>
+        public ulong TableUid;
+        /// <summary>A bot account (a friend, a player who sends requests and gifts), and whether it shows as online.</summary>
+        public bool Bot, BotOnline;
         public readonly List<ITEM_USE_INFO> Items = new List<ITEM_USE_INFO>();
         public readonly List<USER_MISSION_INFO> Missions = new List<USER_MISSION_INFO>();
+        /// <summary>Hands won by day (server time / 86400), for the wins mission and the daily ranking.</summary>
+        public readonly Dictionary<ulong, int> Wins = new Dictionary<ulong, int>();
+        public readonly HashSet<ulong> RankPrizesClaimed = new HashSet<ulong>();
         public readonly List<TOURNAMENT_STATS> TournamentStats = new List<TOURNAMENT_STATS>();
         public readonly List<FRIEND_INFO> Friends = new List<FRIEND_INFO>();
         public readonly List<GIFT_INFO> Gifts = new List<GIFT_INFO>();

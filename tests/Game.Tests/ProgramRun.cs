@@ -62,6 +62,15 @@ sealed class ProgramRun : IDisposable
         Assert.True(Until(() => InLobby), "lobby");
     }
 
+    /// <summary>The n-th tournament card's detail (the face-off notice accepted on the first), loaded.</summary>
+    public void OpenTournament(int card)
+    {
+        Click("TournamentPre/_parentOfTournament/_templet(Clone)" + (card > 1 ? "#" + card : "") + "/_btnConfirm");
+        if (Active("Ui/_rootPop/FACEOFF_ALERT(Root)"))
+            Click("Ui/_rootPop/FACEOFF_ALERT(Root)/_btnOk");
+        Assert.True(Until(() => Shows("Ui/_rootPop/TOURNAMENT_DETAIL(Root)/viewRoot/_textTitle: " + DataMap.Instance.Tournaments.tournamentsList[card - 1].title)), "detail");
+    }
+
     /// <summary>The system alert is up with the dictionary's texts for the key.</summary>
     public static void AssertAlert(string key)
     {

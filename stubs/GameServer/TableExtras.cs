@@ -1,0 +1,93 @@
+// stand-in for the game's server
+using System.Collections.Generic;
+using CYDARIA.Packet;
+
+namespace GameServer
+{
+    /// <summary>At the table: chat and emoticons to every seat, items bought with gems, video chat between seats, inviting friends.</summary>
+    public partial class Server
+    {
+        /// <summary>Gem prices by item code: the first emoticon pack is free, the others and the strength meter cost 5; each lasts 5 days.</summary>
+        static readonly Dictionary<int, ulong> ItemPrices = new Dictionary<int, ulong> { { 2001, 0 }, { 2002, 5 }, { 2003, 5 }, { 1001, 5 } };
+        public const ulong ItemSeconds = 5 * 86400;
+
+        void InitTableExtras()
+        {
+            On<CHAT_REQ>(CHAT_REQ.Key, Link.Game, (s, user, req) =>
+            {
+                Table t = TableOf(user);
+                if (t != null)
+                    t.Broadcast(new CHAT_NOTI { err = 0, seat_no = t.SeatOf(user), uid = user.Uid, name = user.Name, msg = req.msg });
+            });
+            On<EMOTICON_SHOW_REQ>(EMOTICON_SHOW_REQ.Key, Link.Game, (s, user, req) =>
+            {
+                Table t = TableOf(user);
+                if (t != null)
+                    t.Broadcast(new EMOTICON_SHOW_NOTI { err = 0, seat_no = t.SeatOf(user), uid = user.Uid, emoticon_code = req.emoticon_code });
+            });
+            On<USE_ITEM_REQ>(USE_ITEM_REQ.Key, Link.Game, (s, user, req) =>
+            {
+                ulong price;
+                if (!ItemPrices.TryGetValue(req.item_code, out price) || user.Gem < price)
+                {
+                    s.Send(new USE_ITEM_RES { err = 2, using_items = new List<ITEM_USE_INFO>(user.Items) });
+                    return;
+                }
+                user.Gem -= price;
+                user.Items.RemoveAll(i => i.item_code == req.item_code);
+                user.Items.Add(new ITEM_USE_INFO { item_code = req.item_code, start_datetime = Now, expire_datetime = Now + ItemSeconds });
+                s.Send(new UPDATE_USER_INFO_NOTI { err = 0, user_info = user.Info() });
+                s.Send(new USE_ITEM_RES { err = 0, using_items = new List<ITEM_USE_INFO>(user.Items) });
+            });
+            On<VIDEO_CHAT_START_REQ>(VIDEO_CHAT_START_REQ.Key, Link.Game, (s, user, req) =>
+                s.Send(new VIDEO_CHAT_START_RES { err = StartVideoChat(user, req.to_uid, req.video_chat_id) ? 0 : 2, to_uid = req.to_uid, video_chat_id = req.video_chat_id }));
+            On<VIDEO_CHAT_CONNETED_REQ>(VIDEO_CHAT_CONNETED_REQ.Key, Link.Game, (s, user, req) => s.Send(new VIDEO_CHAT_CONNETED_RES { err = 0 }));
+            On<INVITE_FRIEND_TO_TABLE_REQ>(INVITE_FRIEND_TO_TABLE_REQ.Key, Link.Lobby, (s, user, req) =>
+            {
+                User friend;
+                Table t = TableOf(user);
+                bool ok = t != null && _byUid.TryGetValue(req.friend_uid, out friend) && user.Friends.Exists(f => f.friend_state == 1 && f.user_info.uid == friend.Uid);
+                s.Send(new INVITE_FRIEND_TO_TABLE_RES { err = ok ? 0 : 2 });
+                if (ok)
+                    Invite(user, _byUid[req.friend_uid], t);
+            });
+        }
+
+        /// <summary>Tells a seat at the caller's table that the caller watches its camera; false when nobody with that uid sits there.</summary>
+        public bool StartVideoChat(User from, ulong toUid, int videoChatId)
+        {
+            lock (_gate)
+            {
+                Table t = TableOf(from);
+                if (t == null || System.Array.FindIndex(t.Seats, x => x != null && x.Uid == toUid) < 0)
+                    return false;
+                Send(toUid, new VIDEO_CHAT_START_NOTI { err = 0, from_seat_no = t.SeatOf(from), from_uid = from.Uid, from_name = from.Name, video_chat_id = videoChatId }, Link.Game);
+                return true;
+            }
+        }
+
+        /// <summary>Pushes the invitation (the inviter and their table) to the friend; an online bot friend takes the seat.</summary>
+        void Invite(User from, User friend, Table t)
+        {
+            USER_BRIEF_INFO info = Brief(from);
+            info.joined_table_uid = t.Uid;
+            Send(friend.Uid, new INVITE_FRIEND_TO_TABLE_NOTI { err = 0, user_info = info });
+            if (friend.Bot && friend.BotOnline && TableOf(friend) == null)
+                SitAt(friend, t);
+        }
+
+        /// <summary>Seats a user at the table (a bot account with its own stack and its camera on); false when it is full.</summary>
+        public bool SitAt(User user, Table t)
+        {
+            lock (_gate)
+            {
+                if (!t.Sit(user))
+                    return false;
+                _tableOf[user.Uid] = t;
+                if (user.Bot)
+                    t.SetCamera(user, new[] { 0, 0, 1, 0 });
+                return true;
+            }
+        }
+    }
+}
