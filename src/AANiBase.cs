@@ -1,4 +1,5 @@
 using System;
+using DG.Tweening;
 
 /// <summary>
 /// One table animation: EffectManager starts it under a stage and stops it at its end state
@@ -14,6 +15,16 @@ public abstract class AANiBase
     public Action<AANiBase> OnCompleteAnimation;
 
     public abstract AANiBase StartAnimation();
-    public abstract void StopAnimation();
+    public virtual void StopAnimation()
+    {
+        if (IsRunning)
+        {
+            DOTween.Kill(uniqueId);
+            UpdateStatus();
+        }
+
+        IsRunning = false;
+    }
+
     public abstract void UpdateStatus();
 }

@@ -30,17 +30,6 @@ public class AniCardOpen : AANiBase
         return this;
     }
 
-    public override void StopAnimation()
-    {
-        if (IsRunning)
-        {
-            DOTween.Kill(uniqueId);
-            UpdateStatus();
-        }
-
-        IsRunning = false;
-    }
-
     public override void UpdateStatus()
     {
         if (IsRunning)

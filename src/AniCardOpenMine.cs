@@ -27,17 +27,6 @@ public class AniCardOpenMine : AANiBase
         return this;
     }
 
-    public override void StopAnimation()
-    {
-        if (IsRunning)
-        {
-            DOTween.Kill(uniqueId);
-            UpdateStatus();
-        }
-
-        IsRunning = false;
-    }
-
     public override void UpdateStatus()
     {
         if (IsRunning)

@@ -41,17 +41,6 @@ public class AniFlop : AANiBase
         return this;
     }
 
-    public override void StopAnimation()
-    {
-        if (IsRunning)
-        {
-            DOTween.Kill(uniqueId);
-            UpdateStatus();
-        }
-
-        IsRunning = false;
-    }
-
     public override void UpdateStatus()
     {
         if (IsRunning)

@@ -28,17 +28,6 @@ public class AniHandCard : AANiBase
         return this;
     }
 
-    public override void StopAnimation()
-    {
-        if (IsRunning)
-        {
-            DOTween.Kill(uniqueId);
-            UpdateStatus();
-        }
-
-        IsRunning = false;
-    }
-
     public override void UpdateStatus()
     {
         if (IsRunning && _card != null)

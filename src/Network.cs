@@ -318,7 +318,8 @@ public class NetworkConnection
         // Recv Dispatch
         while(tokens.Count > 0)
         {
-            ProcessToken token = tokens.Dequeue();
+            ProcessToken token;
+            lock (tokens) token = tokens.Dequeue();
 
             if (token.err != 0)
             {
@@ -663,7 +664,7 @@ public class NetworkConnection
             token.stream = new System.IO.MemoryStream();
             token.stream.Write(m_readBuffer, 0, len);
 
-            tokens.Enqueue(token);
+            lock (tokens) tokens.Enqueue(token);
 
             // The consumed frame is removed by shifting the remainder to the front. With 30 bytes
             // buffered and len 24, 6 bytes move to offset 0 and the offset becomes 6.

@@ -23,7 +23,7 @@ public class UiButton : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, I
 
     public void OnPointerDown(PointerEventData eventData)
     {
-        if (!IsInteractable())
+        if (!IsInteractable(transform))
         {
             return;
         }
@@ -48,7 +48,7 @@ public class UiButton : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, I
 
     public void OnPointerClick(PointerEventData eventData)
     {
-        if (!IsInteractable())
+        if (!IsInteractable(transform))
         {
             return;
         }
@@ -61,9 +61,9 @@ public class UiButton : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, I
         }
     }
 
-    bool IsInteractable()
+    public static bool IsInteractable(Transform button)
     {
-        for (Transform t = transform; t != null; t = t.parent)
+        for (Transform t = button; t != null; t = t.parent)
         {
             CanvasGroup group = t.GetComponent<CanvasGroup>();
             if (group != null && !group.interactable)

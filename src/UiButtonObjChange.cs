@@ -38,7 +38,7 @@ public class UiButtonObjChange : MonoBehaviour, IPointerDownHandler, IPointerUpH
 
     public void OnPointerDown(PointerEventData eventData)
     {
-        if (IsInteractable())
+        if (UiButton.IsInteractable(transform))
         {
             _objPressed.SetActive(true);
         }
@@ -51,7 +51,7 @@ public class UiButtonObjChange : MonoBehaviour, IPointerDownHandler, IPointerUpH
 
     public void OnPointerClick(PointerEventData eventData)
     {
-        if (!IsInteractable())
+        if (!UiButton.IsInteractable(transform))
         {
             return;
         }
@@ -62,18 +62,5 @@ public class UiButtonObjChange : MonoBehaviour, IPointerDownHandler, IPointerUpH
         {
             _onClickListener();
         }
-    }
-
-    bool IsInteractable()
-    {
-        for (Transform t = transform; t != null; t = t.parent)
-        {
-            CanvasGroup group = t.GetComponent<CanvasGroup>();
-            if (group != null && !group.interactable)
-            {
-                return false;
-            }
-        }
-        return true;
     }
 }

@@ -273,6 +273,7 @@ namespace GameServer
             {
                 s.InHand = s.Chip >= BigBlind;
                 s.Folded = s.Acted = false;
+                s.LastState = 0;
                 s.Bet = s.Total = 0;
                 s.BetState = 0;
                 s.Cards.Clear();

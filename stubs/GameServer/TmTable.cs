@@ -78,9 +78,9 @@ namespace GameServer
 
     /// <summary>
     /// A tournament round's table: the user and bots with the round's starting stack and no buy-in; bots join
-    /// the waiting room until it is full (a final round starts full), then hands run as at a cash table with
-    /// blinds doubling on a schedule; the bots' cameras are on for the face-off. A seat left under the big blind after a showdown is out, placed after
-    /// those still in; the user's place and prize go out as TOURNAMENT_RESULT_NOTI.
+    /// the waiting room until it is full (a later round starts full), then hands run as at a cash table with
+    /// blinds doubling on a schedule (the bots' cameras on, for the face-off). A seat left under the big blind
+    /// after a showdown is out, placed after those still in; the user's place and prize go out as TOURNAMENT_RESULT_NOTI.
     /// </summary>
     public class TmTable : Table
     {
@@ -126,6 +126,8 @@ namespace GameServer
 
         public override void Enter(Session s, User user)
         {
+            if (!_entered)
+                _seatAt = _server.Clock + _server.SeatSeconds;
             _entered = true;
             s.Send(new ENTER_TOURNAMENT_GAME_RES { err = 0, db_time = Server.Now, game_info = Game(), tm_info = Tm, tm_round = Round, tm_create_datetime = _created });
         }

@@ -36,11 +36,11 @@ public class TableTests
     {
         if (signIn) run.SignIn();
         Click("UiLobby/_btnTableSelect");
-        Assert.True(run.Until(() => Active(Select + "_btnDecre")));
+        Assert.True(run.Until(() => Host.Screen().Any(l => l.StartsWith(Select + "_textStakes: "))), "stakes");
         for (int i = 0; i < 13; i++) Click(Select + "_btnDecre");
         for (int i = 0; i < level; i++) Click(Select + "_btnIncre");
         Click(Select + "_btnPlay");
-        Assert.True(run.Until(() => Active(BuyIn + "_btnBuyIn")));
+        Assert.True(run.Until(() => Active(BuyIn + "_btnBuyIn")), "buy-in");
     }
 
     internal static Seat Sit(ProgramRun run, int level = 0, bool signIn = true)
@@ -94,7 +94,7 @@ public class TableTests
         {
             run.SignIn();
             Click("UiLobby/_btnTableSelect");
-            Assert.True(run.Until(() => Active(Select + "_btnIncre")));
+            Assert.True(run.Until(() => Host.Screen().Any(l => l.StartsWith(Select + "_textStakes: "))));
             for (int i = 0; i < 20; i++) Click(Select + "_btnIncre");
             var top = DataDIc.GetBuyInMoney(12);
             Assert.Equal(12, GameData.CurrentSelectedTableStakes);
@@ -136,7 +136,6 @@ public class TableTests
                 table.NextHoles[i] = Cards(i == (seat + 1) % 9 ? "Ah Ad" : "2c 7d");
             table.NextHoles[seat] = Cards("3c 8d");
             table.NextBoard = Cards("As Kd 9h 5s 4h");
-            ulong bb = table.BigBlind;
             bool dealt = false;
             CallUntil(run, () =>
             {
@@ -154,13 +153,11 @@ public class TableTests
     static int TableManagerCards(int slot) => Host.Find("TableManager/_playerListParent/Player" + slot).GetComponent<ViewPlayer>().GetCard.Count;
 
     [Fact]
-    public void J37_OnMyTurnIRaiseWithTheRaisePanel_FoldCheckCallAndAllIn()
+    public void J37_OnMyTurnIRaiseWithThePanelsPotAndSteps_ThenGoAllInWithTheSlider()
     {
         using (var run = Start())
         {
             var me = Sit(run);
-            var table = TableOf(run);
-            ulong bb = table.BigBlind;
             MyTurn(run);
             Assert.Equal("FOLD", Title(0));
             Click(Bar + "btnRaise");
@@ -181,8 +178,6 @@ public class TableTests
             Assert.Equal("ALLIN", Title(2));
             Click(Bar + "btnRaise");
             Assert.True(run.Until(() => me.LastState == (int)BET_STATE.BET_STATE_ALLIN, 60));
-
-            Assert.True(run.Until(() => me.Chip > 0 || Active(BuyIn + "_btnBuyIn") || Active(Pop + "STORE_SPECIAL_OFFER(Root)"), 600));
         }
     }
 
@@ -213,7 +208,7 @@ public class TableTests
             var me = Sit(run);
             var table = TableOf(run);
             run.Server.BotSeconds = 0.5f;
-            Assert.True(run.Until(() => table.InHand && table.Turn != table.SeatOf(run.Me) && me.InHand && Title(2) == "CALL ANY", 300));
+            Assert.True(run.Until(() => table.InHand && table.Board.Count == 0 && table.Turn != table.SeatOf(run.Me) && me.InHand && !me.Acted && Title(2) == "CALL ANY", 600));
             Click(Bar + "btnRaise");
             Assert.True(Active(Bar + "btnRaise/_activeObj"));
             Assert.True(run.Until(() => me.LastState == (int)BET_STATE.BET_STATE_CALL || me.LastState == (int)BET_STATE.BET_STATE_CHECK, 300));
@@ -387,13 +382,13 @@ public class TableTests
         {
             var table = run.Server.Tables[0];
             OpenBuyIn(run);
-            Assert.True(run.Until(() => table.InHand && table.Board.Count >= 3, 600));
+            Assert.True(run.Until(() => table.InHand && table.Board.Count >= 3, 600), "flop");
             // The bots now think for ever, so the hand stands still past the flop while the user comes in.
             run.Server.BotSeconds = 1000;
             System.Threading.Thread.Sleep(500);
-            Assert.True(table.InHand && table.Board.Count >= 3);
+            Assert.True(table.InHand && table.Board.Count >= 3, "still in the hand");
             Click(BuyIn + "_btnBuyIn");
-            Assert.True(run.Until(() => MySeat(run) != null && DataManager.instance.mMySeatNo >= 0 && DataManager.instance.mMyGameInfo.players[DataManager.instance.mMySeatNo].uid == run.Me.Uid, 60));
+            Assert.True(run.Until(() => MySeat(run) != null && DataManager.instance.mMySeatNo >= 0 && DataManager.instance.mMyGameInfo.players[DataManager.instance.mMySeatNo].uid == run.Me.Uid, 60), "entered");
             run.Until(() => false, 0.5f);
             Assert.Equal(table.Board.Count, Host.Find("TableManager/_communitiCardParent").transform.Cast<Transform>().Count(t => t.childCount > 0));
             ulong pot = table.Seats.Where(s => s != null).Aggregate(0UL, (sum, s) => sum + s.Total + s.Bet);

@@ -3,7 +3,6 @@ using System.Linq;
 using CYDARIA.Packet;
 using GameServer;
 using HoldemHand;
-using UnityEngine.Purchasing;
 using UnityEngine;
 using UnityHost;
 using Xunit;
@@ -15,8 +14,8 @@ public class TournamentTableTests
 {
     const string Pop = "Ui/_rootPop/", Paris = Pop + "TABLE_IN_TOURNAMENT(Root)/", Result = Pop + "TOURNAMENT_RESULT(Root)/";
 
-    /// <summary>Signed in and entered into the first tournament's round from the lobby, with the server's clocks fast.</summary>
-    static ProgramRun Enter(int round = 1, float seatSeconds = 0.3f, float blindSeconds = 600)
+    /// <summary>Signed in and entered into the first tournament's first round from the lobby, with the server's clocks fast.</summary>
+    static ProgramRun Enter(float seatSeconds, float blindSeconds = 600)
     {
         var run = new ProgramRun();
         run.Server.BlindSeconds = blindSeconds;
@@ -26,7 +25,7 @@ public class TournamentTableTests
         run.Server.SeatSeconds = seatSeconds;
         run.SignIn();
         run.OpenTournament(1);
-        Click(Pop + "TOURNAMENT_DETAIL(Root)/viewRoot/_roundParent/round" + round + "/_btnEnterTournament");
+        Click(Pop + "TOURNAMENT_DETAIL(Root)/viewRoot/_roundParent/round1/_btnEnterTournament");
         Assert.True(run.Until(() => TableOf(run) != null && DataManager.instance.mMyTableType == TABLE_TYPE.TABLE_TYPE_TOURNAMENT), "at the tournament table");
         return run;
     }
@@ -57,10 +56,10 @@ public class TournamentTableTests
         return seats;
     }
 
-    /// <summary>Calls (or checks) on each of my turns until done.</summary>
+    /// <summary>Checks or calls on each of my turns until done (the guide line stays off when the others are all in).</summary>
     static bool Play(ProgramRun run, Func<bool> done, float seconds = 900) => run.Until(() =>
     {
-        if (TableOf(run) is TmTable t && t.Turn == t.SeatOf(run.Me) && Active("ActionBar/Guide"))
+        if (TableOf(run) is TmTable t && t.Turn == t.SeatOf(run.Me) && Shows("ActionBar/Buttons/btnCall [click]"))
             Host.Click("ActionBar/Buttons/btnCall");
         return done();
     }, seconds);
@@ -159,7 +158,7 @@ public class TournamentTableTests
             Click(Pop + "TABLE_EXIT(Root)/_btnConfirm");
             Assert.True(run.Until(() => InLobby, 300), "lobby");
             Assert.Equal(chips, run.Me.Chip);
-            Assert.Empty(run.Server.TmTables);
+            Assert.Null(TableOf(run));
             Assert.Empty(Host.Exceptions);
         }
     }
@@ -217,6 +216,42 @@ public class TournamentTableTests
             Ui.ShowUi<UiWindow>(TypeUiPop.TOURNAMENT_RESULT, "4");
             Assert.True(Active(Result + "_prizeLooseOther"));
             Assert.False(Active(Result + "_prizeSecondRound2"));
+        }
+    }
+
+    [Fact]
+    public void ARunnersUpFinalRoundGoesThroughBillingWhichAnswersUnpaid_CloseReturnsToTheLobby()
+    {
+        using (var run = Enter(seatSeconds: 1000))
+        {
+            Deal(run, 100, "7c 2d", "Ks Qd 9h 5s 4h", (5000, "As Ah"));
+            Assert.True(Play(run, () => Active(Result)), "the result window");
+            ulong chips = run.Me.Chip;
+            Click(Result + "_btnNext");
+            run.Until(() => false, 2);
+            Assert.True(Active(Result));
+            Assert.Equal(chips, run.Me.Chip);
+            Click(Result + "_btnClose");
+            Assert.True(run.Until(() => InLobby, 300), "lobby");
+            Assert.Null(TableOf(run));
+            Assert.Empty(Host.Exceptions);
+        }
+    }
+
+    [Fact]
+    public void AFinalRoundsResultStartsANewTournamentForTheFirstRoundsBuyIn()
+    {
+        using (var run = new ProgramRun())
+        {
+            run.SignIn();
+            ulong chips = run.Me.Chip;
+            var tm = DataManager.instance.mTournamentsList[0];
+            DataManager.instance.mTMResult = new TOURNAMENT_RESULT_NOTI { tm_round = 2, tm_info = tm, tm_stats = new TOURNAMENT_STATS { tm_code = tm.tm_code, num_win_for_ring = 4 } };
+            Ui.ShowUi<UiWindow>(TypeUiPop.TOURNAMENT_RESULT, "1");
+            Assert.True(Shows(Result + "_groupToopTip/_textNextToolTip: Start New Tournament"));
+            Click(Result + "_btnNext");
+            Assert.True(run.Until(() => TableOf(run) is TmTable t && t.Round == 1 && Host.ActiveScene == "Game", 300), "a new tournament");
+            Assert.Equal(chips - 1000, run.Me.Chip);
         }
     }
 }
