@@ -28,18 +28,19 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Three rounds, each ten times the stakes of the one before; the prize pool is a full table's buy-ins. World
-        /// tournaments take gems besides; a final round the store sells (PRO_TM_&lt;code&gt;) is paid through billing.
+        /// Two rounds (the wire's third entry stays blank), the final ten times the stakes of the first; the prize pool is a
+        /// full table's buy-ins. World tournaments take gems besides; a final round the store sells (PRO_TM_&lt;code&gt;) is
+        /// paid through billing.
         /// </summary>
         static TOURNAMENT_INFO TournamentInfo(int code, int category, string title, int minLevel)
         {
-            const int players = 9;
-            TOURNAMENT_ROUND_INFO[] rounds = new TOURNAMENT_ROUND_INFO[3];
-            for (int r = 0; r < rounds.Length; r++)
+            const int players = 9, played = 2;
+            TOURNAMENT_ROUND_INFO[] rounds = { null, null, new TOURNAMENT_ROUND_INFO() };
+            for (int r = 0; r < played; r++)
             {
                 int buyIn = 1000 * (code - 100) * (int)Math.Pow(10, r);
                 ulong pool = (ulong)(buyIn * players);
-                bool paid = r == rounds.Length - 1 && Enum.IsDefined(typeof(TypeProduct), "PRO_TM_" + code);
+                bool paid = r == played - 1 && Enum.IsDefined(typeof(TypeProduct), "PRO_TM_" + code);
                 rounds[r] = new TOURNAMENT_ROUND_INFO
                 {
                     tm_code = code, round = r + 1, buy_in_chip = paid ? 0 : buyIn, buy_in_gem = category == 2 && !paid ? 5 * (r + 1) : 0, buy_in_payment = paid ? 1.99f : 0f,
@@ -49,7 +50,7 @@ namespace GameServer
             }
             return new TOURNAMENT_INFO
             {
-                tm_code = code, category_code = category, title = title, sub_title = rounds.Length + " rounds", round = rounds.Length,
+                tm_code = code, category_code = category, title = title, sub_title = played + " rounds", round = played,
                 bg_image = string.Empty, chip_image = string.Empty, prize_image = string.Empty, tm_chip_image = string.Empty,
                 min_level = minLevel, max_players = players, time_for_raised = 180, rounds = rounds
             };

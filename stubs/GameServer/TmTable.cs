@@ -20,7 +20,7 @@ namespace GameServer
             On<ENTER_TOURNAMENT_REQ>(ENTER_TOURNAMENT_REQ.Key, Link.Lobby, (s, user, req) =>
             {
                 TOURNAMENT_INFO tm = _tournaments.Find(t => t.tm_code == req.tm_code);
-                bool ok = tm != null && req.tm_round >= 1 && req.tm_round <= tm.rounds.Length && Pay(user, tm, req.tm_round);
+                bool ok = tm != null && req.tm_round >= 1 && req.tm_round <= tm.round && Pay(user, tm, req.tm_round);
                 s.Send(new ENTER_TOURNAMENT_RES { err = ok ? 0 : 2, tm_info = tm ?? new TOURNAMENT_INFO(), table_info = ok ? EnterTournament(user, tm, req.tm_round) : new TABLE_INFO() });
             });
         }

@@ -89,7 +89,7 @@ public class BonusTests
             Assert.Equal(prize, DataManager.instance.mMegaBonusWheelInfo[index - 1].chip);
             Assert.True(Shows(TimeBonus + "_timeBonusPop/_btnConfirm/_textPrize: " + MoneyFormatter.ToString((double)prize)));
             float angle = Host.Find(TimeBonus + "_viewMegaonus/_wheelTrans").transform.localRotation.eulerAngles.z;
-            Assert.InRange((angle + 360) % 360, 30 * index - 15, 30 * index + 15);
+            Assert.InRange(((angle - 30 * index) % 360 + 540) % 360 - 180, -15, 15);
             Click(TimeBonus + "_timeBonusPop/_btnConfirm");
             AssertCountsUpTo(run, run.Me.Chip);
             Assert.Equal(0, run.Me.TimeBonusIndex);

@@ -241,16 +241,16 @@ public class StoreTests
         using (var run = AtLevel(20))
         {
             OpenDetail(run, 3);
-            Assert.True(Shows(Detail + "_roundParent/round3/_textBuyinChip: $1.99 USD"));
+            Assert.True(Shows(Detail + "_roundParent/round2/_textBuyinChip: $1.99 USD"));
             var answered = Answered();
-            Enter(3);
+            Enter(2);
             run.Until(() => false, 1);
             Assert.False(answered());
             Assert.Equal(TypeScene.Lobby, GameData.CurrentScene);
             Assert.Equal(run.Me.Chip, DataManager.instance.mMyInfo.Chip);
 
             UnityPurchasing.SetPaidForTest("pro_tm_103");
-            Enter(3);
+            Enter(2);
             Assert.True(run.Until(() => answered() && Host.ActiveScene == "Game"), "entered");
             Assert.Equal(TypeScene.Tournament, GameData.CurrentScene);
         }

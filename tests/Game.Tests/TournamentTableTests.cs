@@ -14,8 +14,8 @@ public class TournamentTableTests
 {
     const string Pop = "Ui/_rootPop/", Paris = Pop + "TABLE_IN_TOURNAMENT(Root)/", Result = Pop + "TOURNAMENT_RESULT(Root)/";
 
-    /// <summary>Signed in and entered into the first tournament's first round from the lobby, with the server's clocks fast.</summary>
-    static ProgramRun Enter(float seatSeconds, float blindSeconds = 600)
+    /// <summary>Signed in (at level 20 for a later card) and entered into the card's tournament's first round from the lobby, with the server's clocks fast.</summary>
+    static ProgramRun Enter(float seatSeconds, float blindSeconds = 600, int card = 1)
     {
         var run = new ProgramRun();
         run.Server.BlindSeconds = blindSeconds;
@@ -24,7 +24,13 @@ public class TournamentTableTests
         run.Server.ShowdownSeconds = 0.5f;
         run.Server.SeatSeconds = seatSeconds;
         run.SignIn();
-        run.OpenTournament(1);
+        if (card > 1)
+        {
+            run.Me.Level = 20;
+            run.Start();
+            Assert.True(run.Until(() => InLobby), "lobby");
+        }
+        run.OpenTournament(card);
         Click(Pop + "TOURNAMENT_DETAIL(Root)/viewRoot/_roundParent/round1/_btnEnterTournament");
         Assert.True(run.Until(() => TableOf(run) != null && DataManager.instance.mMyTableType == TABLE_TYPE.TABLE_TYPE_TOURNAMENT), "at the tournament table");
         return run;
@@ -222,13 +228,18 @@ public class TournamentTableTests
     [Fact]
     public void ARunnersUpFinalRoundGoesThroughBillingWhichAnswersUnpaid_CloseReturnsToTheLobby()
     {
-        using (var run = Enter(seatSeconds: 1000))
+        using (var run = Enter(seatSeconds: 1000, card: 3))
         {
-            Deal(run, 100, "7c 2d", "Ks Qd 9h 5s 4h", (5000, "As Ah"));
+            Deal(run, 300, "7c 2d", "Ks Qd 9h 5s 4h", (15000, "As Ah"));
             Assert.True(Play(run, () => Active(Result)), "the result window");
+            Assert.True(Shows(Result + "_btnNext/_textBuyinChip: BUY-IN: $1.99USD"));
             ulong chips = run.Me.Chip;
+            var log = new System.IO.StringWriter();
+            Host.Log = log;
             Click(Result + "_btnNext");
             run.Until(() => false, 2);
+            Host.Log = Console.Out;
+            Assert.Contains("IAB purchase failed : pro_tm_103 // PaymentDeclined", log.ToString());
             Assert.True(Active(Result));
             Assert.Equal(chips, run.Me.Chip);
             Click(Result + "_btnClose");
