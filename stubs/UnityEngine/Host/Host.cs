@@ -192,7 +192,7 @@ namespace UnityHost
         }
 
         /// <summary>The screen as text: one line per visible object that shows something, in hierarchy order:
-        /// "path: text" (Text with text), "path [input]: text", "path [toggle]: on|off", "path [slider]: value", "path [click]" (or "[blocked]" under a CanvasGroup that blocks no raycasts);
+        /// "path: text" (Text with text), "path [input]: text", "path [toggle]: on|off", "path [slider]: value", "path [image]: sprite name", "path [click]" (or "[blocked]" under a CanvasGroup that blocks no raycasts);
         /// a later sibling sharing its name shows as "name#2", "name#3"...</summary>
         public static List<string> Screen()
         {
@@ -219,6 +219,8 @@ namespace UnityHost
                 };
                 if (line != null) { lines.Add(line.Replace("\r", "").Replace("\n", "\\n")); shown = true; }
             }
+            if (go.GetComponent<Image>() is Image im && im.enabled && im.sprite != null && !string.IsNullOrEmpty(im.sprite.name))
+                lines.Add(path + " [image]: " + im.sprite.name);
             if (!shown && go._components.Any(c => (c is IPointerClickHandler || c is IPointerDownHandler) && (!(c is Behaviour b) || b.enabled)))
                 lines.Add(path + (Hittable(go) ? " [click]" : " [blocked]"));
             var children = go.transform._children.Select(t => t.gameObject).ToArray();
