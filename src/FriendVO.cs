@@ -1,20 +1,14 @@
-using System;
 using CYDARIA.Packet;
-using UnityEngine;
 
 /// <summary>
 /// One row of the friend lists: a friend or a request, or a section title when TitleCode is not
-/// NONE. Setting UserProfile tells the row that asked for it, by its index.
+/// NONE.
 /// </summary>
-public class FriendVO
+public class FriendVO : ProfileVO
 {
     public FRIEND_INFO UserInfo { get; set; }
     public TypeTitleCode TitleCode { get; private set; }
 
-    public event Action<Texture, int> _eOnCompleteDownloadProfile;
-
-    Texture _userProfile;
-    int _listenerIndex;
     bool _isChipSent;
 
     public FriendVO(TypeTitleCode titleCode)
@@ -27,25 +21,6 @@ public class FriendVO
     {
         TitleCode = TypeTitleCode.NONE;
         UserInfo = info;
-    }
-
-    public Texture UserProfile
-    {
-        get { return _userProfile; }
-        set
-        {
-            _userProfile = value;
-            if (_eOnCompleteDownloadProfile != null)
-                _eOnCompleteDownloadProfile(value, _listenerIndex);
-        }
-    }
-
-    /// <summary>
-    /// The row index passed back when the picture arrives.
-    /// </summary>
-    public void SetProfileDownloadListener(int rowIndex)
-    {
-        _listenerIndex = rowIndex;
     }
 
     public void SetChipSent()
