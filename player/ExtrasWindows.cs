@@ -103,7 +103,7 @@ namespace Player
             Go("btnClose", w.transform, true, typeof(Image), typeof(WindowCloser));
         }
 
-        /// <summary>A seat's emoticon (shown for a while), its camera mark and the labels of its camera on/off icons.</summary>
+        /// <summary>A seat's emoticon (shown for a while), its camera mark (the seat watches me) and the labels of its camera on/off icons.</summary>
         public static void Seat(ViewPlayer view, Transform main)
         {
             foreach (var (icon, label) in new[] { ("spriteCamOn", "CAM ON"), ("spriteCamOff", "CAM OFF") })
@@ -112,7 +112,9 @@ namespace Player
             var image = Add<Image>("_imgEmoticon", shower.transform, false);
             Add<Text>("Text", image.transform).text = "EMOTICON";
             Set(shower, "_imgEmoticon", image);
-            Set(view, "_spriteCam", Add<Image>("_spriteCam", main, false));
+            var watching = Add<Image>("_spriteCam", main, false);
+            Add<Text>("Text", watching.transform).text = "WATCHING YOU";
+            Set(view, "_spriteCam", watching);
             Set(view, "_emoticonShower", shower);
         }
 

@@ -10,7 +10,7 @@ namespace Player
         // Action markers by BET_STATE (0 none .. 8 big blind), then 9 draw and 10 win (ViewPlayer.SetBetUiOn).
         static readonly string[] Actions = { "", "FOLD", "CHECK", "BET", "CALL", "RAISE", "ALL-IN", "SMALL BLIND", "BIG BLIND", "DRAW", "WIN" };
 
-        public static void Build()
+        public static void Build(Settings settings)
         {
             var ui = Add<Ui>("Ui");
             BonusWindows.MissionToast(ui);
@@ -20,7 +20,7 @@ namespace Player
             Go("Camera", null, true, typeof(Camera));
             Go("Background", null, true, typeof(RawImage), typeof(BgChanger));
             var rtc = Add<WebRTC>("WebRTC");
-            rtc.signaling = "ws://127.0.0.1/callapp";
+            rtc.signaling = "ws://" + settings.Signaling + "/callapp";
             rtc.ice = "turn:127.0.0.1:3478";
 
             var bar = Add<UiLobby>("TopBar");

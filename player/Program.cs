@@ -8,7 +8,7 @@ namespace Player
 {
     public static class Program
     {
-        /// <summary>--server host:port (account server, default 127.0.0.1:7000), --data DIR (PlayerPrefs folder, default ./player-data),
+        /// <summary>--server host:port (account server, default 127.0.0.1:7000), --signaling host:port (video chat, default 127.0.0.1:7001), --data DIR (PlayerPrefs folder, default ./player-data),
         /// --offline (starts at the offline table's seat-count choice, no server).
         /// Typed lines: click PATH, type PATH TEXT, screen, quit.</summary>
         public static void Main(string[] args)
@@ -19,6 +19,7 @@ namespace Player
             {
                 if (args[i] == "--server") settings.Server = args[++i];
                 else if (args[i] == "--data") settings.Data = args[++i];
+                else if (args[i] == "--signaling") settings.Signaling = args[++i];
             }
             var lines = new ConcurrentQueue<string>();
             new Thread(() => { string l; while ((l = Console.ReadLine()) != null) lines.Enqueue(l); lines.Enqueue("quit"); }) { IsBackground = true }.Start();

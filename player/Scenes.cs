@@ -7,6 +7,7 @@ namespace Player
     public class Settings
     {
         public string Server = "127.0.0.1:7000";
+        public string Signaling = "127.0.0.1:7001";
         public string Data = "player-data";
     }
 
@@ -17,7 +18,7 @@ namespace Player
             Host.PersistentDataPath = System.IO.Path.GetFullPath(settings.Data);
             Host.RegisterScene(TypeScene.Intro.ToString(), () => IntroScene.Build(settings));
             Host.RegisterScene(TypeScene.Lobby.ToString(), LobbyScene.Build);
-            Host.RegisterScene(TypeScene.Game.ToString(), GameScene.Build);
+            Host.RegisterScene(TypeScene.Game.ToString(), () => GameScene.Build(settings));
             Windows.Register();
         }
     }

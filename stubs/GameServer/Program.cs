@@ -9,19 +9,22 @@ namespace GameServer
     {
         static PosixSignalRegistration[] _signals;
 
-        /// <summary>--listen host:port (default 127.0.0.1:7000); runs until killed or a line "quit".</summary>
+        /// <summary>--listen host:port (default 127.0.0.1:7000), --signaling host:port (the WebRTC stand-in's, default 127.0.0.1:7001); runs until killed or a line "quit".</summary>
         public static void Main(string[] args)
         {
-            string listen = "127.0.0.1:7000";
+            string listen = "127.0.0.1:7000", signaling = "127.0.0.1:7001";
             for (int i = 0; i + 1 < args.Length; i++)
             {
                 if (args[i] == "--listen")
                     listen = args[i + 1];
+                else if (args[i] == "--signaling")
+                    signaling = args[i + 1];
             }
-            int colon = listen.LastIndexOf(':');
+            int colon = listen.LastIndexOf(':'), cut = signaling.LastIndexOf(':');
             Server server = new Server();
             int port = server.Start(listen.Substring(0, colon), int.Parse(listen.Substring(colon + 1)));
             Console.WriteLine("game server on " + server.Host + ":" + port);
+            Console.WriteLine("video chat signaling on " + signaling.Substring(0, cut) + ":" + server.StartSignaling(signaling.Substring(0, cut), int.Parse(signaling.Substring(cut + 1))));
             // Links are reset on the way out: the client takes a polite close for more data.
             _signals = new[] { PosixSignalRegistration.Create(PosixSignal.SIGTERM, c => server.Stop()), PosixSignalRegistration.Create(PosixSignal.SIGINT, c => server.Stop()) };
             string line;

@@ -61,6 +61,7 @@ namespace GameServer
             if (_listener != null)
                 _listener.Stop();
             StopTables();
+            _signaling?.Stop();
             lock (_gate)
             {
                 foreach (Session s in _sessions.ToArray())

@@ -142,7 +142,11 @@ namespace GameServer
 
         public void SetCamera(User user, int[] camera)
         {
-            int seat = SeatOf(user);
+            SetCamera(SeatOf(user), camera);
+        }
+
+        public void SetCamera(int seat, int[] camera)
+        {
             Seats[seat].Camera = camera;
             Broadcast(new UPDATE_PLAYER_NOTI { err = 0, player_info = Player(seat) });
         }

@@ -1,5 +1,6 @@
 // stand-in for the game's server
 using System.Collections.Generic;
+using Byn.Media;
 using CYDARIA.Packet;
 
 namespace GameServer
@@ -10,6 +11,12 @@ namespace GameServer
         /// <summary>Gem prices by item code: the first emoticon pack is free, the others and the strength meter cost 5; each lasts 5 days.</summary>
         static readonly Dictionary<int, ulong> ItemPrices = new Dictionary<int, ulong> { { 2001, 0 }, { 2002, 5 }, { 2003, 5 }, { 1001, 5 } };
         public const ulong ItemSeconds = 5 * 86400;
+        /// <summary>Real seconds before a bot watches a user's camera and before it lets go; null: bots don't watch.</summary>
+        public double? WatchSeconds = 30;
+        /// <summary>The bots' sides of the video chats running.</summary>
+        public readonly List<VideoPeer> VideoPeers = new List<VideoPeer>();
+        double _watchAt;
+        SignalingServer _signaling;
 
         void InitTableExtras()
         {
@@ -59,10 +66,55 @@ namespace GameServer
             lock (_gate)
             {
                 Table t = TableOf(from);
-                if (t == null || System.Array.FindIndex(t.Seats, x => x != null && x.Uid == toUid) < 0)
+                Seat target = t == null ? null : System.Array.Find(t.Seats, x => x != null && x.Uid == toUid);
+                if (target == null)
                     return false;
                 Send(toUid, new VIDEO_CHAT_START_NOTI { err = 0, from_seat_no = t.SeatOf(from), from_uid = from.Uid, from_name = from.Name, video_chat_id = videoChatId }, Link.Game);
+                if (target.User == null || target.User.Bot)
+                    VideoPeers.Add(new VideoPeer(t, target, toUid.ToString(), true));
                 return true;
+            }
+        }
+
+        /// <summary>Starts the signaling server of the WebRTC stand-in, where the clients' calls meet the bots'; returns its port.</summary>
+        public int StartSignaling(string host, int port)
+        {
+            _signaling = new SignalingServer();
+            return _signaling.Start(host, port);
+        }
+
+        /// <summary>Runs the bots' calls; every WatchSeconds a bot with its camera on at a cash table watches a user's camera that nobody watches, and lets go WatchSeconds later.</summary>
+        void TickVideo()
+        {
+            foreach (VideoPeer p in VideoPeers.ToArray())
+            {
+                int seat = System.Array.IndexOf(p.Table.Seats, p.Seat);
+                if (seat >= 0 && p.LetGoAt <= Clock)
+                {
+                    p.Table.SetCamera(seat, new[] { 0, 0, 1, p.Seat.Camera[1] });
+                    p.LetGoAt = null;
+                    if (!p.Connected)
+                        p.Stop();
+                }
+                if (seat < 0)
+                    p.Stop();
+                p.Update();
+                if (p.Ended)
+                    VideoPeers.Remove(p);
+            }
+            if (WatchSeconds == null || Clock < _watchAt)
+                return;
+            _watchAt = Clock + WatchSeconds.Value;
+            foreach (Table t in Tables)
+            {
+                int bot = System.Array.FindIndex(t.Seats, s => s != null && (s.User == null || s.User.Bot) && s.Camera[0] == 0 && s.Camera[1] == 0);
+                int user = System.Array.FindIndex(t.Seats, s => s != null && s.User != null && !s.User.Bot && s.Camera[0] == 0 && s.Camera[1] == 0);
+                if (bot < 0 || user < 0 || VideoPeers.Exists(p => p.Table == t) || System.Array.Exists(t.Seats, s => s != null && s.Camera[1] == user + 1))
+                    continue;
+                Seat watcher = t.Seats[bot];
+                t.SetCamera(bot, new[] { 0, user + 1, 1, 0 });
+                Send(t.Seats[user].Uid, new VIDEO_CHAT_START_NOTI { err = 0, from_seat_no = bot, from_uid = watcher.Uid, from_name = watcher.Name, video_chat_id = bot }, Link.Game);
+                VideoPeers.Add(new VideoPeer(t, watcher, t.Seats[user].Uid.ToString(), false) { LetGoAt = Clock + WatchSeconds.Value });
             }
         }
 

@@ -64,7 +64,7 @@ namespace GameServer
                 s.Send(new UPDATE_USER_INFO_NOTI { err = 0, user_info = user.Info() });
                 s.Send(new EXIT_TABLE_RES { err = 0 });
             }, false);
-            _clock = new System.Threading.Timer(_ => { lock (_gate) { foreach (Table t in Tables) t.Tick(); TickTournaments(); } }, null, 20, 20);
+            _clock = new System.Threading.Timer(_ => { lock (_gate) { foreach (Table t in Tables) t.Tick(); TickTournaments(); TickVideo(); } }, null, 20, 20);
         }
 
         void StopTables()

@@ -28,12 +28,14 @@ sealed class ProgramRun : IDisposable
         .Where(f => !f.IsLiteral && !f.IsInitOnly && (f.FieldType.IsPrimitive || f.FieldType.IsEnum || f.FieldType == typeof(string) || typeof(Delegate).IsAssignableFrom(f.FieldType)))
         .Select(f => (f, f.GetValue(null))).ToList();
 
-    public readonly Server Server = new Server();
+    public readonly Server Server = new Server { WatchSeconds = null };
     public readonly string Data = Path.Combine(Path.GetTempPath(), "player-test-" + Guid.NewGuid().ToString("N"));
+    readonly int _signaling;
 
     public ProgramRun(bool start = true)
     {
         Server.Start("127.0.0.1", 0);
+        _signaling = Server.StartSignaling("127.0.0.1", 0);
         if (start) Start();
     }
 
@@ -41,7 +43,7 @@ sealed class ProgramRun : IDisposable
     {
         Host.TearDown();
         foreach (var (field, value) in _statics) field.SetValue(null, value);
-        Scenes.Register(new Settings { Server = "127.0.0.1:" + Server.Port, Data = Data });
+        Scenes.Register(new Settings { Server = "127.0.0.1:" + Server.Port, Signaling = "127.0.0.1:" + _signaling, Data = Data });
         Host.UseFixedStep(1f / 30);
         Host.LoadScene("Intro");
     }

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Byn.Media;
 using DarkTonic.MasterAudio;
 using GameServer;
 using HoldemHand;
@@ -40,28 +39,6 @@ public class TableExtrasTests
         Assert.True(run.Server.SitAt(bot, TableOf(run)));
         Assert.True(run.Until(() => SlotOf(name) > 0), name + " seated");
         return (bot, TableOf(run).SeatOf(bot), SlotOf(name));
-    }
-
-    /// <summary>The other player's client in the video chat: a call through the WebRTC stand-in to the address, retried until it is accepted.</summary>
-    internal sealed class Peer
-    {
-        public readonly ICall Call = UnityCallFactory.Instance.Create(new NetworkConfig());
-        public readonly List<CallEventType> Events = new List<CallEventType>();
-
-        public Peer(bool video)
-        {
-            Call.CallEvent += (s, e) => Events.Add(e.Type);
-            Call.Configure(new MediaConfig { Audio = false, Video = video, IdealWidth = 160, IdealHeight = 120, IdealFrameRate = 10 });
-        }
-
-        public bool Connect(ProgramRun run, string address) => run.Until(() =>
-        {
-            if (!Events.Contains(CallEventType.CallAccepted)) Call.Call(address);
-            Call.Update();
-            return Events.Contains(CallEventType.CallAccepted);
-        });
-
-        public bool Has(ProgramRun run, CallEventType type) => run.Until(() => { Call.Update(); return Events.Contains(type); });
     }
 
     [Fact]
@@ -152,12 +129,10 @@ public class TableExtrasTests
             Click(Cam + "_btnResult");
             Assert.True(run.Until(() => me.Camera[1] == seat + 1), "my target at the server");
             Assert.True(Shows(Cam + "_textMsg: CONNECTING..."));
-
-            var peer = new Peer(true);
-            Assert.True(peer.Connect(run, bot.Uid.ToString()));
-            Assert.True(run.Until(() => Active(Cam + "_connectedObj")), "connected");
+            Assert.True(run.Until(() => Active(Cam + "_connectedObj")), "connected to the bot's call");
+            var peer = run.Server.VideoPeers.Single();
             Click(Cam + "_btnExit");
-            Assert.True(peer.Has(run, CallEventType.CallEnded));
+            Assert.True(run.Until(() => peer.Ended), "hung up");
             Assert.True(run.Until(() => me.Camera[1] == 0), "target released");
         }
     }
@@ -185,16 +160,12 @@ public class TableExtrasTests
         {
             var me = Sit(run);
             var (bot, seat, slot) = SeatBot(run);
-            int mine = TableOf(run).SeatOf(run.Me);
-            TableOf(run).SetCamera(bot, new[] { 0, mine + 1, 1, 0 });
-            Assert.True(run.Server.StartVideoChat(bot, run.Me.Uid, 7));
-            Assert.True(run.Until(() => me.Camera[2] == 1), "my device sent");
-
-            var peer = new Peer(false);
-            Assert.True(peer.Connect(run, run.Me.Uid.ToString()));
-            Assert.True(peer.Has(run, CallEventType.FrameUpdate), "my video reaches the watcher");
-            TableOf(run).SetCamera(bot, new[] { 0, 0, 1, mine + 1 });
-            Assert.True(peer.Has(run, CallEventType.CallEnded), "hung up");
+            run.Server.WatchSeconds = 0.5;
+            Assert.True(run.Until(() => bot.Uid == run.Server.VideoPeers.FirstOrDefault()?.Seat.Uid && run.Server.VideoPeers[0].Connected, 300), "the bot watches me through the call");
+            var peer = run.Server.VideoPeers[0];
+            Assert.Equal(TableOf(run).SeatOf(run.Me) + 1, peer.Seat.Camera[1]);
+            Assert.Equal(1, me.Camera[2]);
+            Assert.True(run.Until(() => peer.Ended && peer.Seat.Camera[1] == 0, 300), "the bot lets go and I hang up");
         }
     }
 

@@ -110,9 +110,7 @@ public class TournamentTableTests
             Assert.True(Play(run, () => Shows(cam + "_textMsg: CONNECTING...")), "the face-off call");
             Assert.True(GameData.IsFaceOff);
             Assert.Equal(TableOf(run).Seats[bot].Uid, DataManager.instance.mVideoChatTarget.uid);
-            var peer = new TableExtrasTests.Peer(true);
-            Assert.True(peer.Connect(run, TableOf(run).Seats[bot].Uid.ToString()));
-            Assert.True(run.Until(() => Active(cam + "_connectedObj")), "connected");
+            Assert.True(run.Until(() => Active(cam + "_connectedObj")), "connected to the bot's call");
             Assert.True(Play(run, () => Active(cam + "_faceOffObj") && Host.Find(cam).transform.localPosition.y < 10000), "on screen at the next hand");
             Assert.Empty(Host.Exceptions);
         }

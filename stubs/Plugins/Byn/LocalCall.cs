@@ -1,4 +1,4 @@
-// Part of the Byn WebRTC stand-in: a call that connects to other calls in this process by address; events arrive through Update, video frames are blank.
+// Part of the Byn WebRTC stand-in: a call that connects to other calls in this process by address (calls of other processes come in through SignalingServer); events arrive through Update, video frames are blank.
 using System.Collections.Generic;
 using System.Diagnostics;
 using Byn.Net;
@@ -7,6 +7,8 @@ namespace Byn.Media
 {
     internal sealed class LocalCall : ICall
     {
+        /// <summary>Held by every call's members: the calls of this process are met from the signaling server's threads too.</summary>
+        internal static readonly object Gate = new object();
         static readonly Dictionary<string, List<LocalCall>> listening = new Dictionary<string, List<LocalCall>>();
         static int nextId = 1;
 
@@ -25,33 +27,42 @@ namespace Byn.Media
 
         public void Configure(MediaConfig config)
         {
-            media = config;
-            if (config == null) pending.Enqueue(new ErrorEventArgs(CallEventType.ConfigurationFailed, "no media configuration"));
+            lock (Gate)
+            {
+                media = config;
+                if (config == null) pending.Enqueue(new ErrorEventArgs(CallEventType.ConfigurationFailed, "no media configuration"));
+            }
         }
 
         // In a conference everyone listening on the address is connected; otherwise one listener holds the address.
         public void Listen(string address)
         {
-            if (!listening.TryGetValue(address, out List<LocalCall> calls)) listening[address] = calls = new List<LocalCall>();
-            if (!network.IsConference && calls.Count > 0)
+            lock (Gate)
             {
-                pending.Enqueue(new ErrorEventArgs(CallEventType.ListeningFailed, "address in use: " + address));
-                return;
+                if (!listening.TryGetValue(address, out List<LocalCall> calls)) listening[address] = calls = new List<LocalCall>();
+                if (!network.IsConference && calls.Count > 0)
+                {
+                    pending.Enqueue(new ErrorEventArgs(CallEventType.ListeningFailed, "address in use: " + address));
+                    return;
+                }
+                this.address = address;
+                pending.Enqueue(new CallEventArgs(CallEventType.WaitForIncomingCall));
+                if (network.IsConference) foreach (LocalCall other in calls.ToArray()) Connect(other);
+                calls.Add(this);
             }
-            this.address = address;
-            pending.Enqueue(new CallEventArgs(CallEventType.WaitForIncomingCall));
-            if (network.IsConference) foreach (LocalCall other in calls.ToArray()) Connect(other);
-            calls.Add(this);
         }
 
         public void Call(string address)
         {
-            if (!listening.TryGetValue(address, out List<LocalCall> calls) || calls.Count == 0)
+            lock (Gate)
             {
-                pending.Enqueue(new ErrorEventArgs(CallEventType.ConnectionFailed, "nobody is listening on " + address));
-                return;
+                if (!listening.TryGetValue(address, out List<LocalCall> calls) || calls.Count == 0)
+                {
+                    pending.Enqueue(new ErrorEventArgs(CallEventType.ConnectionFailed, "nobody is listening on " + address));
+                    return;
+                }
+                Connect(calls[0]);
             }
-            Connect(calls[0]);
         }
 
         void Connect(LocalCall other)
@@ -66,24 +77,30 @@ namespace Byn.Media
 
         public void Send(string message)
         {
-            foreach (KeyValuePair<LocalCall, ConnectionId> peer in peers)
-                peer.Key.pending.Enqueue(new MessageEventArgs(peer.Key.peers[this], message));
+            lock (Gate)
+            {
+                foreach (KeyValuePair<LocalCall, ConnectionId> peer in peers)
+                    peer.Key.pending.Enqueue(new MessageEventArgs(peer.Key.peers[this], message));
+            }
         }
 
         public void Update()
         {
-            if (disposed) return;
-            if (media != null && clock.Elapsed.TotalSeconds >= nextFrameAt)
+            lock (Gate)
             {
-                nextFrameAt = clock.Elapsed.TotalSeconds + 1.0 / (media.IdealFrameRate ?? 30);
-                if (media.Video) pending.Enqueue(new FrameUpdateEventArgs(ConnectionId.INVALID, BlankFrame(media)));
-                foreach (KeyValuePair<LocalCall, ConnectionId> peer in peers)
-                    if (peer.Key.media != null && peer.Key.media.Video) pending.Enqueue(new FrameUpdateEventArgs(peer.Value, BlankFrame(peer.Key.media)));
-            }
-            while (pending.Count > 0 && !disposed)
-            {
-                CallEventArgs e = pending.Dequeue();
-                if (CallEvent != null) CallEvent(this, e);
+                if (disposed) return;
+                if (media != null && clock.Elapsed.TotalSeconds >= nextFrameAt)
+                {
+                    nextFrameAt = clock.Elapsed.TotalSeconds + 1.0 / (media.IdealFrameRate ?? 30);
+                    if (media.Video) pending.Enqueue(new FrameUpdateEventArgs(ConnectionId.INVALID, BlankFrame(media)));
+                    foreach (KeyValuePair<LocalCall, ConnectionId> peer in peers)
+                        if (peer.Key.media != null && peer.Key.media.Video) pending.Enqueue(new FrameUpdateEventArgs(peer.Value, BlankFrame(peer.Key.media)));
+                }
+                while (pending.Count > 0 && !disposed)
+                {
+                    CallEventArgs e = pending.Dequeue();
+                    if (CallEvent != null) CallEvent(this, e);
+                }
             }
         }
 
@@ -91,18 +108,21 @@ namespace Byn.Media
 
         public void Dispose()
         {
-            if (disposed) return;
-            disposed = true;
-            if (address != null && listening.TryGetValue(address, out List<LocalCall> calls)) calls.Remove(this);
-            foreach (KeyValuePair<LocalCall, ConnectionId> peer in peers)
+            lock (Gate)
             {
-                ConnectionId seenAs = peer.Key.peers[this];
-                peer.Key.peers.Remove(this);
-                peer.Key.pending.Enqueue(new CallEndedEventArgs(seenAs));
+                if (disposed) return;
+                disposed = true;
+                if (address != null && listening.TryGetValue(address, out List<LocalCall> calls)) calls.Remove(this);
+                foreach (KeyValuePair<LocalCall, ConnectionId> peer in peers)
+                {
+                    ConnectionId seenAs = peer.Key.peers[this];
+                    peer.Key.peers.Remove(this);
+                    peer.Key.pending.Enqueue(new CallEndedEventArgs(seenAs));
+                }
+                peers.Clear();
+                pending.Clear();
+                CallEvent = null;
             }
-            peers.Clear();
-            pending.Clear();
-            CallEvent = null;
         }
     }
 }

@@ -93,7 +93,12 @@ namespace Byn.Media
     {
         public static UnityCallFactory Instance { get; } = new UnityCallFactory();
 
-        public ICall Create(NetworkConfig config = null) { return new LocalCall(config ?? new NetworkConfig()); }
+        /// <summary>With a signaling address the call goes through that signaling server (RemoteCall); without one it meets the calls of this process.</summary>
+        public ICall Create(NetworkConfig config = null)
+        {
+            config = config ?? new NetworkConfig();
+            return config.SignalingUrl == null ? (ICall)new LocalCall(config) : new RemoteCall(config);
+        }
     }
 
     public static class UnityMediaHelper
