@@ -55,7 +55,7 @@ namespace GameServer
             return Port;
         }
 
-        /// <summary>Closes the listener and every link; the users stay.</summary>
+        /// <summary>Closes the listener, every link and the bots' calls; the users stay.</summary>
         public void Stop()
         {
             if (_listener != null)
@@ -64,6 +64,8 @@ namespace GameServer
             _signaling?.Stop();
             lock (_gate)
             {
+                foreach (VideoPeer p in VideoPeers)
+                    p.Stop();
                 foreach (Session s in _sessions.ToArray())
                     s.Close();
             }

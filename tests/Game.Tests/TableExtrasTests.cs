@@ -266,8 +266,11 @@ public class TableExtrasTests
             Sit(run);
             var table = TableOf(run);
             int seat = table.SeatOf(run.Me);
-            table.NextHoles[seat] = HandEvaluator.Parse("Ah Ad");
-            table.NextBoard = HandEvaluator.Parse("As Kd 9h 5s 4h");
+            run.Server.Between(() =>
+            {
+                table.NextHoles[seat] = HandEvaluator.Parse("Ah Ad");
+                table.NextBoard = HandEvaluator.Parse("As Kd 9h 5s 4h");
+            });
             Assert.True(run.Until(() => Shows("StrenghtPre/_view/_textGrade: PAIR"), 120), "pair before the flop");
             Assert.True(run.Until(() => Host.Screen().Any(l => l.StartsWith("StrenghtPre/_view/_textPercent: ") && !l.EndsWith(": 0%"))), "win percent");
             Assert.True(run.Until(() =>

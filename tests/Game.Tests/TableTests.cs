@@ -132,10 +132,13 @@ public class TableTests
             var me = Sit(run);
             var table = TableOf(run);
             int seat = table.SeatOf(run.Me);
-            foreach (int i in Enumerable.Range(0, 9).Where(i => table.Seats[i] != null && i != seat))
-                table.NextHoles[i] = Cards(i == (seat + 1) % 9 ? "Ah Ad" : "2c 7d");
-            table.NextHoles[seat] = Cards("3c 8d");
-            table.NextBoard = Cards("As Kd 9h 5s 4h");
+            run.Server.Between(() =>
+            {
+                foreach (int i in Enumerable.Range(0, 9).Where(i => table.Seats[i] != null && i != seat))
+                    table.NextHoles[i] = Cards(i == (seat + 1) % 9 ? "Ah Ad" : "2c 7d");
+                table.NextHoles[seat] = Cards("3c 8d");
+                table.NextBoard = Cards("As Kd 9h 5s 4h");
+            });
             bool dealt = false;
             CallUntil(run, () =>
             {
@@ -229,9 +232,12 @@ public class TableTests
     {
         var table = TableOf(run);
         int seat = table.SeatOf(run.Me);
-        table.NextHoles[seat] = Cards("7c 2d");
-        table.NextHoles[(seat + 1) % 9] = Cards("Ah Ad");
-        table.NextBoard = Cards("As Kd 9h 5s 4h");
+        run.Server.Between(() =>
+        {
+            table.NextHoles[seat] = Cards("7c 2d");
+            table.NextHoles[(seat + 1) % 9] = Cards("Ah Ad");
+            table.NextBoard = Cards("As Kd 9h 5s 4h");
+        });
         Assert.True(run.Until(() => table.InHand && MySeat(run).Cards.SequenceEqual(Cards("7c 2d")) && table.Turn == seat && MyRing(), 600));
         Click(Bar + "btnRaise");
         if (Active("ActionBar/ViewRaise"))
@@ -467,7 +473,7 @@ public class TableTests
     {
         var me = Sit(run);
         var table = TableOf(run);
-        DealNothing(table, table.SeatOf(run.Me));
+        run.Server.Between(() => DealNothing(table, table.SeatOf(run.Me)));
         Assert.True(run.Until(() => table.InHand && me.Cards.SequenceEqual(Cards("3h 4s")), 600));
         MyTurn(run);
         return me;
@@ -581,8 +587,11 @@ public class TableTests
             var me = Sit(run);
             var table = TableOf(run);
             run.Server.ShowdownSeconds = 5;
-            DealNothing(table, table.SeatOf(run.Me));
-            table.NextBoard = Cards("As Ks Qs Js Ts");
+            run.Server.Between(() =>
+            {
+                DealNothing(table, table.SeatOf(run.Me));
+                table.NextBoard = Cards("As Ks Qs Js Ts");
+            });
             Assert.True(run.Until(() => table.InHand && me.Cards.SequenceEqual(Cards("3h 4s")), 600));
             ulong before = me.Chip + me.Bet;
             CallUntil(run, () => !table.InHand);
