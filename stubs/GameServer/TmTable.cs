@@ -171,11 +171,12 @@ namespace GameServer
                 _level++;
                 _raiseAt = _server.Clock + (_server.BlindSeconds ?? Tm.time_for_raised);
                 Broadcast(new UPDATE_TOURNAMENT_BLIND_NOTI { err = 0, sb_chip = BigBlind / 2, bb_chip = BigBlind });
+                Showdown();
             }
             base.Tick();
         }
 
-        /// <summary>The seats under the big blind are out, placed after the seats still in; the last seat in wins.</summary>
+        /// <summary>After a hand and after a blind rise: the seats under the big blind are out, placed after the seats still in; the last seat in wins.</summary>
         protected override void Showdown()
         {
             int left = Seats.Count(s => s != null && s.Chip >= BigBlind);
