@@ -142,10 +142,10 @@ public class TableTests
             bool dealt = false;
             CallUntil(run, () =>
             {
-                dealt |= table.InHand && table.Board.Count == 0 && TableManagerCards(0) == 2;
-                return dealt && Host.Screen().Any(l => l.StartsWith("ViewChat/MiniLine/_textUserName: " + table.Seats[(seat + 1) % 9].Name + " wins $") && l.EndsWith(" with <color=#44D4FFFF>" + DataDIc.GetRankText(HandEvaluator.Trips, true) + "</color> "));
+                dealt |= table.InHand && me.Cards.SequenceEqual(Cards("3c 8d")) && TableManagerCards(0) == 2;
+                return dealt && !table.InHand && Host.Screen().Any(l => l.StartsWith("ViewChat/MiniLine/_textUserName: " + table.Seats[(seat + 1) % 9].Name + " wins $") && l.EndsWith(" with <color=#44D4FFFF>" + DataDIc.GetRankText(HandEvaluator.Trips, true) + "</color> "));
             });
-            Assert.Equal(5, Host.Find("TableManager/_communitiCardParent").transform.Cast<Transform>().Count(t => t.childCount > 0));
+            Assert.True(run.Until(() => Host.Find("TableManager/_communitiCardParent").transform.Cast<Transform>().Count(t => t.childCount > 0) == 5), "the board");
             var winner = table.Seats[(seat + 1) % 9];
             Assert.True(run.Until(() => Shows(Slot(1) + "Infor/_userObject/_textMoney: " + MoneyFormatter.ToString(winner.Chip))));
             Assert.True(Shows(Slot(1) + "_userActionParent/action#11: WIN"));
