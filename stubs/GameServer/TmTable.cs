@@ -9,7 +9,7 @@ namespace GameServer
     /// <summary>The tournament tables: one a user's entry, ticking beside the cash tables until nobody is left at them.</summary>
     public partial class Server
     {
-        /// <summary>Real seconds: a bot joining the waiting room, and between blind rises (null: the tournament's time_for_raised).</summary>
+        /// <summary>Real seconds: a bot joining the waiting room, and between blind rises (null: the tournament's time_for_raised); the blinds rise only while two seats keep the new big blind.</summary>
         public float SeatSeconds = 2;
         public float? BlindSeconds;
 
@@ -166,17 +166,16 @@ namespace GameServer
                     s.Camera[0] = 0;
                 _raiseAt = _server.Clock + (_server.BlindSeconds ?? Tm.time_for_raised);
             }
-            else if (!InHand && _server.Clock >= _raiseAt && Rank == 0)
+            else if (!InHand && _server.Clock >= _raiseAt && Rank == 0 && Seats.Count(s => s != null && s.Chip >= BigBlind * 2) >= 2)
             {
                 _level++;
                 _raiseAt = _server.Clock + (_server.BlindSeconds ?? Tm.time_for_raised);
                 Broadcast(new UPDATE_TOURNAMENT_BLIND_NOTI { err = 0, sb_chip = BigBlind / 2, bb_chip = BigBlind });
-                Showdown();
             }
             base.Tick();
         }
 
-        /// <summary>After a hand and after a blind rise: the seats under the big blind are out, placed after the seats still in; the last seat in wins.</summary>
+        /// <summary>The seats under the big blind are out, placed after the seats still in; the last seat in wins.</summary>
         protected override void Showdown()
         {
             int left = Seats.Count(s => s != null && s.Chip >= BigBlind);
