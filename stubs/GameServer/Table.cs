@@ -608,7 +608,7 @@ namespace GameServer
 
         #region packets
 
-        static bool IsBot(Seat s)
+        internal static bool IsBot(Seat s)
         {
             return s.User == null || s.User.Bot;
         }

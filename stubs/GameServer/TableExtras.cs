@@ -70,7 +70,7 @@ namespace GameServer
                 if (target == null)
                     return false;
                 Send(toUid, new VIDEO_CHAT_START_NOTI { err = 0, from_seat_no = t.SeatOf(from), from_uid = from.Uid, from_name = from.Name, video_chat_id = videoChatId }, Link.Game);
-                if (target.User == null || target.User.Bot)
+                if (Table.IsBot(target))
                     VideoPeers.Add(new VideoPeer(t, target, toUid.ToString(), true));
                 return true;
             }
@@ -89,15 +89,15 @@ namespace GameServer
             foreach (VideoPeer p in VideoPeers.ToArray())
             {
                 int seat = System.Array.IndexOf(p.Table.Seats, p.Seat);
-                if (seat >= 0 && p.LetGoAt <= Clock)
+                if (seat < 0)
+                    p.Stop();
+                else if (p.LetGoAt <= Clock)
                 {
                     p.Table.SetCamera(seat, new[] { 0, 0, 1, p.Seat.Camera[1] });
                     p.LetGoAt = null;
                     if (!p.Connected)
                         p.Stop();
                 }
-                if (seat < 0)
-                    p.Stop();
                 p.Update();
                 if (p.Ended)
                     VideoPeers.Remove(p);
@@ -107,8 +107,8 @@ namespace GameServer
             _watchAt = Clock + WatchSeconds.Value;
             foreach (Table t in Tables)
             {
-                int bot = System.Array.FindIndex(t.Seats, s => s != null && (s.User == null || s.User.Bot) && s.Camera[0] == 0 && s.Camera[1] == 0);
-                int user = System.Array.FindIndex(t.Seats, s => s != null && s.User != null && !s.User.Bot && s.Camera[0] == 0 && s.Camera[1] == 0);
+                int bot = System.Array.FindIndex(t.Seats, s => s != null && Table.IsBot(s) && s.Camera[0] == 0 && s.Camera[1] == 0);
+                int user = System.Array.FindIndex(t.Seats, s => s != null && !Table.IsBot(s) && s.Camera[0] == 0 && s.Camera[1] == 0);
                 if (bot < 0 || user < 0 || VideoPeers.Exists(p => p.Table == t) || System.Array.Exists(t.Seats, s => s != null && s.Camera[1] == user + 1))
                     continue;
                 Seat watcher = t.Seats[bot];
