@@ -9,7 +9,7 @@ namespace GameServer
     /// <summary>The tournament tables: one a user's entry, ticking beside the cash tables until nobody is left at them.</summary>
     public partial class Server
     {
-        /// <summary>Real seconds: a bot joining the waiting room, and between blind rises (null: the tournament's time_for_raised); the blinds rise only while two seats keep the new big blind.</summary>
+        /// <summary>Real seconds: a bot joining the waiting room, and between blind rises (null: the tournament's time_for_raised); the blinds rise only while every seat still in keeps the new big blind.</summary>
         public float SeatSeconds = 2;
         public float? BlindSeconds;
 
@@ -166,7 +166,7 @@ namespace GameServer
                     s.Camera[0] = 0;
                 _raiseAt = _server.Clock + (_server.BlindSeconds ?? Tm.time_for_raised);
             }
-            else if (!InHand && _server.Clock >= _raiseAt && Rank == 0 && Seats.Count(s => s != null && s.Chip >= BigBlind * 2) >= 2)
+            else if (!InHand && _server.Clock >= _raiseAt && Rank == 0 && Seats.Where(s => s != null && s.Chip >= BigBlind).All(s => s.Chip >= BigBlind * 2))
             {
                 _level++;
                 _raiseAt = _server.Clock + (_server.BlindSeconds ?? Tm.time_for_raised);
