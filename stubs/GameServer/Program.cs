@@ -20,11 +20,11 @@ namespace GameServer
                 else if (args[i] == "--signaling")
                     signaling = args[i + 1];
             }
-            int colon = listen.LastIndexOf(':'), cut = signaling.LastIndexOf(':');
+            (string host, int port) game = HostPort(listen), video = HostPort(signaling);
             Server server = new Server();
-            int port = server.Start(listen.Substring(0, colon), int.Parse(listen.Substring(colon + 1)));
+            int port = server.Start(game.host, game.port);
             Console.WriteLine("game server on " + server.Host + ":" + port);
-            Console.WriteLine("video chat signaling on " + signaling.Substring(0, cut) + ":" + server.StartSignaling(signaling.Substring(0, cut), int.Parse(signaling.Substring(cut + 1))));
+            Console.WriteLine("video chat signaling on " + video.host + ":" + server.StartSignaling(video.host, video.port));
             // Links are reset on the way out: the client takes a polite close for more data.
             _signals = new[] { PosixSignalRegistration.Create(PosixSignal.SIGTERM, c => server.Stop()), PosixSignalRegistration.Create(PosixSignal.SIGINT, c => server.Stop()) };
             string line;
@@ -34,6 +34,12 @@ namespace GameServer
                     Thread.Sleep(Timeout.Infinite);
             }
             server.Stop();
+        }
+
+        static (string host, int port) HostPort(string address)
+        {
+            int colon = address.LastIndexOf(':');
+            return (address.Substring(0, colon), int.Parse(address.Substring(colon + 1)));
         }
     }
 }
