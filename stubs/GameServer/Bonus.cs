@@ -178,8 +178,8 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Progress from the user's state: the level for 10001, today's wins for 10002 (a new day starts it
-        /// afresh). A running mission whose target is reached can be claimed; a claimed one stays claimed.
+        /// Progress from the user's state up to the target: the level for 10001, today's wins for 10002 (a new day
+        /// starts it afresh). A running mission whose target is reached can be claimed; a claimed one stays claimed.
         /// Returns the missions that changed.
         /// </summary>
         static List<USER_MISSION_INFO> UpdateMissions(User user)
@@ -192,7 +192,7 @@ namespace GameServer
                     m = Mission(m.mission_slot, DailyWins, m.mission_info.name, m.mission_info.param_1, m.mission_info.reward_chip, m.mission_info.reward_gem, Today * Day);
                 int wins;
                 user.Wins.TryGetValue(Today, out wins);
-                int value = m.mission_info.mission_code == ReachLevel ? user.Level : wins;
+                int value = Math.Min(m.mission_info.mission_code == ReachLevel ? user.Level : wins, m.mission_info.param_1);
                 int state = m.state == Claimed ? Claimed : value >= m.mission_info.param_1 ? (int)MissionState.REWARD : (int)MissionState.PLAY;
                 if (m != user.Missions[i] || value != m.value || state != m.state)
                 {

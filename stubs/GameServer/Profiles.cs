@@ -72,12 +72,13 @@ namespace GameServer
             st.num_folded_flop = played / 6;
             st.num_folded_turn = played / 10;
             st.num_folded_river = played / 20;
-            st.num_raise = 15 + seed * 5;
-            st.total_winning = 1500UL * (ulong)(seed + 1);
+            bot.Raises = 15 + seed * 5;
+            bot.Won = 1500UL * (ulong)(seed + 1) * (ulong)played;
             st.biggest_winning = 120000UL * (ulong)(seed + 1);
             st.best_hand = (int)HAND_RANKING.HR_FULL_HOUSE + "|1|14|2|14|3|14|1|13|4|13";
             st.num_played_stakes = "[" + string.Join(",", stakes) + "]";
             st.num_tournament_win = seed;
+            ShowStats(bot);
             bot.TournamentStats.Add(new TOURNAMENT_STATS { tm_code = 101, uid = bot.Uid, num_joined = 3 + seed, num_win = seed, num_ring = seed });
             bot.TournamentStats.Add(new TOURNAMENT_STATS { tm_code = 103, uid = bot.Uid, num_joined = 1 + seed, num_win = seed / 2, num_ring = seed / 2 });
         }

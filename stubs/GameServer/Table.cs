@@ -281,6 +281,8 @@ namespace GameServer
                 s.Bet = s.Total = 0;
                 s.BetState = 0;
                 s.Cards.Clear();
+                if (s.InHand && !IsBot(s))
+                    _server.CountHand(s, Code);
             }
             _dealer = NextIn(_dealer);
             int sb = Count(x => x.InHand) == 2 ? _dealer : NextIn(_dealer);
@@ -453,6 +455,8 @@ namespace GameServer
             _lastBet = s.Bet - before;
             s.LastState = s.BetState;
             s.LastChip = _lastBet;
+            if (!IsBot(s))
+                Server.CountAction(s.User, s.Folded, _board.Count, s.Bet > before + owed);
             Broadcast(new BET_NOTI { err = 0, seat_no = seat, bet_state = s.BetState, bet_chip = _lastBet, game_info = Game() });
 
             if (Count(x => x.InHand && !x.Folded) == 1)
@@ -576,6 +580,8 @@ namespace GameServer
                 }
                 if (won[i] > 0 && s.User != null)
                     _server.CountWin(s.User);
+                if (s.InHand && !IsBot(s))
+                    Server.CountShowdown(s.User, p, live.Count > 1 && !s.Folded ? value[i] : -1);
                 foreach (SHOWDOWN_POT_INFO pot in pots)
                     foreach (SHOWDOWN_PLAYER_INFO w in pot.pot_players.Where(w => w.seat_no == i))
                     {

@@ -144,16 +144,20 @@ public class BonusTests
         {
             run.SignIn();
             Assert.True(run.Until(() => Active("UiOpenerMission/_btnMissionNormal")));
-            for (int i = 0; i < 3; i++)
+            for (int i = 0; i < 2; i++)
                 run.Server.CountWin(run.Me);
-            Assert.True(run.Until(() => Active("UiOpenerMission/_btnMissionHightLight")), "opener lit");
+            Assert.True(run.Until(() => DataManager.instance.mMission.GetMissions[1].value == 2), "pushed");
             Assert.False(Active("Ui/ViewToastMission"));
 
             // At a table (the Game scene sets the current scene so) the same push raises the mission toast.
             GameData.CurrentScene = TypeScene.Game;
             run.Server.CountWin(run.Me);
             Assert.True(run.Until(() => Shows("Ui/ViewToastMission/_textTitle: Win 3 hands today")), "toast");
+            Assert.True(run.Until(() => Active("UiOpenerMission/_btnMissionHightLight")), "opener lit");
             Assert.True(run.Until(() => !Active("Ui/ViewToastMission")), "toast hides");
+            // A win past the target changes no progress ("3/3", never "4/3").
+            run.Server.CountWin(run.Me);
+            Assert.False(run.Until(() => DataManager.instance.mMission.GetMissions[1].value > 3, 2));
             Assert.Empty(Host.Exceptions);
         }
     }
