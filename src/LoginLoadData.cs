@@ -4,7 +4,8 @@ using CYDARIA.Packet;
 
 /// <summary>
 /// After lobby entry, asks for what the lobby shows on arrival (my info, tournaments, daily bonus,
-/// store products, gifts) and reports when every reply is in, advancing the loading bar per reply.
+/// store products, gifts, friends, daily ranking) and reports when every reply is in, advancing the
+/// loading bar per reply.
 /// </summary>
 public class LoginLoadData : IReceive
 {
@@ -26,6 +27,8 @@ public class LoginLoadData : IReceive
         _waitingList.Add(TypeProtocol.BONUS_DAILY_INFO_RES);
         _waitingList.Add(TypeProtocol.STORE_PRODUCT_LIST_REQ);
         _waitingList.Add(TypeProtocol.GIFT_LIST_REQ);
+        _waitingList.Add(TypeProtocol.FRIENDS_LIST_REQ);
+        _waitingList.Add(TypeProtocol.DAILY_RANK_RES);
         _progressPerData = TOTAL_PROGRESS / _waitingList.Count;
 
         ServerManager.instance._eReceiveResData -= OnReceive;
@@ -36,6 +39,8 @@ public class LoginLoadData : IReceive
         ServerManager.instance.GET_DAILY_BONUS_INFO_REQ();
         ServerManager.instance.GET_PRODUCT_LIST_REQ(STORE_TYPE.STORE_TYPE_NORMAL);
         ServerManager.instance.GET_GIFT_LIST_REQ();
+        ServerManager.instance.GET_FRIEND_LIST_REQ();
+        ServerManager.instance.GET_DAILY_RANKING_REQ(0);
     }
 
     public void OnReceive(TypeProtocol receiveType)

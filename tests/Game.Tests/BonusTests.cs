@@ -222,7 +222,8 @@ public class BonusTests
     {
         using (var run = Returning(me => me.Wins[Today - 1] = 1000))
         {
-            Click("UiOpenerRank/_btnRankNormal");
+            Assert.False(Active("UiOpenerRank/_btnRankNormal"));
+            Click("UiOpenerRank/_btnRankHighLight");
             Assert.True(run.Until(() => Shows(Rank + "bg_popup/rankFinished/_textRank: 1st Rank")), "prize day");
             Assert.True(Shows(Rank + "bg_popup/rankFinished/_textPrize: $100K"));
             ulong before = run.Me.Chip;

@@ -287,8 +287,6 @@ public class TableExtrasTests
         using (var run = Start())
         {
             run.SignIn("Init/_btns/_btnFacebook");
-            FriendsTests.OpenFriends(run);
-            Click("Ui/_rootPop/FRIEND_PLAY_TOGETHER(Root)/_btnClose");
             Sit(run, signIn: false);
             int empty = Enumerable.Range(1, 8).First(i => Active("TableManager/_playerListParent/Player" + i + "/_btnInvited"));
             Click("TableManager/_playerListParent/Player" + empty + "/_btnInvited");
