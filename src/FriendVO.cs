@@ -9,8 +9,6 @@ public class FriendVO : ProfileVO
     public FRIEND_INFO UserInfo { get; set; }
     public TypeTitleCode TitleCode { get; private set; }
 
-    bool _isChipSent;
-
     public FriendVO(TypeTitleCode titleCode)
     {
         TitleCode = titleCode;
@@ -25,7 +23,7 @@ public class FriendVO : ProfileVO
 
     public void SetChipSent()
     {
-        _isChipSent = true;
+        UserInfo.is_chip_sent = 1;
     }
 
     /// <summary>
@@ -44,6 +42,6 @@ public class FriendVO : ProfileVO
         if (user.joined_table_uid != 0)
             return TypeUserAction.SIT;
 
-        return _isChipSent ? TypeUserAction.CHIP_SENTED : TypeUserAction.CHIP_SEND;
+        return UserInfo.is_chip_sent == 1 ? TypeUserAction.CHIP_SENTED : TypeUserAction.CHIP_SEND;
     }
 }

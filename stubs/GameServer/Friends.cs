@@ -46,7 +46,7 @@ namespace GameServer
             On<GET_FRIEND_LIST_REQ>(GET_FRIEND_LIST_REQ.Key, Link.Lobby, (s, user, req) =>
             {
                 LinkFacebookFriends(user);
-                s.Send(new GET_FRIEND_LIST_RES { err = 0, friends = user.Friends.ConvertAll(f => Fresh(f)) });
+                s.Send(new GET_FRIEND_LIST_RES { err = 0, friends = user.Friends.ConvertAll(f => Fresh(f, user)) });
             });
             On<GET_GIFT_LIST_REQ>(GET_GIFT_LIST_REQ.Key, Link.Lobby, (s, user, req) =>
             {
@@ -117,8 +117,8 @@ namespace GameServer
             a.Friends.Add(forA);
             b.Friends.Add(new FRIEND_INFO { friend_state = 1, friend_type = friendType, is_new = 1, user_info = Brief(a) });
             if (tellA)
-                Send(a.Uid, new UPDATE_FRIEND_NOTI { err = 0, noti_type = 1, friend_info = Fresh(forA) });
-            Send(b.Uid, new UPDATE_FRIEND_NOTI { err = 0, noti_type = 1, friend_info = Fresh(Entry(b, a.Uid)) });
+                Send(a.Uid, new UPDATE_FRIEND_NOTI { err = 0, noti_type = 1, friend_info = Fresh(forA, a) });
+            Send(b.Uid, new UPDATE_FRIEND_NOTI { err = 0, noti_type = 1, friend_info = Fresh(Entry(b, a.Uid), b) });
         }
 
         /// <summary>
@@ -157,8 +157,7 @@ namespace GameServer
         {
             User to = Find(req.friend_uid);
             FRIEND_INFO f = Entry(user, req.friend_uid);
-            ulong day;
-            if (to == null || f == null || f.friend_state != 1 || (_giftDays.TryGetValue((user.Uid, to.Uid), out day) && day == Today))
+            if (to == null || f == null || f.friend_state != 1 || SentToday(user, to.Uid))
             {
                 s.Send(new SEND_GIFT_RES { err = 1 });
                 return;
@@ -209,11 +208,21 @@ namespace GameServer
             return user.Friends.Find(f => f.user_info.uid == uid);
         }
 
-        /// <summary>The entry with the friend's present chips, name and whereabouts.</summary>
-        FRIEND_INFO Fresh(FRIEND_INFO f)
+        bool SentToday(User from, ulong toUid)
+        {
+            ulong day;
+            return _giftDays.TryGetValue((from.Uid, toUid), out day) && day == Today;
+        }
+
+        /// <summary>The owner's entry with the friend's present chips, name and whereabouts, and whether the owner sent them chips today.</summary>
+        FRIEND_INFO Fresh(FRIEND_INFO f, User owner)
         {
             User u = Find(f.user_info.uid);
-            return new FRIEND_INFO { friend_state = f.friend_state, friend_type = f.friend_type, is_new = f.is_new, user_info = u == null ? f.user_info : Brief(u) };
+            return new FRIEND_INFO
+            {
+                friend_state = f.friend_state, friend_type = f.friend_type, is_new = f.is_new, is_chip_sent = SentToday(owner, f.user_info.uid) ? 1 : 0,
+                user_info = u == null ? f.user_info : Brief(u)
+            };
         }
 
         /// <summary>Online: a bot as set, a user while its lobby link is up.</summary>

@@ -10,6 +10,7 @@ namespace CYDARIA.Packet
 		public int friend_state;
 		public int friend_type;
 		public int is_new;
+		public int is_chip_sent;
 		public USER_BRIEF_INFO user_info;
 
 		public FRIEND_INFO()
@@ -17,6 +18,7 @@ namespace CYDARIA.Packet
 			friend_state = 0;
 			friend_type = 0;
 			is_new = 0;
+			is_chip_sent = 0;
 			user_info = new USER_BRIEF_INFO();
 		}
 
@@ -25,6 +27,7 @@ namespace CYDARIA.Packet
 			stream.Write(BitConverter.GetBytes(friend_state), 0, 4);
 			stream.Write(BitConverter.GetBytes(friend_type), 0, 4);
 			stream.Write(BitConverter.GetBytes(is_new), 0, 4);
+			stream.Write(BitConverter.GetBytes(is_chip_sent), 0, 4);
 			user_info.Encode(stream);
 			return true;
 		}
@@ -37,6 +40,8 @@ namespace CYDARIA.Packet
 			friend_type = BitConverter.ToInt32(byteArray, startOffset + I);
 			I += 4;
 			is_new = BitConverter.ToInt32(byteArray, startOffset + I);
+			I += 4;
+			is_chip_sent = BitConverter.ToInt32(byteArray, startOffset + I);
 			I += 4;
 			user_info = new USER_BRIEF_INFO();
 			I += user_info.Decode(byteArray, startOffset + I);
