@@ -253,12 +253,12 @@ public class StoreManager : Singleton<StoreManager>, IReceive
     /// </summary>
     void UseChip(ulong useCount)
     {
-        DataManager.instance.mMyInfo.chip -= useCount;
+        DataManager.instance.mMyInfo.Chip -= useCount;
     }
 
     void UseGem(ulong useCount)
     {
-        DataManager.instance.mMyInfo.gem -= useCount;
+        DataManager.instance.mMyInfo.Gem -= useCount;
     }
     #endregion
 }

@@ -234,6 +234,7 @@ public class TableExtrasTests
             Click(Emo + "_btnPurchase");
             Assert.True(run.Until(() => Shows(Emo + "_limitTimer/textLeftDays: 5days left")), "days left");
             Assert.Equal(User.StartGems - 5, run.Me.Gem);
+            Assert.True(run.Until(() => Shows("TopBar/_textGem: " + MoneyFormatter.ToStringComma(run.Me.Gem, false))), "header's gems");
             Assert.Contains(run.Me.Items, i => i.item_code == 2003);
             Assert.False(Active(Emo + "_btnPurchase"));
             Assert.True(Host.Click(Emo + "emoticons/emoticon1"));
