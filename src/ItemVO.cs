@@ -1,3 +1,4 @@
+using System;
 using CYDARIA.Packet;
 
 /// <summary>
@@ -39,7 +40,8 @@ public class ItemVO
     }
 
     /// <summary>
-    /// Whole days left before the item expires, counting a started day; 0 without a use period.
+    /// Whole days left before the item expires, counting a started day from the item's start at the
+    /// earliest (a clock behind the server's adds no day); 0 without a use period.
     /// </summary>
     public int LeftDay()
     {
@@ -47,6 +49,6 @@ public class ItemVO
         if (_useInfo == null || _useInfo.expire_datetime <= now)
             return 0;
 
-        return (int)((_useInfo.expire_datetime - now + 86399) / 86400);
+        return (int)((_useInfo.expire_datetime - Math.Max(now, _useInfo.start_datetime) + 86399) / 86400);
     }
 }

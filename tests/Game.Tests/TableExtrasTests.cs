@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using DarkTonic.MasterAudio;
 using GameServer;
 using HoldemHand;
@@ -231,6 +232,9 @@ public class TableExtrasTests
             Click(Emo + "tabs/emoMan");
             Assert.True(Shows(Emo + "_btnPurchase/Text: UNLOCK 5 GEMS"));
             Assert.False(Host.Click(Emo + "emoticons/emoticon1"));
+            // The client's clock (whole seconds from the table's entry) can run a second behind the server's.
+            var dbTime = typeof(DataManager).GetField("mDBTime", BindingFlags.Instance | BindingFlags.NonPublic);
+            dbTime.SetValue(DataManager.instance, (ulong)dbTime.GetValue(DataManager.instance) - 1);
             Click(Emo + "_btnPurchase");
             Assert.True(run.Until(() => Shows(Emo + "_limitTimer/textLeftDays: 5days left")), "days left");
             Assert.Equal(User.StartGems - 5, run.Me.Gem);
