@@ -27,12 +27,28 @@ public class SignInTests
     }
 
     [Fact]
-    public void J02_CameraPermissionAtStartUp_GrantedLetsSignInGoOn()
+    public void J02_CameraPermissionAtStartUp_GrantedLetsSignInGoOn_RefusedAlertsAndQuits()
     {
         using (var run = new ProgramRun())
         {
             Assert.True(run.Until(() => Active("Init/_btns/_btnGuest")));
             Assert.True(Host.Find("AndroidPermissionChecker").GetComponent<AndroidPermissionChecker>().PermissionStatus);
+        }
+        System.Environment.SetEnvironmentVariable("PERMISSION_STANDIN_DECLINE", "1");
+        try
+        {
+            using (var run = new ProgramRun())
+            {
+                Assert.True(run.Until(UiAlert.IsActive), "refusal alert");
+                AssertAlert(TypeSysAlert.CAM_GRANT_NOT.ToString());
+                Assert.False(Active("Init/_btns/_btnGuest"));
+                Click("UiAlert/pop_sys_alert(Root)/_btnConfirm");
+                Assert.True(Host.QuitRequested);
+            }
+        }
+        finally
+        {
+            System.Environment.SetEnvironmentVariable("PERMISSION_STANDIN_DECLINE", null);
         }
     }
 

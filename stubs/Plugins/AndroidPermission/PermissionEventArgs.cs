@@ -1,4 +1,5 @@
-// Stand-in for the Android permission plugin's event arguments and entry point: every permission asked for is granted.
+// Stand-in for the Android permission plugin's event arguments and entry point: every permission asked for is granted,
+// or refused with the setting PERMISSION_STANDIN_DECLINE=1 (environment).
 using System;
 
 public class CheckEventArgs : EventArgs
@@ -22,10 +23,12 @@ public class ErrorEventArgs : EventArgs
 
 public static class AndroidPermission
 {
-    public static bool IsGranted(string permission) { return true; }
+    static bool Declines { get { return Environment.GetEnvironmentVariable("PERMISSION_STANDIN_DECLINE") == "1"; } }
+
+    public static bool IsGranted(string permission) { return !Declines; }
 
     public static void Request(string permission, EventHandler<ResultEventArgs> onResult)
     {
-        if (onResult != null) onResult(null, new ResultEventArgs(permission, true));
+        if (onResult != null) onResult(null, new ResultEventArgs(permission, !Declines));
     }
 }
