@@ -1,6 +1,7 @@
 // Stand-in for the Facebook SDK (Facebook.Unity.FB): a local sign-in service for one test identity taken from settings.
 using System;
 using System.Collections.Generic;
+using System.IO;
 
 namespace Facebook.Unity
 {
@@ -16,9 +17,14 @@ namespace Facebook.Unity
 
         public static bool IsLoggedIn { get { return AccessToken.CurrentAccessToken != null; } }
 
+        // The signed-in user (token, id), kept in the data folder until log-out as the real SDK keeps it across runs.
+        static string SessionFile { get { return Path.Combine(UnityEngine.Application.persistentDataPath, "FacebookSession.txt"); } }
+
         public static void Init(InitDelegate onInitComplete = null, HideUnityDelegate onHideUnity = null, string authResponse = null)
         {
             IsInitialized = true;
+            string[] kept = File.Exists(SessionFile) ? File.ReadAllLines(SessionFile) : null;
+            AccessToken.CurrentAccessToken = kept == null ? null : new AccessToken(kept[0], kept[1]);
             if (onInitComplete != null) onInitComplete();
         }
 
@@ -32,12 +38,13 @@ namespace Facebook.Unity
             else if (error == null)
             {
                 AccessToken.CurrentAccessToken = new AccessToken("standin-token-" + StandInIdentity.Id, StandInIdentity.Id);
+                File.WriteAllLines(SessionFile, new[] { AccessToken.CurrentAccessToken.TokenString, StandInIdentity.Id });
                 raw = MiniJSON.Json.Serialize(new Dictionary<string, object> { { "access_token", AccessToken.CurrentAccessToken.TokenString }, { "user_id", StandInIdentity.Id } });
             }
             if (callback != null) callback(new StandInResult(raw, error));
         }
 
-        public static void LogOut() { AccessToken.CurrentAccessToken = null; }
+        public static void LogOut() { AccessToken.CurrentAccessToken = null; File.Delete(SessionFile); }
 
         // Answers "/me..." with the signed-in identity: id, name and an empty picture URL.
         public static void API(string query, HttpMethod method, FacebookDelegate<IGraphResult> callback = null, IDictionary<string, string> formData = null)
