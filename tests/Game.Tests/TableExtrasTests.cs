@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using DarkTonic.MasterAudio;
 using GameServer;
 using HoldemHand;
@@ -231,9 +232,13 @@ public class TableExtrasTests
             Click(Emo + "tabs/emoMan");
             Assert.True(Shows(Emo + "_btnPurchase/Text: UNLOCK 5 GEMS"));
             Assert.False(Host.Click(Emo + "emoticons/emoticon1"));
+            // The client's clock (whole seconds from the table's entry) can run a second behind the server's.
+            var dbTime = typeof(DataManager).GetField("mDBTime", BindingFlags.Instance | BindingFlags.NonPublic);
+            dbTime.SetValue(DataManager.instance, (ulong)dbTime.GetValue(DataManager.instance) - 1);
             Click(Emo + "_btnPurchase");
             Assert.True(run.Until(() => Shows(Emo + "_limitTimer/textLeftDays: 5days left")), "days left");
             Assert.Equal(User.StartGems - 5, run.Me.Gem);
+            Assert.True(run.Until(() => Shows("TopBar/_textGem: " + MoneyFormatter.ToStringComma(run.Me.Gem, false))), "header's gems");
             Assert.Contains(run.Me.Items, i => i.item_code == 2003);
             Assert.False(Active(Emo + "_btnPurchase"));
             Assert.True(Host.Click(Emo + "emoticons/emoticon1"));
@@ -287,8 +292,6 @@ public class TableExtrasTests
         using (var run = Start())
         {
             run.SignIn("Init/_btns/_btnFacebook");
-            FriendsTests.OpenFriends(run);
-            Click("Ui/_rootPop/FRIEND_PLAY_TOGETHER(Root)/_btnClose");
             Sit(run, signIn: false);
             int empty = Enumerable.Range(1, 8).First(i => Active("TableManager/_playerListParent/Player" + i + "/_btnInvited"));
             Click("TableManager/_playerListParent/Player" + empty + "/_btnInvited");
