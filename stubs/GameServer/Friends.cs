@@ -34,7 +34,7 @@ namespace GameServer
                 User bot = new User
                 {
                     Uid = (ulong)_byUid.Count + 1, SignInId = "bot:" + b.name, Name = b.name, CountryCode = b.country, Chip = b.chip,
-                    Level = b.level, Exp = (DataDIc.GetCurrentExp(b.level) + DataDIc.GetNextExp(b.level)) / 2, Bot = true, BotOnline = b.online,
+                    Level = b.level, Exp = HalfwayExp(b.level), Bot = true, BotOnline = b.online,
                     SiteCode = (int)(b.facebook ? SITE_CODE.SITE_CODE_FB : SITE_CODE.SITE_CODE_GUEST)
                 };
                 BotStats(bot, _bots.Count);
@@ -64,7 +64,7 @@ namespace GameServer
                 User other = Find(req.friend_uid);
                 if (asked == null || asked.friend_state != 0 || other == null)
                 {
-                    s.Send(new ACCEPT_FRIEND_RES { err = 1 });
+                    s.Send(new ACCEPT_FRIEND_RES { err = Refused });
                     return;
                 }
                 MakeFriends(user, other, 0);
@@ -73,14 +73,14 @@ namespace GameServer
             On<REFUSE_FRIEND_REQ>(REFUSE_FRIEND_REQ.Key, Link.Lobby, (s, user, req) =>
             {
                 int removed = user.Friends.RemoveAll(f => f.user_info.uid == req.friend_uid && f.friend_state == 0);
-                s.Send(new REFUSE_FRIEND_RES { err = removed > 0 ? 0 : 1 });
+                s.Send(new REFUSE_FRIEND_RES { err = removed > 0 ? 0 : Refused });
             });
             On<DELETE_FRIEND_REQ>(DELETE_FRIEND_REQ.Key, Link.Lobby, (s, user, req) =>
             {
                 FRIEND_INFO f = Entry(user, req.friend_uid);
                 if (f == null || f.friend_state != 1 || f.friend_type == 1)
                 {
-                    s.Send(new DELETE_FRIEND_RES { err = 1 });
+                    s.Send(new DELETE_FRIEND_RES { err = Refused });
                     return;
                 }
                 user.Friends.Remove(f);
@@ -129,7 +129,7 @@ namespace GameServer
         {
             User to = Find(toUid);
             if (to == null || to == from || (Entry(from, toUid) != null && Entry(from, toUid).friend_state == 1))
-                return 1;
+                return Refused;
             if (to.Bot || Entry(from, toUid) != null)
             {
                 MakeFriends(from, to, 0, true);
@@ -160,7 +160,7 @@ namespace GameServer
             ulong day;
             if (to == null || f == null || f.friend_state != 1 || (_giftDays.TryGetValue((user.Uid, to.Uid), out day) && day == Today))
             {
-                s.Send(new SEND_GIFT_RES { err = 1 });
+                s.Send(new SEND_GIFT_RES { err = Refused });
                 return;
             }
             _giftDays[(user.Uid, to.Uid)] = Today;
@@ -183,7 +183,7 @@ namespace GameServer
             GIFT_INFO gift = user.Gifts.Find(g => g.gift_uid == req.gift_uid);
             if (gift == null)
             {
-                s.Send(new CLAIM_GIFT_RES { err = 1 });
+                s.Send(new CLAIM_GIFT_RES { err = Refused });
                 return;
             }
             user.Gifts.Remove(gift);

@@ -1,6 +1,7 @@
 // stand-in for the game's server
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using CYDARIA.Packet;
 
 namespace GameServer
@@ -19,10 +20,10 @@ namespace GameServer
         {
             On<GET_OTHERINFO_REQ>(GET_OTHERINFO_REQ.Key, Link.Lobby, (s, user, req) =>
             {
-                User other = Find(req.other_uid);
+                User other = Find(req.other_uid) ?? TableBot(req.other_uid);
                 if (other == null)
                 {
-                    s.Send(new GET_OTHERINFO_RES { err = 1 });
+                    s.Send(new GET_OTHERINFO_RES { err = Refused, other_user_info = new USER_INFO(), other_game_stats = new GAME_STATS(), other_tournament_stats = new List<TOURNAMENT_STATS>() });
                     return;
                 }
                 s.Send(new GET_OTHERINFO_RES
@@ -37,7 +38,7 @@ namespace GameServer
                 bool bad = Array.Exists(BadWords, w => lower.Contains(w));
                 if (!bad && lower.Length > 0)
                     user.Name = req.user_name;
-                s.Send(new CHANGE_USERNAME_RES { err = bad ? ErrBadWord : lower.Length > 0 ? 0 : 1 });
+                s.Send(new CHANGE_USERNAME_RES { err = bad ? ErrBadWord : lower.Length > 0 ? 0 : Refused });
             });
             On<CHOOSE_COUNTRY_REQ>(CHOOSE_COUNTRY_REQ.Key, Link.Lobby, (s, user, req) =>
             {
@@ -53,6 +54,23 @@ namespace GameServer
             if (mine != null && mine.friend_state == 1)
                 return StateFriend;
             return theirs != null && theirs.friend_state == 0 ? StateAsked : StateNone;
+        }
+
+        /// <summary>A table bot (a seat with no account) as a bot account: its seat's name, level and stack, no country ("kr", as the client signs a new user up), a record drawn from its number.</summary>
+        User TableBot(ulong uid)
+        {
+            Seat seat = Tables.Concat(TmTables).SelectMany(t => t.Seats).FirstOrDefault(x => x != null && x.User == null && x.Uid == uid);
+            if (seat == null)
+                return null;
+            User bot = new User { Uid = uid, Name = seat.Name, Level = seat.Level, Exp = HalfwayExp(seat.Level), Chip = seat.Chip, CountryCode = "kr", Bot = true };
+            BotStats(bot, (int)(uid % 4));
+            return bot;
+        }
+
+        /// <summary>A bot's exp: halfway through its level.</summary>
+        static ulong HalfwayExp(int level)
+        {
+            return (DataDIc.GetCurrentExp(level) + DataDIc.GetNextExp(level)) / 2;
         }
 
         /// <summary>

@@ -22,7 +22,7 @@ namespace GameServer
             PRODUCT_INFO product = Products(false).Concat(Products(true)).FirstOrDefault(p => p.product_code == req.product_code);
             if (product == null && !_tournaments.Exists(t => "pro_tm_" + t.tm_code == req.product_code))
             {
-                s.Send(new PURCHASE_PRODUCT_RES { err = 1 });
+                s.Send(new PURCHASE_PRODUCT_RES { err = Refused });
                 return;
             }
             if (product != null)
