@@ -299,6 +299,9 @@ namespace GameServer
             Array.Clear(NextHoles);
             NextBoard = null;
             Broadcast(new START_NEW_GAME_NOTI { err = 0, game_info = Game() });
+            // The client learns of the blinds, as of any bet made, from BET_NOTI.
+            foreach (int blind in new[] { sb, _bbSeat })
+                Broadcast(new BET_NOTI { err = 0, seat_no = blind, bet_state = Seats[blind].BetState, bet_chip = Seats[blind].Bet, game_info = Game() });
             for (int round = 0; round < 2; round++)
             {
                 for (int i = NextIn(_dealer), n = 0; n < Count(x => x.InHand); i = NextIn(i), n++)

@@ -486,11 +486,22 @@ public class TableTests
         {
             var me = SitForAQuietHand(run);
             var table = TableOf(run);
+            // The big blind checks and bets (the bots only call), then folds for the next hand, dealt alike, until the user faces the big blind.
+            while (DataManager.instance.mMyGameInfo.bb_seat_no == table.SeatOf(run.Me))
+            {
+                Assert.Equal("CHECK", Title(1));
+                Assert.Equal("BET", Title(2));
+                run.Server.Between(() => DealNothing(table, table.SeatOf(run.Me)));
+                Click(Bar + "btnFold");
+                Assert.True(run.Until(() => me.Folded, 60));
+                Assert.True(run.Until(() => table.InHand && !me.Folded && me.Cards.SequenceEqual(Cards("3h 4s")), 600));
+                MyTurn(run);
+            }
             var game = DataManager.instance.mMyGameInfo;
             ulong owed = game.call_chip - game.players[DataManager.instance.mMySeatNo].current_bet_chip;
             Assert.Equal("FOLD", Title(0));
-            Assert.Equal(owed == 0 ? "CHECK" : "CALL\\n" + owed.ToStringActionBtns(), Title(1));
-            Assert.Equal("BET", Title(2));
+            Assert.Equal("CALL\\n" + owed.ToStringActionBtns(), Title(1));
+            Assert.Equal("RAISE", Title(2));
             Click(Bar + "btnCall");
             Assert.True(run.Until(() => table.Board.Count == 3 && table.Turn == table.SeatOf(run.Me) && MyRing() && Title(1) == "CHECK", 300));
             Assert.Equal("BET", Title(2));
