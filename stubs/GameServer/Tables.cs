@@ -80,10 +80,15 @@ namespace GameServer
             return _tableOf.TryGetValue(user.Uid, out t) && t.SeatOf(user) >= 0 ? t : null;
         }
 
-        /// <summary>The table the user is heading for: the one they already sit at, else the one asked for.</summary>
+        /// <summary>The cash table the user is heading for: the one they already sit at, else the one asked for (a tournament seat left behind is given up).</summary>
         TABLE_INFO Pick(User user, Table wanted)
         {
             Table t = TableOf(user) ?? wanted;
+            if (t is TmTable)
+            {
+                t.Leave(user);
+                t = wanted;
+            }
             _tableOf[user.Uid] = t;
             return t.Info();
         }
