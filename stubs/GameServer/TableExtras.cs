@@ -83,7 +83,7 @@ namespace GameServer
             return _signaling.Start(host, port);
         }
 
-        /// <summary>Runs the bots' calls; every WatchSeconds a bot with its camera on at a cash table watches a user's camera that nobody watches, and lets go WatchSeconds later.</summary>
+        /// <summary>Runs the bots' calls; every WatchSeconds a bot with its camera on at a cash table watches a user's camera that nobody watches, and lets go WatchSeconds later or once that camera is off.</summary>
         void TickVideo()
         {
             foreach (VideoPeer p in VideoPeers.ToArray())
@@ -91,7 +91,7 @@ namespace GameServer
                 int seat = System.Array.IndexOf(p.Table.Seats, p.Seat);
                 if (seat < 0)
                     p.Stop();
-                else if (p.LetGoAt <= Clock)
+                else if (p.LetGoAt <= Clock || p.LetGoAt != null && p.Table.Seats[p.Seat.Camera[1] - 1]?.Camera[0] != 0)
                 {
                     p.Table.SetCamera(seat, new[] { 0, 0, 1, p.Seat.Camera[1] });
                     p.LetGoAt = null;
