@@ -15,6 +15,13 @@ namespace GameServer
         /// <summary>Maintenance windows announced at lobby entry.</summary>
         public readonly List<MAINTENANCE_INFO> Maintenances = new List<MAINTENANCE_INFO>();
 
+        /// <summary>Announces a maintenance of an hour that begins the given minutes from now (--maintenance).</summary>
+        public void AddMaintenance(int minutes)
+        {
+            ulong begin = Now + (ulong)minutes * 60;
+            Maintenances.Add(new MAINTENANCE_INFO { begin_datetime = begin, end_datetime = begin + 3600 });
+        }
+
         /// <summary>Server time in seconds, the clock of dbTime and every *_datetime.</summary>
         public static ulong Now
         {

@@ -71,7 +71,7 @@ public class LinkTests
     {
         using (var run = new ProgramRun())
         {
-            run.Server.Maintenances.Add(new MAINTENANCE_INFO { begin_datetime = Server.Now + 300, end_datetime = Server.Now + 3600 });
+            run.Server.AddMaintenance(5);
             Assert.True(run.Until(() => Active("Init/_btns/_btnGuest")));
             Click("Init/_btns/_btnGuest");
             Assert.True(run.Until(UiAlert.IsActive));
