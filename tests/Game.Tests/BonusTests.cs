@@ -146,7 +146,7 @@ public class BonusTests
             Assert.True(run.Until(() => Active("UiOpenerMission/_btnMissionNormal")));
             for (int i = 0; i < 2; i++)
                 run.Server.CountWin(run.Me);
-            Assert.True(run.Until(() => DataManager.instance.mMission.GetMissions[1].value == 2), "pushed");
+            Assert.True(run.Until(() => DataManager.instance.mMission.GetMissionCount() > 1 && DataManager.instance.mMission.GetMissions[1].value == 2), "pushed");
             Assert.False(Active("Ui/ViewToastMission"));
 
             // At a table (the Game scene sets the current scene so) the same push raises the mission toast.
