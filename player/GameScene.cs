@@ -43,6 +43,7 @@ namespace Player
             showdown._pot = pot;
             showdown._textWinsRank = winsRank;
             var card = Go("_cardTemplet", Go("Templates", table.transform, false).transform, true, typeof(RectTransform), typeof(Image), typeof(ViewCard));
+            card.GetComponent<Image>().sprite = Resources.Load<Sprite>("Card/card_back");
             Set(card.GetComponent<ViewCard>(), "_imgCard", card.GetComponent<Image>());
             Go("_objWinnerCard", card.transform, false, typeof(Image));
             Set(manager, "_cardTemplet", card);

@@ -38,6 +38,32 @@ public class UiLobby : MonoBehaviour
         _btnEmoticon.AddListener = OnPressedBtnEmoticon;
     }
 
+    /// <summary>
+    /// On arrival in the lobby: the last table's buy-in is cleared for the next table, and a kick
+    /// after three time-outs or a tournament place from 3rd down is told once.
+    /// </summary>
+    private void Start()
+    {
+        if (GameData.CurrentScene != TypeScene.Lobby)
+        {
+            return;
+        }
+        GameData.IsBuyIn = false;
+        GameData.IsBuyInComplted = false;
+        GameData.CurrentSelectedTableBuyin = 0;
+
+        if (GameData.TimeOutFoldCount == 3)
+        {
+            GameData.TimeOutFoldCount = 0;
+            UiAlert.ShowUiAlert<UiWindow>(TypeSysAlert.AUTO_FOLD_THREE_COUNT.ToString(), null);
+        }
+        if (GameData.CurrentTournamentRank != (int)TournamentResult.NONE_OUT)
+        {
+            Ui.ShowUi<UiWindow>(TypeUiPop.TOURNAMENT_RESULT, GameData.CurrentTournamentRank.ToString());
+            GameData.CurrentTournamentRank = (int)TournamentResult.NONE_OUT;
+        }
+    }
+
     private void OnEnable()
     {
         DataManager.instance.mMyInfo._eOnChangedChip += OnChangedChip;

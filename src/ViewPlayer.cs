@@ -581,8 +581,9 @@ public class ViewPlayer : MonoBehaviour
 
     public void ShowdownCardOpen()
     {
-        // Only seats still playing or all-in reveal cards, and at least two cards must exist.
-        if (DataManager.instance.mMyGameInfo.players[_mSeatNo].player_state == (int)PLAYER_STATE.PLAY || DataManager.instance.mMyGameInfo.players[_mSeatNo].player_state == (int)PLAYER_STATE.ALLIN)
+        // Only seats still playing, all-in or winning (SHOWDOWN, written by DataManager just
+        // before) reveal cards, and at least two cards must exist.
+        if (DataManager.instance.mMyGameInfo.players[_mSeatNo].player_state == (int)PLAYER_STATE.PLAY || DataManager.instance.mMyGameInfo.players[_mSeatNo].player_state == (int)PLAYER_STATE.ALLIN || DataManager.instance.mMyGameInfo.players[_mSeatNo].player_state == (int)PLAYER_STATE.SHOWDOWN)
         {
             if (_mSeatNo == DataManager.instance.mMySeatNo)
             {

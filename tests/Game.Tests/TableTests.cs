@@ -121,6 +121,18 @@ public class TableTests
             Assert.True(MySeat(run).AutoRebuy);
             Assert.Equal(chips - buyIn, run.Me.Chip);
             Assert.True(run.Until(() => Shows(Slot(0) + "Infor/_userObject/_textMoney: " + MoneyFormatter.ToString(buyIn))));
+            Assert.True(run.Until(() => MySeat(run).Cards.Count == 2 && TableManagerCards(0) == 2, 300), "dealt in");
+
+            // A second table in the same run: back to the lobby, then play now; the seat starts without the last buy-in and is bought in and dealt.
+            Click("TopBar/_btnMenu");
+            Click(Pop + "MENU_OPTION(Root)/_btnLobby");
+            if (Active(Pop + "TABLE_EXIT(Root)/_btnConfirm")) Click(Pop + "TABLE_EXIT(Root)/_btnConfirm");
+            Assert.True(run.Until(() => InLobby && MySeat(run) == null, 60), "lobby");
+            Click("UiLobby/_btnPlayNow");
+            Click(Pop + "PLAY_NOW(Root)/_btnConfirm");
+            Assert.True(run.Until(() => Host.ActiveScene == "Game"), "the second table");
+            Assert.False(Shows(Slot(0) + "Infor/_userObject/_textMoney: " + MoneyFormatter.ToString(buyIn)));
+            Assert.True(run.Until(() => MySeat(run) is Seat s && s.Chip > 0 && s.Cards.Count == 2 && TableManagerCards(0) == 2, 300), "dealt in at the second table");
         }
     }
 
@@ -142,13 +154,14 @@ public class TableTests
             bool dealt = false;
             CallUntil(run, () =>
             {
-                dealt |= table.InHand && me.Cards.SequenceEqual(Cards("3c 8d")) && TableManagerCards(0) == 2;
+                dealt |= table.InHand && me.Cards.SequenceEqual(Cards("3c 8d")) && TableManagerCards(0) == 2 && Shows(Slot(1) + "Cards/_cardTargetFirst/_cardTemplet(Clone) [image]: card_back");
                 return dealt && !table.InHand && Host.Screen().Any(l => l.StartsWith("ViewChat/MiniLine/_textUserName: " + table.Seats[(seat + 1) % 9].Name + " wins $") && l.EndsWith(" with <color=#44D4FFFF>" + DataDIc.GetRankText(HandEvaluator.Trips, true) + "</color> "));
             });
             Assert.True(run.Until(() => Host.Find("TableManager/_communitiCardParent").transform.Cast<Transform>().Count(t => t.childCount > 0) == 5), "the board");
             var winner = table.Seats[(seat + 1) % 9];
             Assert.True(run.Until(() => Shows(Slot(1) + "Infor/_userObject/_textMoney: " + MoneyFormatter.ToString(winner.Chip))));
             Assert.True(Shows(Slot(1) + "_userActionParent/action#11: WIN"));
+            Assert.True(run.Until(() => Shows(Slot(1) + "_showdownObject/_cardTarShowdownFirst/_cardTemplet(Clone) [image]: card_h_01") && Shows(Slot(1) + "_showdownObject/_cardTarShowdownSecond/_cardTemplet(Clone) [image]: card_d_01")), "the winner's cards open");
             Assert.Empty(Host.Exceptions);
         }
     }
@@ -362,7 +375,10 @@ public class TableTests
         {
             Sit(run);
             Assert.True(run.Until(() => InLobby, 1200));
-            Assert.Equal(3, GameData.TimeOutFoldCount);
+            Assert.True(run.Until(() => Active("UiAlert/pop_sys_alert(Root)")), "the alert");
+            AssertAlert("AUTO_FOLD_THREE_COUNT");
+            Assert.True(Shows("UiAlert/pop_sys_alert(Root)/_textContents: " + DataDIc.GetUiDescriptin("AUTO_FOLD_THREE_COUNT").contents.Replace("####", "\\n")));
+            Assert.Equal(0, GameData.TimeOutFoldCount);
             Assert.Null(MySeat(run));
         }
     }

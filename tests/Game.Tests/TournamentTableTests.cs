@@ -14,8 +14,8 @@ public class TournamentTableTests
 {
     const string Pop = "Ui/_rootPop/", Paris = Pop + "TABLE_IN_TOURNAMENT(Root)/", Result = Pop + "TOURNAMENT_RESULT(Root)/";
 
-    /// <summary>Signed in (at level 20 for a later card) and entered into the card's tournament's first round from the lobby, with the server's clocks fast.</summary>
-    static ProgramRun Enter(float seatSeconds, float blindSeconds = 600, int card = 1)
+    /// <summary>Signed in (at level 20 for a later card) and entered into the card's tournament's round (the first by default) from the lobby, with the server's clocks fast.</summary>
+    static ProgramRun Enter(float seatSeconds, float blindSeconds = 600, int card = 1, int round = 1)
     {
         var run = new ProgramRun();
         run.Server.BlindSeconds = blindSeconds;
@@ -31,7 +31,7 @@ public class TournamentTableTests
             Assert.True(run.Until(() => InLobby), "lobby");
         }
         run.OpenTournament(card);
-        Click(Pop + "TOURNAMENT_DETAIL(Root)/viewRoot/_roundParent/round1/_btnEnterTournament");
+        Click(Pop + "TOURNAMENT_DETAIL(Root)/viewRoot/_roundParent/round" + round + "/_btnEnterTournament");
         Assert.True(run.Until(() => TableOf(run) != null && DataManager.instance.mMyTableType == TABLE_TYPE.TABLE_TYPE_TOURNAMENT), "at the tournament table");
         return run;
     }
@@ -168,15 +168,20 @@ public class TournamentTableTests
     }
 
     [Fact]
-    public void AThirdPlaceGoesBackToTheLobbyWithTheRankFromTheStacksAndItsPrize()
+    public void AThirdPlaceInTheFinalGoesBackToTheLobbyWithTheRankFromTheStacksAndItsPrize_NextThereStartsANewTournament()
     {
-        using (var run = Enter(seatSeconds: 1000))
+        using (var run = Enter(seatSeconds: 1000, round: 2))
         {
             ulong chips = run.Me.Chip;
-            Deal(run, 100, "7c 2d", "Ks Qd 9h 5s 4h", (5000, "As Ah"), (5000, "Kc Kh"));
+            Deal(run, 1000, "7c 2d", "Ks Qd 9h 5s 4h", (50000, "As Ah"), (50000, "Kc Kh"));
             Assert.True(Play(run, () => InLobby), "back in the lobby");
-            Assert.Equal(3, GameData.CurrentTournamentRank);
-            Assert.Equal(chips + 1800, run.Me.Chip);
+            Assert.True(run.Until(() => Shows(Result + "_textRank: <size=64>3</size>rd")), "the result in the lobby");
+            Assert.Equal(chips + 18000, run.Me.Chip);
+            Assert.True(Shows(Result + "_prizeSecondRound2/_textPrizeChipOnly: " + MoneyFormatter.ToString(18000.0)));
+            Assert.True(Shows(Result + "_groupToopTip/_textNextToolTip: Start New Tournament"));
+            Click(Result + "_btnNext");
+            Assert.True(run.Until(() => TableOf(run) is TmTable t && t.Round == 1 && Host.ActiveScene == "Game", 300), "a new tournament");
+            Assert.Equal(chips + 18000 - 1000, run.Me.Chip);
             Assert.Empty(Host.Exceptions);
         }
     }
