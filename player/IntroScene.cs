@@ -17,7 +17,7 @@ namespace Player
             Go("Network", null, true, typeof(Network));
             Go("Common", null, true, typeof(Common));
             Go("ConnectionChecker", null, true, typeof(ConnectionChecker), typeof(InternetReachabilityVerifier));
-            Go("SceneLoader", null, true, typeof(SceneLoader));
+            Go("SceneLoader", null, true, typeof(SceneLoader)).GetComponent<SceneLoader>().AI_MODE = settings.AiMode;
             Shared.Ui();
             Shared.Alert();
 

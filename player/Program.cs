@@ -9,11 +9,11 @@ namespace Player
     public static class Program
     {
         /// <summary>--server host:port (account server, default 127.0.0.1:7000), --signaling host:port (video chat, default 127.0.0.1:7001), --data DIR (PlayerPrefs folder, default ./player-data),
-        /// --offline (starts at the offline table's seat-count choice, no server).
+        /// --offline (starts at the offline table's seat-count choice, no server), --ai-mode (SceneLoader.AI_MODE: the user's seat plays itself).
         /// Typed lines: click PATH, type PATH TEXT, screen, quit.</summary>
         public static void Main(string[] args)
         {
-            var settings = new Settings();
+            var settings = new Settings { AiMode = Array.IndexOf(args, "--ai-mode") >= 0 };
             bool offline = Array.IndexOf(args, "--offline") >= 0;
             for (int i = 0; i + 1 < args.Length; i++)
             {

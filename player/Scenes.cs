@@ -9,6 +9,7 @@ namespace Player
         public string Server = "127.0.0.1:7000";
         public string Signaling = "127.0.0.1:7001";
         public string Data = "player-data";
+        public bool AiMode;
     }
 
     public static class Scenes
