@@ -35,7 +35,7 @@ namespace GameServer
             On<ENTER_LOBBY_REQ>(ENTER_LOBBY_REQ.Key, Link.Lobby, (s, user, req) =>
                 s.Send(new ENTER_LOBBY_RES { err = 0, my_info = user.Info(), maintenance_list = new List<MAINTENANCE_INFO>(Maintenances) }));
             On<GET_MYINFO_REQ>(GET_MYINFO_REQ.Key, Link.Lobby, (s, user, req) =>
-                s.Send(new GET_MYINFO_RES { err = 0, my_user_info = user.Info(), my_game_stats = user.Stats, my_tournament_stats = new List<TOURNAMENT_STATS>(user.TournamentStats) }));
+                s.Send(new GET_MYINFO_RES { err = 0, my_user_info = user.Info(), my_game_stats = ShownStats(user), my_tournament_stats = new List<TOURNAMENT_STATS>(user.TournamentStats) }));
             On<PING_REQ>(PING_REQ.Key, Link.Lobby, (s, user, req) => { }, false);
         }
 

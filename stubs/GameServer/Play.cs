@@ -25,7 +25,6 @@ namespace GameServer
                 user.PlayedStakes[tableCode]++;
                 st.num_played_stakes = "[" + string.Join(",", user.PlayedStakes) + "]";
             }
-            ShowStats(user);
             int level = user.Level;
             user.Exp += ExpPerHand;
             while (user.Exp >= DataDIc.GetNextExp(user.Level))
@@ -52,7 +51,6 @@ namespace GameServer
             {
                 user.Raised = true;
                 user.Raises++;
-                ShowStats(user);
             }
         }
 
@@ -67,15 +65,15 @@ namespace GameServer
                 user.BestHand = value;
                 st.best_hand = p.hand_ranking + "|" + string.Join("|", p.best_hands.Select(h => h.symbol + "|" + h.number));
             }
-            ShowStats(user);
         }
 
-        /// <summary>The figures the client shows as they come: raises as a percent of the hands played, winnings a hand.</summary>
-        static void ShowStats(User user)
+        /// <summary>The statistics as sent, with the figures the client shows as they come: raises as a percent of the hands played, winnings a hand.</summary>
+        static GAME_STATS ShownStats(User user)
         {
             GAME_STATS st = user.Stats;
             st.num_raise = st.total_played == 0 ? 0 : user.Raises * 100 / st.total_played;
             st.total_winning = st.total_played == 0 ? 0 : user.Won / (ulong)st.total_played;
+            return st;
         }
     }
 }

@@ -28,7 +28,7 @@ namespace GameServer
                 }
                 s.Send(new GET_OTHERINFO_RES
                 {
-                    err = 0, other_user_info = other.Info(), other_game_stats = other.Stats,
+                    err = 0, other_user_info = other.Info(), other_game_stats = ShownStats(other),
                     other_tournament_stats = new List<TOURNAMENT_STATS>(other.TournamentStats), friend_state = FriendState(user, other)
                 });
             });
@@ -96,7 +96,6 @@ namespace GameServer
             st.best_hand = (int)HAND_RANKING.HR_FULL_HOUSE + "|1|14|2|14|3|14|1|13|4|13";
             st.num_played_stakes = "[" + string.Join(",", stakes) + "]";
             st.num_tournament_win = seed;
-            ShowStats(bot);
             bot.TournamentStats.Add(new TOURNAMENT_STATS { tm_code = 101, uid = bot.Uid, num_joined = 3 + seed, num_win = seed, num_ring = seed });
             bot.TournamentStats.Add(new TOURNAMENT_STATS { tm_code = 103, uid = bot.Uid, num_joined = 1 + seed, num_win = seed / 2, num_ring = seed / 2 });
         }
