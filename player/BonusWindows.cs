@@ -169,12 +169,13 @@ namespace Player
             Set(view, "_viewRankMyinfor", mine);
         }
 
-        /// <summary>The toast Ui raises for a mission update at a table: title, reward, progress (bar under its own parent), icon, level.</summary>
+        /// <summary>The toast Ui raises for a mission update at a table: title, reward (gems under their own parent), progress (bar under its own parent), icon, level.</summary>
         public static void MissionToast(Ui ui)
         {
             var toast = Add<ViewToastMission>("ViewToastMission", ui.transform, false);
-            foreach (var field in new[] { "_textTitle", "_textRewardChip", "_textRewardGem", "_textLevel" })
+            foreach (var field in new[] { "_textTitle", "_textRewardChip", "_textLevel" })
                 Child<Text>(toast, field);
+            Set(toast, "_textRewardGem", Label("_textRewardGem", Go("gem", toast.transform, true, typeof(Image)).transform));
             Child<Image>(toast, "_spriteIcon");
             var bar = Go("progress", toast.transform).transform;
             Set(toast, "_spriteFill", Add<Image>("_spriteFill", bar));

@@ -118,8 +118,8 @@ public class VIewTableSelectBuyin : MonoBehaviour, IViewBuyin
     {
         if (GameData.CurrentScene == TypeScene.Game)
         {
-            // After 60 seconds the player leaves the game and the game scene reloads, unless a
-            // store window is open at that moment.
+            // After 60 seconds the player leaves the game for the lobby, unless a store window is
+            // open at that moment.
             DG.Tweening.DOVirtual.DelayedCall(60.0f, () =>
             {
                 if (Ui.IsActive<UiWindow>(global::TypeUiPop.STORE_ALL) >= 1 || Ui.IsActive<UiWindow>(global::TypeUiPop.STORE_SPECIAL_OFFER) >= 1)
@@ -129,7 +129,7 @@ public class VIewTableSelectBuyin : MonoBehaviour, IViewBuyin
 
                 ServerManager.instance.EXIT_GAME_REQ(() =>
                 {
-                    SceneLoader.Instance.LoadScene(TypeScene.Game);
+                    SceneLoader.Instance.LoadScene(TypeScene.Lobby);
                 });
             }).SetId(this.gameObject.GetInstanceID());
         }

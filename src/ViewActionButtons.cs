@@ -349,14 +349,11 @@ public class ViewActionButtons : MonoBehaviour
       if (this._actionBtns[index].CurrentSelectedStatus)
       {
         this._isPrebutton = true;
-        // A preselected fold or check/fold becomes a check (index 1) when the owed amount matches
-        // the free level: zero after the flop, the big blind before it.
+        // A preselected fold or check/fold becomes a check (index 1) when nothing is owed.
         if (index == 0 && (this._actionBtns[index].CurrentPreAction == BtnPreAction.FOLD || this._actionBtns[index].CurrentPreAction == BtnPreAction.CHECK_FOLD))
         {
-          ulong num = 0;
-          if (this._isPreFlop)
-            num = DataManager.instance.mMyGameInfo.bb_chip;
-          index = this._preCallChip == num ? 1 : 0;
+          GAME_INFO mMyGameInfo = DataManager.instance.mMyGameInfo;
+          index = mMyGameInfo.call_chip == mMyGameInfo.players[DataManager.instance.mMySeatNo].current_bet_chip ? 1 : 0;
         }
         this.OnPressedBtnAction(index);
         return true;

@@ -167,10 +167,10 @@ public class ViewStrenght : MonoBehaviour
 		checkProbability.Pocket = _builderPocket.ToString();
 		checkProbability.Board = _builderCommunity.ToString();
 
-		int activeUser = DataManager.instance.GetActivePlayerCount();
+		int activeUser = DataManager.instance.GetActivePlayerCount() - 1;
 
-		// The count excludes the player; zero active players is treated as one opponent.
-		checkProbability.Opponents = activeUser == 0 ? 1 : activeUser;     // define : 저 포함하지 않은 숫자
+		// The count excludes the player; no other active player is treated as one opponent.
+		checkProbability.Opponents = activeUser <= 0 ? 1 : activeUser;     // define : 저 포함하지 않은 숫자
 		checkProbability.DoCheck();
 
 		UpdatePercent(checkProbability.GetPlayerWinText, checkProbability.GetplayerWinInteger);

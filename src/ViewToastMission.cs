@@ -41,12 +41,11 @@ public class ViewToastMission : ViewToast
 		_setter.SetTitle(_textTitle, data.mission_info.name);
 		_setter.SetRewardChip(_textRewardChip, MoneyFormatter.ToString((double)data.mission_info.reward_chip));
 
-		// Gem reward text is left untouched when the reward is zero, so it may still hold an
-		// earlier mission's value.
 		if (data.mission_info.reward_gem != 0)
 		{
 			_setter.SetRewardGem(_textRewardGem, (int)data.mission_info.reward_gem);
 		}
+		_textRewardGem.transform.parent.gameObject.SetActive(data.mission_info.reward_gem != 0);
 
 		if (data.state == (int)MissionChecker.MISSION_STATUS.ING) 
 		{

@@ -481,11 +481,11 @@ public class ViewTournamentResult : MonoBehaviour
         {
             // Any other mode is a cash buy-in. It goes through an in-app purchase, and once paid
             // it enters round 2 directly.
-            _currentBtnType = TypeTmNext.TM_HAVE_NEXT;
 			Singleton<StoreManager>.Instance.TmDirectInApp(_tournamentInfor.tm_code, (result) =>
 			{
 				if (result)
 				{
+					_currentBtnType = TypeTmNext.TM_HAVE_NEXT;
 					OpenNewTournamet(2);
 				}
 			});

@@ -30,7 +30,8 @@ namespace GameServer
             while (user.Exp >= DataDIc.GetNextExp(user.Level))
                 user.Level++;
             seat.Level = user.Level;
-            Send(user.Uid, new UPDATE_USER_INFO_NOTI { err = 0, user_info = user.Info() }, Link.Game);
+            // A level-up goes on the lobby link ahead of the level mission, so the toast reads the new level.
+            Send(user.Uid, new UPDATE_USER_INFO_NOTI { err = 0, user_info = user.Info() }, user.Level > level ? Link.Lobby : Link.Game);
             if (user.Level > level)
                 PushMissions(user);
         }

@@ -140,7 +140,7 @@ public class BonusTests
     [Fact]
     public void S8_AMissionUpdatePushedByTheServerLightsTheOpenerAndAtATableShowsTheToast()
     {
-        using (var run = new ProgramRun())
+        using (var run = TableTests.Start())
         {
             run.SignIn();
             Assert.True(run.Until(() => Active("UiOpenerMission/_btnMissionNormal")));
@@ -149,15 +149,25 @@ public class BonusTests
             Assert.True(run.Until(() => DataManager.instance.mMission.GetMissionCount() > 1 && DataManager.instance.mMission.GetMissions[1].value == 2), "pushed");
             Assert.False(Active("Ui/ViewToastMission"));
 
-            // At a table (the Game scene sets the current scene so) the same push raises the mission toast.
-            GameData.CurrentScene = TypeScene.Game;
+            // At a table the first hand dealt levels the user up: the level mission's toast shows the new level.
+            run.Me.Exp = DataDIc.GetNextExp(1) - 1;
+            TableTests.Sit(run, signIn: false);
+            const string Toast = "Ui/ViewToastMission/";
+            Assert.True(run.Until(() => Shows(Toast + "progress/_textPrograss: 2/5"), 300), "level toast");
+            Assert.True(Shows(Toast + "_textLevel: LV.2") && Shows(Toast + "gem/_textRewardGem: ×5"));
+            // The wins mission's toast after it shows no gem reward.
             run.Server.CountWin(run.Me);
-            Assert.True(run.Until(() => Shows("Ui/ViewToastMission/_textTitle: Win 3 hands today")), "toast");
-            Assert.True(run.Until(() => Active("UiOpenerMission/_btnMissionHightLight")), "opener lit");
+            Assert.True(run.Until(() => Shows(Toast + "_textTitle: Win 3 hands today")), "toast");
+            Assert.False(Active(Toast + "gem"));
             Assert.True(run.Until(() => !Active("Ui/ViewToastMission")), "toast hides");
             // A win past the target changes no progress ("3/3", never "4/3").
             run.Server.CountWin(run.Me);
             Assert.False(run.Until(() => DataManager.instance.mMission.GetMissions[1].value > 3, 2));
+            Click("TopBar/_btnMenu");
+            Click(Pop + "MENU_OPTION(Root)/_btnLobby");
+            if (Active(Pop + "TABLE_EXIT(Root)/_btnConfirm"))
+                Click(Pop + "TABLE_EXIT(Root)/_btnConfirm");
+            Assert.True(run.Until(() => InLobby && Active("UiOpenerMission/_btnMissionHightLight"), 300), "opener lit");
             Assert.Empty(Host.Exceptions);
         }
     }

@@ -278,6 +278,11 @@ public class TableExtrasTests
             });
             Assert.True(run.Until(() => Shows("StrenghtPre/_view/_textGrade: PAIR"), 120), "pair before the flop");
             Assert.True(run.Until(() => Host.Screen().Any(l => l.StartsWith("StrenghtPre/_view/_textPercent: ") && !l.EndsWith(": 0%"))), "win percent");
+            // The odds are against the other active players, the user not among them.
+            var odds = new ChackProbability { Pocket = "Ah Ad", Opponents = DataManager.instance.GetActivePlayerCount() - 1 };
+            odds.DoCheck();
+            double shown = double.Parse(Host.Screen().First(l => l.StartsWith("StrenghtPre/_view/_textPercent: ")).Split(": ")[1].TrimEnd('%'), System.Globalization.CultureInfo.InvariantCulture);
+            Assert.InRange(shown, odds.GetplayerWinInteger - 1.5, odds.GetplayerWinInteger + 1.5);
             Assert.True(run.Until(() =>
             {
                 if (table.Turn == seat && Active("ActionBar/Guide")) Host.Click("ActionBar/Buttons/btnCall");

@@ -229,6 +229,32 @@ public class TableTests
             Assert.True(Active(Bar + "btnRaise/_activeObj"));
             Assert.True(run.Until(() => me.LastState == (int)BET_STATE.BET_STATE_CALL || me.LastState == (int)BET_STATE.BET_STATE_CHECK, 300));
             Assert.Equal(0, me.TimeOuts);
+
+            // A FOLD chosen in advance by a seat that is not a blind, facing only the big blind, folds.
+            bool PreFold(Func<bool> hand)
+            {
+                bool ready = run.Until(() =>
+                {
+                    if (table.Turn == table.SeatOf(run.Me) && MyRing()) Host.Click(Bar + "btnFold");
+                    return table.InHand && table.Board.Count == 0 && table.Turn != table.SeatOf(run.Me) && me.InHand && me.LastState == 0 && Title(2) == "CALL ANY" && hand();
+                }, 600);
+                Click(Bar + "btnFold");
+                return ready && Active(Bar + "btnFold/_activeObj") && run.Until(() => me.LastState != 0, 300);
+            }
+            Assert.True(PreFold(() => me.Bet == 0), "a preselected fold");
+            Assert.Equal((int)BET_STATE.BET_STATE_FOLD, me.LastState);
+
+            // The big blind's own preselected fold checks when nobody raised (the bots slow down for the hand that makes the user the big blind).
+            run.Server.BotSeconds = 0.05f;
+            Assert.True(PreFold(() =>
+            {
+                int seat = DataManager.instance.mMyGameInfo.bb_seat_no;
+                do seat = (seat + 1) % 9; while (table.Seats[seat] == null);
+                if (seat == table.SeatOf(run.Me)) run.Server.BotSeconds = 0.5f;
+                return DataManager.instance.mMyGameInfo.bb_seat_no == table.SeatOf(run.Me);
+            }), "the big blind's preselected fold");
+            Assert.Equal((int)BET_STATE.BET_STATE_CHECK, me.LastState);
+            Assert.False(me.Folded);
         }
     }
 
@@ -290,7 +316,7 @@ public class TableTests
         using (var run = Start())
         {
             BustWithAutoRebuyOff(run);
-            Assert.True(run.Until(() => MySeat(run) == null, 65));
+            Assert.True(run.Until(() => MySeat(run) == null && InLobby, 65));
         }
     }
 

@@ -147,6 +147,19 @@ public class TournamentTableTests
             Assert.Equal(2, DataManager.instance.mTMRound);
             Assert.Empty(Host.Exceptions);
         }
+        // A round-1 loser's NEXT asks billing for the final; refused, a second NEXT neither charges nor enters it.
+        using (var run = Enter(seatSeconds: 1000))
+        {
+            Deal(run, 100, "7c 2d", "Ks Qd 9h 5s 4h", (5000, "As Ah"), (5000, "Kc Kh"));
+            Assert.True(Play(run, () => InLobby && Active(Result + "_btnNext")), "the result in the lobby");
+            ulong chips = run.Me.Chip;
+            Click(Result + "_btnNext");
+            Click(Result + "_btnNext");
+            run.Until(() => false, 3);
+            Assert.Equal(chips, run.Me.Chip);
+            Assert.Null(TableOf(run));
+            Assert.Empty(Host.Exceptions);
+        }
     }
 
     [Fact]
