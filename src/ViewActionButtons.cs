@@ -55,7 +55,7 @@ public class ViewActionButtons : MonoBehaviour
   private void OnNoti(uint key, object data)
   {
     // A new hand clears every turn flag and preselection. The big blind starts with _preCallChip
-    // at the blind, so a later preselected fold can turn into a check when nothing more is owed.
+    // at the blind.
     if (key == START_NEW_GAME_NOTI.Key)
     {
       this._isBigBlind = DataManager.instance.mMySeatNo == DataManager.instance.mMyGameInfo.bb_seat_no;
