@@ -17,7 +17,6 @@ public class ViewActionButtons : MonoBehaviour
   private GuideText _guideText = new GuideText();
   private ulong _preCallChip;
   private bool _isMyTurn;
-  private bool _isPreFlop;
   private bool _isBigBlind;
   private bool _isAlreadyBet;
   private bool _doAction;
@@ -59,7 +58,6 @@ public class ViewActionButtons : MonoBehaviour
     if (key == START_NEW_GAME_NOTI.Key)
     {
       this._isBigBlind = DataManager.instance.mMySeatNo == DataManager.instance.mMyGameInfo.bb_seat_no;
-      this._isPreFlop = false;
       this._isMyTurn = false;
       this._isAlreadyBet = false;
       this._isPrebutton = false;
@@ -138,8 +136,6 @@ public class ViewActionButtons : MonoBehaviour
     }
     else
     {
-      // Any other key clears _isPreFlop unless it is the hand-card deal.
-      this._isPreFlop = key == DEAL_HAND_CARD_NOTI.Key;
       // Each new street resets the per-street flags and _preCallChip, and offers pre buttons only
       // to an in-play seat that still has chips.
       if (key == DEAL_FLOP_CARD_NOTI.Key || key == DEAL_TURN_CARD_NOTI.Key || key == DEAL_RIVER_CARD_NOTI.Key)
