@@ -67,6 +67,8 @@ namespace Player
             Add<Text>("Text", Child<Transform>(strength, "_purchaseStrenghtTitle")).text = "SEE YOUR CHANCES";
             ExtrasWindows.Strength(strength);
             ExtrasWindows.PlayerCam(Add<VIewPlayerCam>("VIewPlayerCam"));
+            var gamble = Go("GambleOpener", null, true, typeof(UiButton), typeof(Image), typeof(ViewGambleOpener));
+            Add<Text>("Text", gamble.transform).text = "GAMBLE";
         }
 
         /// <summary>A seat: Main/Infor (profile with AddInfo and the dealer coin, the user's name, level and stack), the cards, the action markers, the bet, the invite button.</summary>

@@ -15,13 +15,19 @@ public class ViewGambleOpener : MonoBehaviour {
 	string _path_sprite_close = string.Empty;
 
 	void Awake() {
-		_mainSprite = GetComponent<Sprite>();
-
 		_btnSelf = GetComponent<UiButton>();
 		// A UiButton must be on the same GameObject; its press goes to OnPressedBtnSelf.
 		_btnSelf.AddListener = OnPressedBtnSelf;
+
+		_mainSprite = GetComponent<Sprite>();
 	}
 
 	private void OnPressedBtnSelf() {
+		if (_isOpendGamble)
+			Ui.HideUi<UiWindow>(TypeUiPop.GAMBLE);
+		else
+			Ui.ShowUi<UiWindow>(TypeUiPop.GAMBLE);
+
+		_isOpendGamble = !_isOpendGamble;
 	}
 }

@@ -167,9 +167,12 @@ public class ViewStrenght : MonoBehaviour
 		checkProbability.Pocket = _builderPocket.ToString();
 		checkProbability.Board = _builderCommunity.ToString();
 
-		int activeUser = DataManager.instance.GetActivePlayerCount() - 1;
+		int activeUser = DataManager.instance.GetActivePlayerCount();
+		// The count holds active seats only, so the player comes off it only while still in the hand.
+		if (DataManager.instance.mMyGameInfo.players[DataManager.instance.mMySeatNo].player_state == (int)PLAYER_STATE.STATE_ACTIVE)
+			activeUser--;
 
-		// The count excludes the player; no other active player is treated as one opponent.
+		// No other active player is treated as one opponent.
 		checkProbability.Opponents = activeUser <= 0 ? 1 : activeUser;     // define : 저 포함하지 않은 숫자
 		checkProbability.DoCheck();
 

@@ -288,6 +288,27 @@ public class TableExtrasTests
                 if (table.Turn == seat && Active("ActionBar/Guide")) Host.Click("ActionBar/Buttons/btnCall");
                 return Shows("StrenghtPre/_view/_textGrade: THREE OF A KIND");
             }, 300), "trips on the flop");
+            // After the user's fold the odds are against the players still in; bots wait until the next card is read.
+            int Dealt() => DataManager.instance.mMyGameInfo.community_cards.Count(c => c.number != 0);
+            int dealt = 0;
+            Assert.True(run.Until(() =>
+            {
+                if (table.Turn == seat && Active("ActionBar/Guide")) Host.Click("ActionBar/Buttons/btnFold");
+                dealt = Dealt();
+                return table.Seats[seat].Folded;
+            }, 300), "fold");
+            run.Server.BotSeconds = 5;
+            Assert.True(run.Until(() => Dealt() > dealt, 300), "next card");
+            run.Until(() => false, 3);
+            double Odds(int opponents)
+            {
+                var check = new ChackProbability { Pocket = "Ah Ad", Board = string.Join(" ", "As Kd 9h 5s 4h".Split(' ').Take(Dealt())), Opponents = opponents };
+                check.DoCheck();
+                return check.GetplayerWinInteger;
+            }
+            int stillIn = DataManager.instance.GetActivePlayerCount();
+            shown = double.Parse(Host.Screen().First(l => l.StartsWith("StrenghtPre/_view/_textPercent: ")).Split(": ")[1].TrimEnd('%'), System.Globalization.CultureInfo.InvariantCulture);
+            Assert.True(System.Math.Abs(shown - Odds(stillIn)) < System.Math.Abs(shown - Odds(stillIn - 1)), shown + "% against " + stillIn);
         }
     }
 
@@ -323,7 +344,6 @@ public class TableExtrasTests
         }
     }
 
-    /// <summary>Nothing in the code opens the window (its opener's handler is empty): it is shown as the code would show it.</summary>
     [Fact]
     public void J54_TheGambleAmountsComeFromTheBigBlind_DisabledWhenChipsFallShort()
     {
@@ -334,7 +354,7 @@ public class TableExtrasTests
             run.Me.Chip = (ulong)(DataDIc.GetBuyInMoney(0).BuyinMin + DataDIc.GetBuyInMoney(0).BuyinMax) / 2 + bb * 12;
             Sit(run, signIn: false);
             Assert.True(run.Until(() => DataManager.instance.mMyInfo.chip == bb * 12));
-            Ui.ShowUi<UiWindow>(TypeUiPop.GAMBLE);
+            Click("GambleOpener");
             string g = Pop + "GAMBLE(Root)/";
             Assert.True(run.Until(() => Active(g + "_btnsParent")));
             Assert.True(Shows(g + "_betParent/textBet: " + MoneyFormatter.ToString(bb * 9)));
@@ -343,6 +363,8 @@ public class TableExtrasTests
             Assert.True(Active(g + "_btnsParent/btnGamble3/disable"));
             Click(g + "_btnsParent/btnGamble1/btnBetNormal");
             Assert.True(Shows(g + "_betParent/textBet: " + MoneyFormatter.ToString(bb * 3)));
+            Click("GambleOpener");
+            Assert.True(run.Until(() => !Active(Pop + "GAMBLE(Root)")));
         }
     }
 
