@@ -278,18 +278,23 @@ public class TableExtrasTests
             });
             Assert.True(run.Until(() => Shows("StrenghtPre/_view/_textGrade: PAIR"), 120), "pair before the flop");
             Assert.True(run.Until(() => Host.Screen().Any(l => l.StartsWith("StrenghtPre/_view/_textPercent: ") && !l.EndsWith(": 0%"))), "win percent");
+            int Dealt() => DataManager.instance.mMyGameInfo.community_cards.Count(c => c.number != 0);
+            double Shown() => double.Parse(Host.Screen().First(l => l.StartsWith("StrenghtPre/_view/_textPercent: ")).Split(": ")[1].TrimEnd('%'), System.Globalization.CultureInfo.InvariantCulture);
+            double Odds(int opponents)
+            {
+                var check = new ChackProbability { Pocket = "Ah Ad", Board = string.Join(" ", "As Kd 9h 5s 4h".Split(' ').Take(Dealt())), Opponents = opponents };
+                check.DoCheck();
+                return check.GetplayerWinInteger;
+            }
             // The odds are against the other active players, the user not among them.
-            var odds = new ChackProbability { Pocket = "Ah Ad", Opponents = DataManager.instance.GetActivePlayerCount() - 1 };
-            odds.DoCheck();
-            double shown = double.Parse(Host.Screen().First(l => l.StartsWith("StrenghtPre/_view/_textPercent: ")).Split(": ")[1].TrimEnd('%'), System.Globalization.CultureInfo.InvariantCulture);
-            Assert.InRange(shown, odds.GetplayerWinInteger - 1.5, odds.GetplayerWinInteger + 1.5);
+            double odds = Odds(DataManager.instance.GetActivePlayerCount() - 1);
+            Assert.InRange(Shown(), odds - 1.5, odds + 1.5);
             Assert.True(run.Until(() =>
             {
                 if (table.Turn == seat && Active("ActionBar/Guide")) Host.Click("ActionBar/Buttons/btnCall");
                 return Shows("StrenghtPre/_view/_textGrade: THREE OF A KIND");
             }, 300), "trips on the flop");
             // After the user's fold the odds are against the players still in; bots wait until the next card is read.
-            int Dealt() => DataManager.instance.mMyGameInfo.community_cards.Count(c => c.number != 0);
             int dealt = 0;
             Assert.True(run.Until(() =>
             {
@@ -300,14 +305,8 @@ public class TableExtrasTests
             run.Server.BotSeconds = 5;
             Assert.True(run.Until(() => Dealt() > dealt, 300), "next card");
             run.Until(() => false, 3);
-            double Odds(int opponents)
-            {
-                var check = new ChackProbability { Pocket = "Ah Ad", Board = string.Join(" ", "As Kd 9h 5s 4h".Split(' ').Take(Dealt())), Opponents = opponents };
-                check.DoCheck();
-                return check.GetplayerWinInteger;
-            }
             int stillIn = DataManager.instance.GetActivePlayerCount();
-            shown = double.Parse(Host.Screen().First(l => l.StartsWith("StrenghtPre/_view/_textPercent: ")).Split(": ")[1].TrimEnd('%'), System.Globalization.CultureInfo.InvariantCulture);
+            double shown = Shown();
             Assert.True(System.Math.Abs(shown - Odds(stillIn)) < System.Math.Abs(shown - Odds(stillIn - 1)), shown + "% against " + stillIn);
         }
     }
