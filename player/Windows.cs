@@ -54,7 +54,7 @@ namespace Player
                     Add<Text>("Text", b.transform);
                     Add<UiButton>("btnBetNormal", b.transform);
                     Add<UiButton>("btnSelected", b.transform);
-                    Go("disable", b.transform);
+                    Add<Image>("disable", b.transform).sprite = Resources.Load<Sprite>("Gamble/gamble_disable");
                 }
                 var bet = Child<Transform>(view, "_betParent");
                 Add<Text>("textBet", bet);

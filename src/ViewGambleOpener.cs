@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.UI;
 
 public class ViewGambleOpener : MonoBehaviour {
 
@@ -15,11 +16,11 @@ public class ViewGambleOpener : MonoBehaviour {
 	string _path_sprite_close = string.Empty;
 
 	void Awake() {
+		_mainSprite = GetComponent<Image>().sprite;
+
 		_btnSelf = GetComponent<UiButton>();
 		// A UiButton must be on the same GameObject; its press goes to OnPressedBtnSelf.
 		_btnSelf.AddListener = OnPressedBtnSelf;
-
-		_mainSprite = GetComponent<Sprite>();
 	}
 
 	private void OnPressedBtnSelf() {

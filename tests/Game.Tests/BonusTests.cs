@@ -51,7 +51,7 @@ public class BonusTests
             Assert.Equal(before + 10000, run.Me.Chip);
             AssertCountsUpTo(run, run.Me.Chip);
             Assert.Equal(1, run.Me.DailyBonusDay);
-            Assert.Empty(Faults);
+            Assert.Empty(Host.Exceptions);
         }
     }
 
@@ -70,7 +70,7 @@ public class BonusTests
             Assert.False(Active(TimeBonus));
             AssertCountsUpTo(run, run.Me.Chip);
             Assert.True(run.Until(() => ShowsStart("ViewTimeBonusTimer/_textTimeBonus: " + MoneyFormatter.ToString(10000.0) + " chips in 0")), "countdown to the next");
-            Assert.Empty(Faults);
+            Assert.Empty(Host.Exceptions);
         }
     }
 
@@ -93,7 +93,7 @@ public class BonusTests
             Click(TimeBonus + "_timeBonusPop/_btnConfirm");
             AssertCountsUpTo(run, run.Me.Chip);
             Assert.Equal(0, run.Me.TimeBonusIndex);
-            Assert.Empty(Faults);
+            Assert.Empty(Host.Exceptions);
         }
     }
 
@@ -112,7 +112,7 @@ public class BonusTests
             Assert.True(Shows(Missions + "_viewMissionTemplet(Clone)#2/_textPrograss: 0/3"));
             Assert.True(ShowsStart(Missions + "_viewMissionTemplet(Clone)#2/_textTimeLeft: "), "time left");
             Assert.False(Active(Missions + "_viewMissionTemplet(Clone)#2/_btnClaim"));
-            Assert.Empty(Faults);
+            Assert.Empty(Host.Exceptions);
         }
     }
 
@@ -133,7 +133,7 @@ public class BonusTests
             Click(Pop + "DAILY_MISSION(Root)/_btnClose");
             AssertCountsUpTo(run, run.Me.Chip);
             Assert.True(Active("UiOpenerMission/_btnMissionNormal"));
-            Assert.Empty(Faults);
+            Assert.Empty(Host.Exceptions);
         }
     }
 
@@ -168,7 +168,7 @@ public class BonusTests
             if (Active(Pop + "TABLE_EXIT(Root)/_btnConfirm"))
                 Click(Pop + "TABLE_EXIT(Root)/_btnConfirm");
             Assert.True(run.Until(() => InLobby && Active("UiOpenerMission/_btnMissionHightLight"), 300), "opener lit");
-            Assert.Empty(Faults);
+            Assert.Empty(Host.Exceptions);
         }
     }
 
@@ -195,7 +195,7 @@ public class BonusTests
             Assert.True(run.Until(() => Shows(Missions + "_viewMissionTemplet(Clone)/_textLevel: LV.3")), "level in the missions");
             Assert.True(Shows(profile + "Renamed"));
             Assert.Equal("de", DataManager.instance.mMyInfo.country_code);
-            Assert.Empty(Faults);
+            Assert.Empty(Host.Exceptions);
         }
     }
 
@@ -227,7 +227,7 @@ public class BonusTests
                 Assert.True(run.Until(() => DataManager.instance.mRankDaily.GetRankInforOther.daily_ranking_uid == Today - back), "day -" + back);
             }
             Assert.False(Host.Click(Rank + "_btnPre"));
-            Assert.Empty(Faults);
+            Assert.Empty(Host.Exceptions);
         }
     }
 
@@ -247,7 +247,7 @@ public class BonusTests
             Assert.Contains(Today - 1, run.Me.RankPrizesClaimed);
             Click(Rank + "_btnClose");
             AssertCountsUpTo(run, run.Me.Chip);
-            Assert.Empty(Faults);
+            Assert.Empty(Host.Exceptions);
         }
     }
 

@@ -53,8 +53,6 @@ sealed class ProgramRun : IDisposable
     public static bool Shows(string line) => Host.Screen().Contains(line);
     public static void Click(string path) => Assert.True(Host.Click(path), "nothing to click at " + path);
     public static bool InLobby => Active("UiLobby");
-    /// <summary>The exceptions logged, less the one each Game scene's gamble opener raises in Awake (its GetComponent&lt;Sprite&gt;(), kept as written).</summary>
-    public static IEnumerable<Exception> Faults => Host.Exceptions.Where(e => !(e is ArgumentException && e.StackTrace.Contains(nameof(ViewGambleOpener) + ".Awake")));
     public User Me => Server.FindUser(DataManager.instance.mAuthId);
 
     /// <summary>First run: accept the policy, press a sign-in button, wait for the Lobby.</summary>

@@ -62,7 +62,7 @@ public class SignInTests
             Assert.Equal(SITE_CODE.SITE_CODE_GUEST, (SITE_CODE)run.Me.SiteCode);
             Assert.True(run.Until(() => Shows("UiLobby/_textChip: " + MoneyFormatter.ToStringComma(run.Me.Chip, true))));
             run.Until(() => false, 3);
-            Assert.Empty(Faults);
+            Assert.Empty(Host.Exceptions);
         }
     }
 

@@ -75,7 +75,7 @@ public class StoreTests
             Assert.Equal(before + 5000000, run.Me.Chip);
             Assert.False(Shows(Chips("UiLobby", run.Me.Chip)));
             Assert.True(run.Until(() => Shows(Chips("UiLobby", run.Me.Chip))), "header counts up");
-            Assert.Empty(Faults);
+            Assert.Empty(Host.Exceptions);
         }
     }
 
@@ -159,7 +159,7 @@ public class StoreTests
             Assert.True(Active(Rule + "_objFaceoff"));
             Click(Rule + "_btnBack");
             Assert.False(Active(Pop + "TOURNAMENT_RULE(Root)"));
-            Assert.Empty(Faults);
+            Assert.Empty(Host.Exceptions);
         }
     }
 

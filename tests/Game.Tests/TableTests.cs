@@ -162,7 +162,7 @@ public class TableTests
             Assert.True(run.Until(() => Shows(Slot(1) + "Infor/_userObject/_textMoney: " + MoneyFormatter.ToString(winner.Chip))));
             Assert.True(Shows(Slot(1) + "_userActionParent/action#11: WIN"));
             Assert.True(run.Until(() => Shows(Slot(1) + "_showdownObject/_cardTarShowdownFirst/_cardTemplet(Clone) [image]: card_h_01") && Shows(Slot(1) + "_showdownObject/_cardTarShowdownSecond/_cardTemplet(Clone) [image]: card_d_01")), "the winner's cards open");
-            Assert.Empty(Faults);
+            Assert.Empty(Host.Exceptions);
         }
     }
 

@@ -81,7 +81,7 @@ public class TournamentTableTests
             Assert.True(run.Until(() => Shows(Paris + "_textWaitingTime: 00:00:01"), 300), "elapsed time");
             Assert.True(run.Until(() => TableOf(run).InHand, 600), "the table starts");
             Assert.True(run.Until(() => Host.Find(Paris) is GameObject p && p.transform.localPosition.y >= 3000), "the room moves away");
-            Assert.Empty(Faults);
+            Assert.Empty(Host.Exceptions);
         }
     }
 
@@ -96,7 +96,7 @@ public class TournamentTableTests
             Assert.True(Play(run, () => DataManager.instance.mMyGameInfo.bb_chip == 200 && TableOf(run).InHand), "a hand at the new blinds");
             Assert.True(run.Until(() => !Active(Pop + "TOURNAMENT_STAKES_INCREASE(Root)")), "the toast goes");
             Assert.Equal(chips, run.Me.Chip);
-            Assert.Empty(Faults);
+            Assert.Empty(Host.Exceptions);
         }
     }
 
@@ -112,7 +112,7 @@ public class TournamentTableTests
             Assert.Equal(TableOf(run).Seats[bot].Uid, DataManager.instance.mVideoChatTarget.uid);
             Assert.True(run.Until(() => Active(cam + "_connectedObj")), "connected to the bot's call");
             Assert.True(Play(run, () => Active(cam + "_faceOffObj") && Host.Find(cam).transform.localPosition.y < 10000), "on screen at the next hand");
-            Assert.Empty(Faults);
+            Assert.Empty(Host.Exceptions);
         }
     }
 
@@ -127,7 +127,7 @@ public class TournamentTableTests
             Assert.True(Shows(Result + "_textRank: <size=64>2</size>nd"));
             Assert.True(Shows(Result + "_prizeSecondRound2/_textPrizeChipOnly: " + MoneyFormatter.ToString(2700.0)));
             Assert.Equal(chips + 2700, run.Me.Chip);
-            Assert.Empty(Faults);
+            Assert.Empty(Host.Exceptions);
         }
     }
 
@@ -145,7 +145,7 @@ public class TournamentTableTests
             Assert.True(run.Until(() => TableOf(run) is TmTable t && t.Round == 2 && t.InHand, 600), "the final round's table");
             Assert.Equal(chips - 10000, run.Me.Chip);
             Assert.Equal(2, DataManager.instance.mTMRound);
-            Assert.Empty(Faults);
+            Assert.Empty(Host.Exceptions);
         }
         // A round-1 loser's NEXT asks billing for the final; refused, a second NEXT neither charges nor enters it.
         using (var run = Enter(seatSeconds: 1000))
@@ -158,7 +158,7 @@ public class TournamentTableTests
             run.Until(() => false, 3);
             Assert.Equal(chips, run.Me.Chip);
             Assert.Null(TableOf(run));
-            Assert.Empty(Faults);
+            Assert.Empty(Host.Exceptions);
         }
     }
 
@@ -176,7 +176,7 @@ public class TournamentTableTests
             Assert.True(run.Until(() => InLobby, 300), "lobby");
             Assert.Equal(chips, run.Me.Chip);
             Assert.Null(TableOf(run));
-            Assert.Empty(Faults);
+            Assert.Empty(Host.Exceptions);
         }
     }
 
@@ -195,7 +195,7 @@ public class TournamentTableTests
             Click(Result + "_btnNext");
             Assert.True(run.Until(() => TableOf(run) is TmTable t && t.Round == 1 && Host.ActiveScene == "Game", 300), "a new tournament");
             Assert.Equal(chips + 18000 - 1000, run.Me.Chip);
-            Assert.Empty(Faults);
+            Assert.Empty(Host.Exceptions);
         }
     }
 
@@ -261,7 +261,7 @@ public class TournamentTableTests
             Click(Result + "_btnClose");
             Assert.True(run.Until(() => InLobby, 300), "lobby");
             Assert.Null(TableOf(run));
-            Assert.Empty(Faults);
+            Assert.Empty(Host.Exceptions);
         }
     }
 
