@@ -163,10 +163,7 @@ public class BonusTests
             // A win past the target changes no progress ("3/3", never "4/3").
             run.Server.CountWin(run.Me);
             Assert.False(run.Until(() => DataManager.instance.mMission.GetMissions[1].value > 3, 2));
-            Click("TopBar/_btnMenu");
-            Click(Pop + "MENU_OPTION(Root)/_btnLobby");
-            if (Active(Pop + "TABLE_EXIT(Root)/_btnConfirm"))
-                Click(Pop + "TABLE_EXIT(Root)/_btnConfirm");
+            TableTests.ToLobby();
             Assert.True(run.Until(() => InLobby && Active("UiOpenerMission/_btnMissionHightLight"), 300), "opener lit");
             Assert.Empty(Host.Exceptions);
         }

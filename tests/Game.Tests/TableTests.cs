@@ -51,6 +51,14 @@ public class TableTests
         return MySeat(run);
     }
 
+    /// <summary>Menu, LOBBY, and the leave confirmation when it is asked.</summary>
+    internal static void ToLobby()
+    {
+        Click("TopBar/_btnMenu");
+        Click(Pop + "MENU_OPTION(Root)/_btnLobby");
+        if (Active(Pop + "TABLE_EXIT(Root)/_btnConfirm")) Click(Pop + "TABLE_EXIT(Root)/_btnConfirm");
+    }
+
     /// <summary>The user's turn ring and action guide are up.</summary>
     static bool MyRing() => Active(Slot(0) + "Infor/profile/_spriteLimit") && Active("ActionBar/Guide");
 
@@ -124,9 +132,7 @@ public class TableTests
             Assert.True(run.Until(() => MySeat(run).Cards.Count == 2 && TableManagerCards(0) == 2, 300), "dealt in");
 
             // A second table in the same run: back to the lobby, then play now; the seat starts without the last buy-in and is bought in and dealt.
-            Click("TopBar/_btnMenu");
-            Click(Pop + "MENU_OPTION(Root)/_btnLobby");
-            if (Active(Pop + "TABLE_EXIT(Root)/_btnConfirm")) Click(Pop + "TABLE_EXIT(Root)/_btnConfirm");
+            ToLobby();
             Assert.True(run.Until(() => InLobby && MySeat(run) == null, 60), "lobby");
             Click("UiLobby/_btnPlayNow");
             Click(Pop + "PLAY_NOW(Root)/_btnConfirm");
