@@ -69,7 +69,8 @@ public class AniBetChip : AANiBase
         else
         {
             // For x between 0.5 and 0.6 no offset is applied and the tween heads to
-            // _targetPosition as it stands (Vector3.zero on the first run).
+            // the current localPosition, so the text stays put.
+            _targetPosition = _betObj.localPosition;
             if (viewportPos.x <= .5f)
             {
                 _betObj.localPosition += new Vector3(-_betChipMoveAmount, _betChipMoveAmount, 0f);
@@ -112,7 +113,10 @@ public class AniBetChip : AANiBase
             if (_betObj != null)
             {
                 _betObj.GetComponent<CanvasGroup>().alpha = 1f;
-                _betObj.localPosition = _targetPosition;
+                if (!_isOnlyIconAnimation)
+                {
+                    _betObj.localPosition = _targetPosition;
+                }
             }
         }
     }
