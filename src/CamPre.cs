@@ -55,6 +55,7 @@ public class CamPre : UiWindow, IReceive
         }
         else
         {
+            transform.localPosition = _originPosition;
             CheckView();
         }
 
