@@ -87,11 +87,11 @@ public partial class DataManager : MonoBehaviour
     // Called by Unity on initialization
     void Awake()
     {
-        // A second DataManager, created when a scene holding one is loaded again, starts the
-        // Facebook login flow and then removes itself, leaving the first instance in place.
+        // A second DataManager, created when a scene holding one is loaded again, has the first
+        // instance start the Facebook login flow and then removes itself, leaving the first in place.
         if(instance != null)
         {
-            ProcessLogin();
+            instance.ProcessLogin();
             DestroyImmediate(this.gameObject);
             return;
         }
@@ -509,19 +509,20 @@ public partial class DataManager : MonoBehaviour
 
         if (packet.err == (int)ERROR_CODE.ERR_SUCCESS)
         {
-            // Writes showdown entries by list position, not by seat_no, so entry i overwrites
-            // players[i]; assumes mMyGameInfo is set and players is at least as long.
+            // Writes each showdown entry to the player at its seat_no; assumes mMyGameInfo is set
+            // and every seat_no is a valid index into players.
             for (int i = 0; i < packet.showdown_players.Length; ++i)
             {
                 SHOWDOWN_PLAYER_INFO info = packet.showdown_players[i];
-                mMyGameInfo.players[i].seat_no          = info.seat_no;
-                mMyGameInfo.players[i].uid              = info.uid;
-                mMyGameInfo.players[i].name             = info.name;
-                mMyGameInfo.players[i].face_url         = info.face_url;
-                mMyGameInfo.players[i].level            = info.level;
-                mMyGameInfo.players[i].country_code     = info.country_code;
-                mMyGameInfo.players[i].player_state     = info.player_state;
-                mMyGameInfo.players[i].table_chip       = info.table_chip;
+                int seat = info.seat_no;
+                mMyGameInfo.players[seat].seat_no          = info.seat_no;
+                mMyGameInfo.players[seat].uid              = info.uid;
+                mMyGameInfo.players[seat].name             = info.name;
+                mMyGameInfo.players[seat].face_url         = info.face_url;
+                mMyGameInfo.players[seat].level            = info.level;
+                mMyGameInfo.players[seat].country_code     = info.country_code;
+                mMyGameInfo.players[seat].player_state     = info.player_state;
+                mMyGameInfo.players[seat].table_chip       = info.table_chip;
             }
         }
     }
