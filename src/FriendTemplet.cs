@@ -100,6 +100,10 @@ public class FriendTemplet : AbsInfiniteItem
 
 	public void SetInformation()
 	{
+        if (_vo != null)
+        {
+            _vo._eOnCompleteDownloadProfile -= UpdateProfile;
+        }
         _vo = _viewParent.GetUserinfo(Index);
 
         // No data for this index means the row lies past the end of the list, so it is hidden.
