@@ -37,6 +37,8 @@ public class LoadIndicator
 
     public void ReLoad()
     {
+        _totalWaitTime = 0f;
+
         //load indicator right, left off.
         for (int i = 0; i < _waitingViews.Length; i++)
         {
