@@ -51,6 +51,7 @@ public class MadeUI : MonoBehaviour
             }
 
             var img = transform.Find("Cards/Card" + (i+1).ToString()).GetComponent<Image>();
+            img.gameObject.SetActive(true);
             // Builds a path such as "Card/card_xs_h_01".
             img.sprite = Resources.Load<Sprite>("Card/card_xs_" + GetSuitCode(suit) + "_" + rank.ToString("00"));
         }
