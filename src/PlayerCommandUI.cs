@@ -579,7 +579,7 @@ public class PlayerCommandUI : MonoBehaviour
 
     void OnClickBtn1()    
     {
-        if (state == State.Wait)
+        if (state == State.Wait || state == State.Next)
             return;
 
         if (state == State.WaitBet || state == State.WaitNoBet)
@@ -648,7 +648,7 @@ public class PlayerCommandUI : MonoBehaviour
 
     void OnClickBtn3()
     {
-        if (state == State.Wait)
+        if (state == State.Wait || state == State.Next)
             return;
 
         if (state == State.WaitBet || state == State.WaitNoBet)

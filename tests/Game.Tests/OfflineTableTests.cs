@@ -122,6 +122,9 @@ public class OfflineTableTests : IDisposable
             return came && Now == State.Next;
         }), "the reserved call any");
         Assert.Contains(Tag(Me), new[] { "call", "check", "allin" });
+        Click(Bar + "Btn_01");
+        Click(Bar + "Btn_03");
+        Assert.Empty(Host.Exceptions);
     }
 
     [Fact]
