@@ -78,9 +78,11 @@ public class ProfileViewOther : MonoBehaviour {
 		if(curTexture != null ) {
 			UpdateProfile(curTexture);
 		} else {
-			_downLoader.DownLoadTextrue(_userInfor.face_url, (Texture texture) => {
-				UpdateProfile(texture);
-				Singleton<SpriteManager>.Instance.SetUserProfile(_userInfor.uid, texture);
+			_downLoader.DownLoadTextrue(userInfor.face_url, (Texture texture) => {
+				if(_userInfor.uid == userInfor.uid) {
+					UpdateProfile(texture);
+				}
+				Singleton<SpriteManager>.Instance.SetUserProfile(userInfor.uid, texture);
 			});
 		}
 
