@@ -71,10 +71,10 @@ public class RaiseUI : MonoBehaviour
         Transform t = transform.Find(path);
 
         Button b = t.GetComponent<Button>();
-        if (b != null)
-            return;
+        if (b == null)
+            b = t.gameObject.AddComponent<Button>();
 
-        t.gameObject.AddComponent<Button>().onClick.AddListener(a);
+        b.onClick.AddListener(a);
     }
 
     public void Show(Holdem.Table t, GameObject[] cmdBtns, Text cmdTxt)
@@ -160,18 +160,23 @@ public class RaiseUI : MonoBehaviour
 
     /// <summary>
     /// Rounds down to a multiple of 100 with integer division. For example, 1290 becomes 1200, and
-    /// values under 100 become 0.
+    /// values under 100 become 0. A full ChipStack is kept as is, and an amount at or above
+    /// minimumRaise is not rounded below it.
     /// </summary>
     void UpdateRaiseToAmount(int r)
     {
         raise = r / 100 * 100;
+        if (r == table[0].ChipStack)
+            raise = r;
+        else if (r >= minimumRaise)
+            raise = Mathf.Max(raise, minimumRaise);
         raiseToAmount.text = MoneyFormatter.ToString(raise);
         currentAmount.transform.Find("Text").GetComponent<Text>().text = MoneyFormatter.ToString(raise);
     }
 
     /// <summary>
-    /// All-In is shown only at exactly v == 1, the slider's top end. The rounding in
-    /// UpdateRaiseToAmount can make the amount there differ from ChipStack.
+    /// All-In is shown only at exactly v == 1, the slider's top end. There UpdateRaiseToAmount
+    /// keeps the full ChipStack.
     /// </summary>
     void OnValueChanged(float v)
     {
