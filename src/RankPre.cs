@@ -180,7 +180,7 @@ public class RankPre : UiWindow, IReceive
             // After end_datetime, the wait shown runs until one hour (3600 s) past the end.
             ulong timeWait = DataManager.instance.mRankDaily.GetRankInforOther.end_datetime + 3600ul;
             string[] splitedTime = Common.ConvertSecToTimeString(timeWait - DataManager.instance.GetDBTimestamp()).Split(':');
-            UpdateTimeText(string.Format(_formatEndin, splitedTime[0], splitedTime[1]));
+            UpdateTimeText(string.Format(_formatStartOn, splitedTime[1]), false);
         }
     }
 
