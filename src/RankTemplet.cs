@@ -121,6 +121,10 @@ public class RankTemplet : AbsInfiniteItem
     {
 
         // An Index past the end of the user list hides the row.
+        if (_vo != null)
+        {
+            _vo._eOnCompleteDownloadProfile -= UpdateUserProfile;
+        }
         _vo = _viewRanking.GetUser(Index);
         if (_vo == null)
         {
