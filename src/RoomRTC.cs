@@ -137,6 +137,10 @@ public class RoomRTC : MonoBehaviour
         {
             this.targetConnectionId = this.connectList[_targetSeatNo].id;
         }
+        else
+        {
+            this.targetConnectionId = RoomRTC.NoneConnection;
+        }
 
         this.targetSeatNo = _targetSeatNo;
     }
