@@ -28,14 +28,16 @@ public class SetUsernamePre : UiWindow, IReceive
 	{
         if (receiveType.Equals(TypeProtocol.CHANGE_USER_NAME_RES_COMPLETE))
         {
-            _onCompleteListener?.Invoke(true);
+            var listener = _onCompleteListener;
             // Clear after a single call so a later response cannot fire an earlier listener.
             _onCompleteListener = null;
+            listener?.Invoke(true);
         }
         else if (receiveType.Equals(TypeProtocol.CHANGE_USER_NAME_RES_BAD_WORLD))
         {
-            _onCompleteListener?.Invoke(false);
+            var listener = _onCompleteListener;
             _onCompleteListener = null;
+            listener?.Invoke(false);
         }
     }
 
