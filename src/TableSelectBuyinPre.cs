@@ -47,6 +47,8 @@ public class TableSelectBuyinPre : UiWindow
         // Starts at the midpoint of the range, e.g. min 1000 and max 5000 give 3000, which matches
         // the view resetting its slider to 0.5.
         this._currentMoney = (_buyinMax + _buyinMin) / 2;
+        divider = (int)((_buyinMax - _buyinMin) / _buyinBb);
+        _currentRangeIndex = (int)((_currentMoney - _buyinMin) / _buyinBb);
 
         GameData.CurrentSelectedTableBuyin = (ulong)_currentMoney;
         this.RefreshBuyinRange();
@@ -63,8 +65,8 @@ public class TableSelectBuyinPre : UiWindow
 
     public int CheckRange(float value)
     {
-      // Number of whole steps in the range, e.g. (5000 - 1000) / 200 = 20. It is only set here, so
-      // the buttons divide by the value from the last slider move.
+      // Number of whole steps in the range, e.g. (5000 - 1000) / 200 = 20. It is also set in
+      // OnEnable, so the buttons divide by the value for the current stakes.
       divider = (int)((_buyinMax - _buyinMin) / _buyinBb);
 
       // Slider value 0..1 is truncated to a step index, e.g. 0.57 * 20 = 11.4 gives step 11 and an
