@@ -15,6 +15,8 @@ public class Toaster : MonoBehaviour {
 
     private Dictionary<TypeUiToast, IToast> _toastDic = new Dictionary<TypeUiToast, IToast>();
 
+    private bool _isShowing = false;
+
 	/// <summary>
 	/// Indexed by the TypeUiToast integer value; the enum order must match this array.
 	/// </summary>
@@ -27,8 +29,8 @@ public class Toaster : MonoBehaviour {
 
 	public void ShowToast(TypeUiToast toastType )
 	{
-        // Shows immediately only when nothing is queued; otherwise it waits for OnCompleteToast.
-        if (_toastQueue.Count == 0)
+        // Shows immediately only when no toast is playing; otherwise it waits for OnCompleteToast.
+        if (!_isShowing)
         {
             IToast targetToast = null;
 
@@ -39,6 +41,7 @@ public class Toaster : MonoBehaviour {
                 // another copy.
                 targetToast = CopyToast(index);
             }
+            _isShowing = true;
             targetToast.ShowToast(toastType, OnCompleteToast);
         }
         else
@@ -50,6 +53,7 @@ public class Toaster : MonoBehaviour {
 
     void OnCompleteToast()
     {
+        _isShowing = false;
         if (_toastQueue.Count != 0)
         {
             // Plays the next queued toast; the object deactivates only once the queue is empty.
