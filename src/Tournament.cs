@@ -22,7 +22,7 @@ public class Tournament : MonoBehaviour
 
     /// <summary>
     /// The callback is cleared after it runs, so counts past the target do not run it again. With
-    /// an empty tournament list no slot is processed, so it is never invoked.
+    /// an empty tournament list no slot is processed, so Initialilze invokes it directly.
     /// </summary>
     private void LoadCountCheck()
     {
@@ -49,6 +49,13 @@ public class Tournament : MonoBehaviour
         // Set the callback before loading starts, because skipped slots and disk reads count
         // synchronously.
         _onCompletedLoad = onCompletedLoad;
+
+        if (_loadCountTarget == 0 && _onCompletedLoad != null)
+        {
+            _onCompletedLoad();
+
+            _onCompletedLoad = null;
+        }
 
         InitilizeLocalResources();
     }

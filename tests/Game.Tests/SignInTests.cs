@@ -64,6 +64,14 @@ public class SignInTests
             run.Until(() => false, 3);
             Assert.Empty(Host.Exceptions);
         }
+
+        // A server that lists no tournament still lets the sign-in finish loading.
+        using (var run = new ProgramRun(false))
+        {
+            ((System.Collections.IList)typeof(GameServer.Server).GetField("_tournaments", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(run.Server)).Clear();
+            run.Start();
+            run.SignIn();
+        }
     }
 
     [Fact]
