@@ -45,9 +45,12 @@ public class TournamentPre : MonoBehaviour, IReceive
     {
         for (int i = 0; i < Singleton<DataMap>.Instance.Tournaments.tournamentsList.Count; i++)
         {
-            _viewTournamentList.Add(CopyObject());
+            if (i >= _viewTournamentList.Count)
+            {
+                _viewTournamentList.Add(CopyObject());
+                _viewTournamentList[i].AddListener(OnPressedBtnTournament);
+            }
             _viewTournamentList[i].gameObject.SetActive(true);
-            _viewTournamentList[i].AddListener(OnPressedBtnTournament);
             _viewTournamentList[i].RefreshViewAll(Singleton<DataMap>.Instance.Tournaments.tournamentsList[i]);
         }
         _templet.gameObject.SetActive(false);
