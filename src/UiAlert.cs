@@ -14,9 +14,9 @@ public class UiAlert : MonoBehaviour
 	    {
 	        // The alert must be a child named pop_sys_alert(Root) of this object.
 	        _objSysAlert = transform.Find("pop_sys_alert(Root)").GetComponent<UiWindow>();
-	        // DontDestroyOnLoad acts on the component's GameObject, so the alert survives scene
-	        // changes.
-	        DontDestroyOnLoad (_objSysAlert);
+	        // DontDestroyOnLoad only takes effect on a root GameObject, so the root holding the
+	        // alert is kept, and the alert survives scene changes.
+	        DontDestroyOnLoad (_objSysAlert.transform.root.gameObject);
         }
 	}
 
