@@ -24,6 +24,7 @@ public class ViewActionButtons : MonoBehaviour
   private bool _isAllinToCall;
   private bool _isAllinToRaise;
   private bool _isPassedMyTurn;
+  private bool _isStarted;
   public static ViewActionButtons.DeleBeforTimeoutCheck _dOnCompleteListenerBeforTimeout;
 
   /// <summary>
@@ -39,9 +40,16 @@ public class ViewActionButtons : MonoBehaviour
     }
     this._viewRaise.AddListener(new Action<bool, bool>(this.RaiseViewChangeListener));
     TableManager.eNotiListener += new Action<uint, object>(this.OnNoti);
+    this._isStarted = true;
     // A static hook, so only the most recently started instance answers the timeout callback.
     ViewActionButtons._dOnCompleteListenerBeforTimeout = new ViewActionButtons.DeleBeforTimeoutCheck(this.OnCompleteListenerBeforeTimeout);
     this.SetInitializeButton(false);
+  }
+
+  private void OnEnable()
+  {
+    if (this._isStarted)
+      TableManager.eNotiListener += new Action<uint, object>(this.OnNoti);
   }
 
   private void OnDisable()
