@@ -334,7 +334,7 @@ public class ViewCam : MonoBehaviour
         if (GameData.IsFaceOff)
             return;
         
-        if (_currentConnectType == TypeConnectCam.Wait)
+        if (_currentConnectType == TypeConnectCam.Connecting)
         {
             _present.CancleOnConnecting();
         }
