@@ -128,12 +128,14 @@ public class ViewCommand : MonoBehaviour
         if (preCheck == PreCheckState.Updated) { return; }
 
         var foldon = _preFold.activeSelf;
+        var callanyon = _preCallAny.activeSelf;
 
         EnableAllButtons();
 
         ReleaseAllPreButtons();
 
         if (foldon) { _preFold.SetActive (true); }
+        if (callanyon) { _preCallAny.SetActive (true); }
 
         SetPreCheckFirst ("FOLD");
         SetPreCheckSecond (call);
@@ -269,6 +271,8 @@ public class ViewCommand : MonoBehaviour
                     //call 금액이 보유금보다 높은 상황.
                     if (callMoney > DataManager.instance.mMyGameInfo.players[DataManager.instance.mMySeatNo].table_chip) {
                         SetGroupAlpha (_groupSecond, false);
+                        _preCallOrCheck.SetActive (false);
+                        if (preCheck == PreCheckState.Inited) { preCheck = PreCheckState.Updated; }
                         return;
                     }
 
@@ -319,6 +323,8 @@ public class ViewCommand : MonoBehaviour
         }
 
         EnableAllButtons();
+
+        if (userCommand == BET_STATE.BET_STATE_ALLIN) { SetGroupAlpha (_groupSecond, false); }
 
         ReleaseAllPreButtons();
     }
