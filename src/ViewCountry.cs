@@ -180,6 +180,10 @@ public class ViewCountry : MonoBehaviour, IVIewCountry
         _itemController.transform.localPosition = new Vector3(_itemController.transform.localPosition.x, 0, _itemController.transform.localPosition.z);
         _itemController.fCount = _countryList.Count;
 
+        // Keeps the active selection pointing at the same country in the rebuilt list.
+        if (!_btnDisable.activeSelf)
+            _lastIndex = _countryList.FindIndex(vo => vo.Code == _lastCode);
+
         RefreshTemplateList();
 
         _listParent.gameObject.SetActive(true);
