@@ -36,6 +36,7 @@ public class ViewMission : MonoBehaviour
         _listMission.Clear();
         
         _missions = DataManager.instance.mMission.GetMissions;
+        List<USER_MISSION_INFO> rowMissions = new List<USER_MISSION_INFO>();
         
         for (int i = 0; i < _missions.Count; i++)
         {
@@ -46,6 +47,7 @@ public class ViewMission : MonoBehaviour
                 continue;
             }            
             _listMission.Add(CopyObject());            
+            rowMissions.Add(_missions[i]);
             _listMission[(_listMission.Count - 1)].AddListener((id)=>
             {
                 OnPressedBtnClaim(id);
@@ -57,12 +59,11 @@ public class ViewMission : MonoBehaviour
 
         CheckMissionWaitTimer();
     
-        // This pairs _missions[i] with _listMission[i], which only lines up when no mission was
-        // skipped above.
+        // This pairs rowMissions[i] with _listMission[i], the mission shown on each row.
         for(int i=0; i<_listMission.Count; i++)
         {
-            if (_missions[i].state == (int)MissionState.PLAY
-            && _missions[i].mission_info.mission_code != 10001)
+            if (rowMissions[i].state == (int)MissionState.PLAY
+            && rowMissions[i].mission_info.mission_code != 10001)
             {
                 _listMission[i].StartLeftTimer();
             }
