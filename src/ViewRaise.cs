@@ -115,6 +115,7 @@ public class ViewRaise : MonoBehaviour {
         // The minimum raise is twice the amount to call, or one big blind when there is nothing to
         // call; for example a call of 300 gives 600.
         _moneyRaise = _callMoney != 0 ? _raiseSpace : _moneyBb;
+        _moneyRaise = _moneyRaise <= _moneyAllin ? _moneyRaise : _moneyAllin;
         _currentMoney = _moneyRaise;
         // Unsigned; this wraps if the stack is below _raiseSpace.
         _amountMoney = (_moneyAllin - _raiseSpace) / 20;
@@ -143,10 +144,11 @@ public class ViewRaise : MonoBehaviour {
     /// </summary>
     private void SetSliderText() {
         _textOne.text = MoneyFormatter.ToString(_moneyRaise);
-        // Tick labels are divider*bb*5, *10 and *18. The int casts can overflow with large stacks.
-        _textTwo.text = MoneyFormatter.ToString(divider * (int)_moneyBb * 5);
-        _textThree.text = MoneyFormatter.ToString(divider * (int)_moneyBb * 10);
-        _textFour.text = MoneyFormatter.ToString(divider * (int)_moneyBb * 18);
+        // Tick labels are the minimum raise plus divider*bb*5/20, *10/20 and *18/20. The int casts
+        // can overflow with large stacks.
+        _textTwo.text = MoneyFormatter.ToString((int)_moneyRaise + divider * (int)_moneyBb * 5 / 20);
+        _textThree.text = MoneyFormatter.ToString((int)_moneyRaise + divider * (int)_moneyBb * 10 / 20);
+        _textFour.text = MoneyFormatter.ToString((int)_moneyRaise + divider * (int)_moneyBb * 18 / 20);
         _textFive.text = MoneyFormatter.ToString(_moneyAllin);
         _textRaiseTo.text = MoneyFormatter.ToString(_currentMoney);
         // Resets the slider to the bottom whenever the panel opens.

@@ -570,6 +570,7 @@ public class TableTests
             const string raise = "ActionBar/ViewRaise/";
             string RaiseTo() => Host.Find(raise + "_textRaiseTo").GetComponent<UnityEngine.UI.Text>().text;
             Assert.Equal(MoneyFormatter.ToString(bb), RaiseTo());
+            Assert.Equal(MoneyFormatter.ToString((int)(bb + (me.Chip - bb) / bb * bb / 2)), Host.Find(raise + "_textThree").GetComponent<UnityEngine.UI.Text>().text);
             Click(raise + "_btnBetDec");
             Assert.Equal(MoneyFormatter.ToString(bb), RaiseTo());
             Click(raise + "_btnBetInc");
