@@ -123,12 +123,12 @@ public class ViewTournamentResult : MonoBehaviour
         tcurRank = int.Parse(strRank);
 
         // With no stored result, the data comes from the selected tournament and the player's
-        // matching status entry. If no entry matches tm_code, _tournamentStats stays at its old
-        // value, or null on first use, and the next line then throws.
+        // matching status entry. If no entry matches tm_code, _tournamentStats stays null.
         if (DataManager.instance.mTMResult == null)
         {
             curRound = GameData.CurrentSelectedTmRound;
             _tournamentInfor = DataManager.instance.mTournamentsList[GameData.CurrentSelectedTournament];
+            _tournamentStats = null;
             for (int i = 0; i < DataManager.instance.mTournamentStatusInforMine.Count; i++)
             {
                 if (_tournamentInfor.tm_code == DataManager.instance.mTournamentStatusInforMine[i].tm_code)
@@ -147,13 +147,16 @@ public class ViewTournamentResult : MonoBehaviour
 
         // A chip counts as won when this win was the last one still needed. For example,
         // num_win_for_ring 1 gives 1 - 1 = 0, so the value is true.
-        isChipWon = (_tournamentStats.num_win_for_ring - 1 == 0);
+        isChipWon = (_tournamentStats != null && _tournamentStats.num_win_for_ring - 1 == 0);
 
         // While isTest is set, the inspector values overwrite the server data, including num_ring
         // and round on the shared objects themselves.
         if (isTest)
         {
-            _tournamentStats.num_ring = tchipCount;
+            if (_tournamentStats != null)
+            {
+                _tournamentStats.num_ring = tchipCount;
+            }
             _tournamentInfor.round = curRound;
             isChipWon = tisChipWon;
             curRound = tcurRound;
@@ -234,9 +237,8 @@ public class ViewTournamentResult : MonoBehaviour
 
     private void CheckPrize(int rank)
     {
-        // This bound compares the rank with the number of rounds, not with the length of the prize
-        // array. The later prize_chip[rank - 1] read still needs that array to be long enough.
-        bool isExistPrize = (rank <= _tournamentInfor.rounds.Length);
+        // This bound compares the rank with the length of the prize array of the round just played.
+        bool isExistPrize = (rank <= _tournamentInfor.rounds[curRound - 1].prize_chip.Length);
 
         if (isExistPrize)
         {
@@ -421,6 +423,7 @@ public class ViewTournamentResult : MonoBehaviour
 
             chip = MoneyFormatter.ToString(_tournamentInfor.rounds[0].buy_in_chip);
             gem = _tournamentInfor.rounds[0].buy_in_gem.ToString();
+            _currentBtnType = TypeTmNext.TM_NORMAL_LOCAL;
             SetBtnTextBuyIn(chip, gem);
         }
     }
