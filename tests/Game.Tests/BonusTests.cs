@@ -38,7 +38,7 @@ public class BonusTests
     }
 
     [Fact]
-    public void J09_TheDailyBonusOpensByItselfAndClaimingCountsTheHeaderUp()
+    public void TheDailyBonusOpensByItselfAndClaimingCountsTheHeaderUp()
     {
         using (var run = new ProgramRun())
         {
@@ -56,7 +56,7 @@ public class BonusTests
     }
 
     [Fact]
-    public void J10_CollectingTheTimeBonusCreditsChipsAndRestartsTheCountdown()
+    public void CollectingTheTimeBonusCreditsChipsAndRestartsTheCountdown()
     {
         using (var run = new ProgramRun())
         {
@@ -75,7 +75,7 @@ public class BonusTests
     }
 
     [Fact]
-    public void J11_TheMegaBonusWheelStopsOnTheServersSegmentAndPaysIt()
+    public void TheMegaBonusWheelStopsOnTheServersSegmentAndPaysIt()
     {
         using (var run = Returning(me => me.TimeBonusIndex = 4))
         {
@@ -98,7 +98,7 @@ public class BonusTests
     }
 
     [Fact]
-    public void J12_TheDailyMissionsShowTitlesRewardsProgressAndTimeLeft()
+    public void TheDailyMissionsShowTitlesRewardsProgressAndTimeLeft()
     {
         using (var run = new ProgramRun())
         {
@@ -117,7 +117,7 @@ public class BonusTests
     }
 
     [Fact]
-    public void J13_ClaimingACompletedMissionRefreshesTheListAndRaisesTheBalance()
+    public void ClaimingACompletedMissionRefreshesTheListAndRaisesTheBalance()
     {
         using (var run = Returning(me => me.Wins[Today] = 3))
         {
@@ -138,7 +138,7 @@ public class BonusTests
     }
 
     [Fact]
-    public void S8_AMissionUpdatePushedByTheServerLightsTheOpenerAndAtATableShowsTheToast()
+    public void AMissionUpdatePushedByTheServerLightsTheOpenerAndAtATableShowsTheToast()
     {
         using (var run = TableTests.Start())
         {
@@ -170,7 +170,7 @@ public class BonusTests
     }
 
     [Fact]
-    public void S7_AUserInfoPushUpdatesChipsGemsLevelNameAndCountryWhereTheyShow()
+    public void AUserInfoPushUpdatesChipsGemsLevelNameAndCountryWhereTheyShow()
     {
         using (var run = new ProgramRun())
         {
@@ -197,7 +197,7 @@ public class BonusTests
     }
 
     [Fact]
-    public void J14_TheDailyRankingShowsTodayAndPastDaysWithTop3MyRankAndTheCountdown()
+    public void TheDailyRankingShowsTodayAndPastDaysWithTop3MyRankAndTheCountdown()
     {
         using (var run = Returning(me => me.Wins[Today] = 2))
         {
@@ -229,7 +229,7 @@ public class BonusTests
     }
 
     [Fact]
-    public void J15_ATop3PlaceOfAFinishedDayIsClaimedFromTheRanking()
+    public void ATop3PlaceOfAFinishedDayIsClaimedFromTheRanking()
     {
         using (var run = Returning(me => me.Wins[Today - 1] = 1000))
         {

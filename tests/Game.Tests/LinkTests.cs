@@ -13,7 +13,7 @@ public class LinkTests
     static ConnectionState Lobby => Network.instance.GetCurrentConnectionState(Network.CONNECTION_TYPE.CONNECTION_TYPE_LOBBY);
 
     [Fact]
-    public void S1_WhenTheServerDropsTheLobbyLinkTheClientReconnects()
+    public void WhenTheServerDropsTheLobbyLinkTheClientReconnects()
     {
         using (var run = new ProgramRun())
         {
@@ -30,7 +30,7 @@ public class LinkTests
     }
 
     [Fact]
-    public void S2_ErrorCode7ReturnsToTheLobby_1ShowsAuthFailAndQuits_OthersDoNothing()
+    public void ErrorCode7ReturnsToTheLobby_1ShowsAuthFailAndQuits_OthersDoNothing()
     {
         using (var run = new ProgramRun())
         {
@@ -53,7 +53,7 @@ public class LinkTests
     }
 
     [Fact]
-    public void S3_DisconnectNoticeClosesTheLinks()
+    public void DisconnectNoticeClosesTheLinks()
     {
         using (var run = new ProgramRun())
         {
@@ -67,7 +67,7 @@ public class LinkTests
     }
 
     [Fact]
-    public void S4_MaintenanceDueWithinTenMinutesAtSignInShowsMaintenanceDoingInsteadOfTheLobby()
+    public void MaintenanceDueWithinTenMinutesAtSignInShowsMaintenanceDoingInsteadOfTheLobby()
     {
         using (var run = new ProgramRun())
         {
@@ -82,7 +82,7 @@ public class LinkTests
     }
 
     [Fact]
-    public void S9_AlertTextsComeFromDataDIc_CameraRefusalQuits()
+    public void AlertTextsComeFromDataDIc_CameraRefusalQuits()
     {
         using (var run = new ProgramRun())
         {
@@ -100,7 +100,7 @@ public class LinkTests
     }
 
     [Fact]
-    public void S10_AWindowWhoseReplyDoesNotComeIn5SecondsShowsServerReqFaild()
+    public void AWindowWhoseReplyDoesNotComeIn5SecondsShowsServerReqFaild()
     {
         using (var run = new ProgramRun())
         {

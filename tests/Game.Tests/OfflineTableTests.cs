@@ -43,7 +43,7 @@ public class OfflineTableTests : IDisposable
     static string Tag(string seat) => new[] { "fold", "check", "call", "bet", "raise", "allin" }.FirstOrDefault(t => Active(seat + "Popup/im/" + t));
 
     [Fact]
-    public void J62_TheChosenSizeSeatsTheUserAndTheAIPlayers_TheRestInvite()
+    public void TheChosenSizeSeatsTheUserAndTheAIPlayers_TheRestInvite()
     {
         foreach (int seats in new[] { 4, 5, 9 })
         {
@@ -59,7 +59,7 @@ public class OfflineTableTests : IDisposable
     }
 
     [Fact]
-    public void J63_RaiseThroughThePanelThenCall_AIActs_StreetsToTheShowdown_ANewHandFollows_FoldThenPlayOn()
+    public void RaiseThroughThePanelThenCall_AIActs_StreetsToTheShowdown_ANewHandFollows_FoldThenPlayOn()
     {
         Start();
         bool raised = false, aiActed = false;
@@ -106,7 +106,7 @@ public class OfflineTableTests : IDisposable
     }
 
     [Fact]
-    public void J64_AnActionReservedWhileTheAIActs_IsDoneOnMyTurn()
+    public void AnActionReservedWhileTheAIActs_IsDoneOnMyTurn()
     {
         Start();
         bool came = false;
@@ -128,7 +128,7 @@ public class OfflineTableTests : IDisposable
     }
 
     [Fact]
-    public void J65_AnEmoticonPlaysOnMySeatThenHides()
+    public void AnEmoticonPlaysOnMySeatThenHides()
     {
         Start();
         Click(Table + "Down_UI/Bg_Minipop/Ic_emoticon");
@@ -144,7 +144,7 @@ public class OfflineTableTests : IDisposable
     }
 
     [Fact]
-    public void J66_TheChatPanelOpensAndCloses()
+    public void TheChatPanelOpensAndCloses()
     {
         Start();
         Click(Table + "Down_UI/Bg_Minipop/Chat");
@@ -154,7 +154,7 @@ public class OfflineTableTests : IDisposable
     }
 
     [Fact]
-    public void J67_TheGaugeShowsMyHandsKind_OnTheDealAndOnTheFlop()
+    public void TheGaugeShowsMyHandsKind_OnTheDealAndOnTheFlop()
     {
         Start();
         string[] names = { "High Card", "One Pair", "Two Pair", "Triple", "Straight", "Flush", "Full House", "Poker", "Flush", "Flush" };

@@ -10,7 +10,7 @@ using static ProgramRun;
 public class SignInTests
 {
     [Fact]
-    public void J01_PrivacyPolicyOnFirstRun_OkHidesIt_CancelQuits()
+    public void PrivacyPolicyOnFirstRun_OkHidesIt_CancelQuits()
     {
         using (var run = new ProgramRun())
         {
@@ -27,7 +27,7 @@ public class SignInTests
     }
 
     [Fact]
-    public void J02_CameraPermissionAtStartUp_GrantedLetsSignInGoOn_RefusedAlertsAndQuits()
+    public void CameraPermissionAtStartUp_GrantedLetsSignInGoOn_RefusedAlertsAndQuits()
     {
         using (var run = new ProgramRun())
         {
@@ -53,7 +53,7 @@ public class SignInTests
     }
 
     [Fact]
-    public void J03_GuestSignsInToTheLobbyWithTheirChipsInTheHeader()
+    public void GuestSignsInToTheLobbyWithTheirChipsInTheHeader()
     {
         using (var run = new ProgramRun())
         {
@@ -75,7 +75,7 @@ public class SignInTests
     }
 
     [Fact]
-    public void J04_FacebookSignInWithTheStandInIdentityReachesTheLobby()
+    public void FacebookSignInWithTheStandInIdentityReachesTheLobby()
     {
         using (var run = new ProgramRun())
         {
@@ -87,7 +87,7 @@ public class SignInTests
     }
 
     [Fact]
-    public void J05_AReturningGuestSignsInAutomaticallyAsTheSameUser()
+    public void AReturningGuestSignsInAutomaticallyAsTheSameUser()
     {
         using (var run = new ProgramRun())
         {

@@ -54,7 +54,7 @@ public class StoreTests
     }
 
     [Fact]
-    public void J30_TheStoreSellsChipsOnlyWhenBillingAnswersPaid()
+    public void TheStoreSellsChipsOnlyWhenBillingAnswersPaid()
     {
         using (var run = new ProgramRun())
         {
@@ -80,7 +80,7 @@ public class StoreTests
     }
 
     [Fact]
-    public void J31_TheGemShopAtTheTableSellsGems()
+    public void TheGemShopAtTheTableSellsGems()
     {
         using (var run = new ProgramRun())
         {
@@ -106,7 +106,7 @@ public class StoreTests
     }
 
     [Fact]
-    public void J32_TheLobbyListsTheTournamentsWithBuyInsAndLevelLocks()
+    public void TheLobbyListsTheTournamentsWithBuyInsAndLevelLocks()
     {
         using (var run = new ProgramRun())
         {
@@ -123,7 +123,7 @@ public class StoreTests
     }
 
     [Fact]
-    public void J33_ATournamentsDetailShowsItsRoundsAndPrizesAfterTheFaceOffNoticeOnce()
+    public void ATournamentsDetailShowsItsRoundsAndPrizesAfterTheFaceOffNoticeOnce()
     {
         using (var run = new ProgramRun())
         {
@@ -145,7 +145,7 @@ public class StoreTests
     }
 
     [Fact]
-    public void J34_TheRulesShowEachRoundsBuyInStackAndBlinds()
+    public void TheRulesShowEachRoundsBuyInStackAndBlinds()
     {
         using (var run = new ProgramRun())
         {
@@ -164,7 +164,7 @@ public class StoreTests
     }
 
     [Fact]
-    public void J35_EnteringPaysTheBuyInAndLoadsTheTableAsATournament()
+    public void EnteringPaysTheBuyInAndLoadsTheTableAsATournament()
     {
         using (var run = new ProgramRun())
         {

@@ -43,7 +43,7 @@ public class TableExtrasTests
     }
 
     [Fact]
-    public void J42_TheMenuResumesAndOpensTheOptions()
+    public void TheMenuResumesAndOpensTheOptions()
     {
         using (var run = Start())
         {
@@ -60,7 +60,7 @@ public class TableExtrasTests
     }
 
     [Fact]
-    public void J43_MutingSetsTheEffectBusAndIsSavedOnClose()
+    public void MutingSetsTheEffectBusAndIsSavedOnClose()
     {
         using (var run = Start())
         {
@@ -79,7 +79,7 @@ public class TableExtrasTests
     }
 
     [Fact]
-    public void J44_VibrationOffIsSavedOnClose()
+    public void VibrationOffIsSavedOnClose()
     {
         using (var run = Start())
         {
@@ -94,7 +94,7 @@ public class TableExtrasTests
     }
 
     [Fact]
-    public void J45_MyCameraGoesOffFromTheSeatWidgetAndOnFromTheOptions_AnotherSeatsCameraShowsOnItsSeat()
+    public void MyCameraGoesOffFromTheSeatWidgetAndOnFromTheOptions_AnotherSeatsCameraShowsOnItsSeat()
     {
         using (var run = Start())
         {
@@ -118,7 +118,7 @@ public class TableExtrasTests
     }
 
     [Fact]
-    public void J46_WatchingAnotherSeatsCameraConnectsThroughTheCall_CancelHangsUp()
+    public void WatchingAnotherSeatsCameraConnectsThroughTheCall_CancelHangsUp()
     {
         using (var run = Start())
         {
@@ -139,7 +139,7 @@ public class TableExtrasTests
     }
 
     [Fact]
-    public void J46_WithoutGemsTheGemShopOpens()
+    public void WithoutGemsTheGemShopOpens()
     {
         using (var run = Start())
         {
@@ -155,7 +155,7 @@ public class TableExtrasTests
     }
 
     [Fact]
-    public void J47_AWatchersRequestIsAnsweredThroughTheCall_HungUpWhenTheWatcherLetsGo()
+    public void AWatchersRequestIsAnsweredThroughTheCall_HungUpWhenTheWatcherLetsGo()
     {
         using (var run = Start())
         {
@@ -171,7 +171,7 @@ public class TableExtrasTests
     }
 
     [Fact]
-    public void J48_ATypedLineAndAQuickPhraseShowInTheBubbleAndTheHistory()
+    public void ATypedLineAndAQuickPhraseShowInTheBubbleAndTheHistory()
     {
         using (var run = Start())
         {
@@ -192,7 +192,7 @@ public class TableExtrasTests
     }
 
     [Fact]
-    public void J49_AnEmoticonFromThePanelShowsOnMySeat()
+    public void AnEmoticonFromThePanelShowsOnMySeat()
     {
         using (var run = Start())
         {
@@ -209,7 +209,7 @@ public class TableExtrasTests
     static string Emoticon() => Host.Find(Slot(0) + "emoticon/_imgEmoticon").GetComponent<Image>().sprite.name;
 
     [Fact]
-    public void J50_AQuickEmoticonAfterAShowdownShowsOnMySeat()
+    public void AQuickEmoticonAfterAShowdownShowsOnMySeat()
     {
         using (var run = Start(1))
         {
@@ -223,7 +223,7 @@ public class TableExtrasTests
     }
 
     [Fact]
-    public void J51_UnlockingAPackCostsFiveGemsAndShowsTheDaysLeft()
+    public void UnlockingAPackCostsFiveGemsAndShowsTheDaysLeft()
     {
         using (var run = Start())
         {
@@ -246,7 +246,7 @@ public class TableExtrasTests
     }
 
     [Fact]
-    public void J51_WithoutEnoughGemsNothingIsUnlocked()
+    public void WithoutEnoughGemsNothingIsUnlocked()
     {
         using (var run = Start())
         {
@@ -264,7 +264,7 @@ public class TableExtrasTests
     }
 
     [Fact]
-    public void J52_TheStrengthMeterShowsTheGradeAndTheWinPercentEachStreet()
+    public void TheStrengthMeterShowsTheGradeAndTheWinPercentEachStreet()
     {
         using (var run = Start())
         {
@@ -312,7 +312,7 @@ public class TableExtrasTests
     }
 
     [Fact]
-    public void J53_InvitingAFriendToAnEmptySeatBringsThemToTheTable()
+    public void InvitingAFriendToAnEmptySeatBringsThemToTheTable()
     {
         using (var run = Start())
         {
@@ -330,7 +330,7 @@ public class TableExtrasTests
     }
 
     [Fact]
-    public void J53_AGuestWithoutFriendsIsTold()
+    public void AGuestWithoutFriendsIsTold()
     {
         using (var run = Start())
         {
@@ -344,7 +344,7 @@ public class TableExtrasTests
     }
 
     [Fact]
-    public void J54_TheGambleAmountsComeFromTheBigBlind_DisabledWhenChipsFallShort()
+    public void TheGambleAmountsComeFromTheBigBlind_DisabledWhenChipsFallShort()
     {
         using (var run = Start())
         {

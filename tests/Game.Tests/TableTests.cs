@@ -80,7 +80,7 @@ public class TableTests
     static List<int> Cards(string text) => HandEvaluator.Parse(text);
 
     [Fact]
-    public void J06_PlayNowSeatsTheUserAtTheTableTheServerChose()
+    public void PlayNowSeatsTheUserAtTheTableTheServerChose()
     {
         using (var run = Start())
         {
@@ -96,7 +96,7 @@ public class TableTests
     }
 
     [Fact]
-    public void J07_StakesRunOverThirteenLevels_RedAndTheStoreWhenChipsFallShort()
+    public void StakesRunOverThirteenLevels_RedAndTheStoreWhenChipsFallShort()
     {
         using (var run = Start())
         {
@@ -115,7 +115,7 @@ public class TableTests
     }
 
     [Fact]
-    public void J08_BuyInWithAutoTopUpMovesTheChipsFromTheAccountToTheTable()
+    public void BuyInWithAutoTopUpMovesTheChipsFromTheAccountToTheTable()
     {
         using (var run = Start())
         {
@@ -143,7 +143,7 @@ public class TableTests
     }
 
     [Fact]
-    public void J36_AHandIsDealtBetAndShownDown_TheWinnerGetsThePotAndTheWinLine()
+    public void AHandIsDealtBetAndShownDown_TheWinnerGetsThePotAndTheWinLine()
     {
         using (var run = Start())
         {
@@ -175,7 +175,7 @@ public class TableTests
     static int TableManagerCards(int slot) => Host.Find("TableManager/_playerListParent/Player" + slot).GetComponent<ViewPlayer>().GetCard.Count;
 
     [Fact]
-    public void J37_OnMyTurnIRaiseWithThePanelsPotAndSteps_ThenGoAllInWithTheSlider()
+    public void OnMyTurnIRaiseWithThePanelsPotAndSteps_ThenGoAllInWithTheSlider()
     {
         using (var run = Start())
         {
@@ -204,7 +204,7 @@ public class TableTests
     }
 
     [Fact]
-    public void J37_FoldAndCheckOrCallAreSentAsTheServerOffersThem()
+    public void FoldAndCheckOrCallAreSentAsTheServerOffersThem()
     {
         using (var run = Start())
         {
@@ -223,7 +223,7 @@ public class TableTests
     }
 
     [Fact]
-    public void J38_APreSelectedCallAnyIsSentWhenMyTurnComes()
+    public void APreSelectedCallAnyIsSentWhenMyTurnComes()
     {
         using (var run = Start())
         {
@@ -305,7 +305,7 @@ public class TableTests
     }
 
     [Fact]
-    public void J39_BustedWithAutoRebuyOff_TheBuyInWindowSeatsChipsAgain()
+    public void BustedWithAutoRebuyOff_TheBuyInWindowSeatsChipsAgain()
     {
         using (var run = Start())
         {
@@ -317,7 +317,7 @@ public class TableTests
     }
 
     [Fact]
-    public void J39_TheBuyInWindowLeftOpenSixtySecondsTakesTheUserOutOfTheTable()
+    public void TheBuyInWindowLeftOpenSixtySecondsTakesTheUserOutOfTheTable()
     {
         using (var run = Start())
         {
@@ -327,7 +327,7 @@ public class TableTests
     }
 
     [Fact]
-    public void J40_BustedWithoutChipsForABuyIn_TheSpecialOfferCountsDownToTheLobby()
+    public void BustedWithoutChipsForABuyIn_TheSpecialOfferCountsDownToTheLobby()
     {
         using (var run = Start())
         {
@@ -353,7 +353,7 @@ public class TableTests
     }
 
     [Fact]
-    public void J41_LeavingDuringAHandAsksFirst_ThenTheStackGoesBackToTheAccount()
+    public void LeavingDuringAHandAsksFirst_ThenTheStackGoesBackToTheAccount()
     {
         using (var run = Start())
         {
@@ -372,7 +372,7 @@ public class TableTests
     }
 
     [Fact]
-    public void J55_InAiModeTheUsersSeatIsPlayedForThem()
+    public void InAiModeTheUsersSeatIsPlayedForThem()
     {
         using (var run = Start())
         {
@@ -384,7 +384,7 @@ public class TableTests
     }
 
     [Fact]
-    public void S04_MaintenanceDueWithinTenMinutesAfterAShowdownTakesTheUserToTheLobby()
+    public void MaintenanceDueWithinTenMinutesAfterAShowdownTakesTheUserToTheLobby()
     {
         using (var run = new ProgramRun(false))
         {
@@ -401,7 +401,7 @@ public class TableTests
     }
 
     [Fact]
-    public void S05_ThreeTimedOutFoldsTakeTheUserToTheLobby()
+    public void ThreeTimedOutFoldsTakeTheUserToTheLobby()
     {
         using (var run = Start(1))
         {
@@ -416,7 +416,7 @@ public class TableTests
     }
 
     [Fact]
-    public void S06_AFullTableOnEntrySendsTheUserBackToTheLobby()
+    public void AFullTableOnEntrySendsTheUserBackToTheLobby()
     {
         using (var run = Start())
         {
@@ -430,7 +430,7 @@ public class TableTests
     }
 
     [Fact]
-    public void S11_JoiningMidHandShowsThePotTheCardsInPlayAndTheBoard()
+    public void JoiningMidHandShowsThePotTheCardsInPlayAndTheBoard()
     {
         using (var run = Start())
         {
@@ -466,7 +466,7 @@ public class TableTests
     }
 
     [Fact]
-    public void J19_JoinAFriendsTableFromTheFriendList()
+    public void JoinAFriendsTableFromTheFriendList()
     {
         using (var run = Start())
         {
@@ -479,7 +479,7 @@ public class TableTests
     }
 
     [Fact]
-    public void J19_AFriendsTableBeyondMyChipsIsUnableToJoin_GetChipsOpensTheStore()
+    public void AFriendsTableBeyondMyChipsIsUnableToJoin_GetChipsOpensTheStore()
     {
         using (var run = Start())
         {
@@ -492,7 +492,7 @@ public class TableTests
     }
 
     [Fact]
-    public void J20_AnInvitationToAFriendsTableSeatsTheUserThere()
+    public void AnInvitationToAFriendsTableSeatsTheUserThere()
     {
         using (var run = Start())
         {

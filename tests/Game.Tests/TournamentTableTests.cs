@@ -71,7 +71,7 @@ public class TournamentTableTests
     }, seconds);
 
     [Fact]
-    public void J56_TheWaitingRoomCountsTheMissingPlayersUntilTheTableFills()
+    public void TheWaitingRoomCountsTheMissingPlayersUntilTheTableFills()
     {
         using (var run = Enter(seatSeconds: 1))
         {
@@ -86,7 +86,7 @@ public class TournamentTableTests
     }
 
     [Fact]
-    public void J57_HandsRunWithoutABuyInAndTheBlindsRiseWithAToast()
+    public void HandsRunWithoutABuyInAndTheBlindsRiseWithAToast()
     {
         using (var run = Enter(seatSeconds: 0.05f, blindSeconds: 1))
         {
@@ -101,7 +101,7 @@ public class TournamentTableTests
     }
 
     [Fact]
-    public void J58_HeadsUpStartsTheFaceOffCallThroughTheWebRtcStandIn()
+    public void HeadsUpStartsTheFaceOffCallThroughTheWebRtcStandIn()
     {
         using (var run = Enter(seatSeconds: 1000))
         {
@@ -117,7 +117,7 @@ public class TournamentTableTests
     }
 
     [Fact]
-    public void J59_BustingOutInSecondPlaceShowsTheRankAndPrize()
+    public void BustingOutInSecondPlaceShowsTheRankAndPrize()
     {
         using (var run = Enter(seatSeconds: 1000))
         {
@@ -132,7 +132,7 @@ public class TournamentTableTests
     }
 
     [Fact]
-    public void J60_TheChampionPlaysTheFinalRound()
+    public void TheChampionPlaysTheFinalRound()
     {
         using (var run = Enter(seatSeconds: 1000))
         {
@@ -163,7 +163,7 @@ public class TournamentTableTests
     }
 
     [Fact]
-    public void J61_QuittingARunningTournamentLosesTheBuyIn()
+    public void QuittingARunningTournamentLosesTheBuyIn()
     {
         using (var run = Enter(seatSeconds: 0.05f))
         {
