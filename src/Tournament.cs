@@ -22,7 +22,7 @@ public class Tournament : MonoBehaviour
 
     /// <summary>
     /// The callback is cleared after it runs, so counts past the target do not run it again. With
-    /// an empty tournament list no slot is processed, so Initialilze invokes it directly.
+    /// an empty tournament list no slot is processed, so Initialilze runs the check once itself.
     /// </summary>
     private void LoadCountCheck()
     {
@@ -50,11 +50,9 @@ public class Tournament : MonoBehaviour
         // synchronously.
         _onCompletedLoad = onCompletedLoad;
 
-        if (_loadCountTarget == 0 && _onCompletedLoad != null)
+        if (_loadCountTarget == 0)
         {
-            _onCompletedLoad();
-
-            _onCompletedLoad = null;
+            LoadCountCheck();
         }
 
         InitilizeLocalResources();
