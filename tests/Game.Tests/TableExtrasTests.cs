@@ -287,8 +287,9 @@ public class TableExtrasTests
                 return check.GetplayerWinInteger;
             }
             // The odds are against the other active players, the user not among them.
-            double odds = Odds(DataManager.instance.GetActivePlayerCount() - 1);
-            Assert.InRange(Shown(), odds - 1.5, odds + 1.5);
+            int opponents = DataManager.instance.GetActivePlayerCount() - 1;
+            double before = Shown();
+            Assert.True(System.Math.Abs(before - Odds(opponents)) < System.Math.Abs(before - Odds(opponents + 1)), before + "% against " + opponents);
             Assert.True(run.Until(() =>
             {
                 if (table.Turn == seat && Active("ActionBar/Guide")) Host.Click("ActionBar/Buttons/btnCall");
