@@ -48,11 +48,11 @@ public class Network : MonoBehaviour
     void Start()
     {
         // A second Network, such as one from a reloaded scene, is destroyed. The surviving
-        // instance then rebuilds all its connections with InitConnect.
+        // instance then closes and rebuilds all its connections.
         if(instance != null)
         {
             DestroyImmediate(gameObject);
-            instance.InitConnect();
+            instance.CloseAllConnection();
         }
         else
         {
@@ -485,6 +485,10 @@ public class NetworkConnection
         catch (Exception e)
         {
             UnityEngine.Debug.LogError(string.Format("Client exception on beginconnect: {0}", e.Message));
+            if (_eventConnectFailed != null)
+                _eventConnectFailed();
+            if (connectState == ConnectionState.AttemptingReconnect)
+                connectState = ConnectionState.AwaitReconnect;
         }
     }
 
@@ -498,6 +502,7 @@ public class NetworkConnection
             m_clientSocket.Close();
             m_clientSocket = null;
         }
+        m_readBufferOffset = 0;
 
         // AwaitReconnect is kept so that Update's reconnect timer keeps running.
         if (connectState != ConnectionState.AwaitReconnect)
@@ -508,8 +513,16 @@ public class NetworkConnection
 
     public void ConnectCallback(System.IAsyncResult ar)
     {
-        m_clientSocket.EndConnect(ar);
-        allDone.Set();
+        // A refused or timed-out connect is left to StartConnect's wait, which reports it.
+        try
+        {
+            m_clientSocket.EndConnect(ar);
+            allDone.Set();
+        }
+        catch (Exception e)
+        {
+            UnityEngine.Debug.LogError(string.Format("Client exception on endconnect: {0}", e.Message));
+        }
     }   
 
     void EndConnect()

@@ -70,7 +70,7 @@ public class PlayHistoryView : MonoBehaviour {
     /// <param name="gameStats">Game stats.</param>
     public void RefreshViewAll(GAME_STATUS gameStats) {
 
-		// total_played is the divisor for every fold percentage below.
+		// total_played is the divisor for every fold percentage and the average winning below.
 		int totalWinningByGameType = gameStats.total_played;
 
 		ulong curPreFlopVal = 0;
@@ -96,7 +96,7 @@ public class PlayHistoryView : MonoBehaviour {
 		SetText(_textRaiseFrequency, CheckData((ulong)gameStats.num_raise), "%");
 		
 		SetText(_textTotalHansPlayed, CheckData((ulong)gameStats.total_played), string.Empty);
-		SetText(_textAverageWinning, CheckDataToComma(gameStats.total_winning), "/Hand");
+		SetText(_textAverageWinning, CheckDataToComma(totalWinningByGameType != 0 ? gameStats.total_winning / (ulong)totalWinningByGameType : 0), "/Hand");
 
 		SetText(_textBiggestPot, CheckDataToComma(gameStats.biggest_winning), string.Empty);
 

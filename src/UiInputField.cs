@@ -25,6 +25,11 @@ public class UiInputField : MonoBehaviour, ISubmitHandler, IPointerDownHandler
         _onSelectedListener = onSelectedListener;
     }
 
+    public void AddListener(Action<string> onSubmitListener)
+    {
+        _onSubmitListener = onSubmitListener;
+    }
+
 
     public void UpdateFieldText(string msg)
 	{

@@ -48,7 +48,7 @@ public class ViewChat : MonoBehaviour
     private void Awake()
     {
         _inputfieldCustom.Init();
-        _inputfieldCustom.GetInputField().onEndEdit.AddListener(OnEndEdit);
+        _inputfieldCustom.AddListener(OnEndEdit);
 
         // 빠른 채팅 버튼 초기화
         for (int i = 0; i < _quickMsgParent.childCount; i++)
@@ -64,16 +64,14 @@ public class ViewChat : MonoBehaviour
         // Only one instance receives winner updates, since each Awake overwrites the static
         // delegate.
         aOnUpdateWinner = SetMsgFromShowdown;
-        TableManager._eMyTurnListener += OnListenerMyTurn;
-        ChatManager.eMsgListener += MsgListener;
-        // Subscriptions are added once in Awake but removed in OnDisable, so after re-enabling,
-        // turn and chat events are no longer received.
         _originPositionOfContents = _contents.localPosition.y;
     }
 
     private void OnEnable()
     {
         _isMyTurn = false;
+        TableManager._eMyTurnListener += OnListenerMyTurn;
+        ChatManager.eMsgListener += MsgListener;
     }
 
     private void OnDisable()
@@ -250,8 +248,8 @@ public class ViewChat : MonoBehaviour
     // 채팅 전송 버튼 클릭
     private void OnEndEdit(string value)
     {
-        // Text entered during your turn is not sent, and the field keeps it.
-        if (_isMyTurn)
+        // Text entered during your turn, or nothing, is not sent, and the field keeps it.
+        if (_isMyTurn || value.Equals(string.Empty))
             return;
         ServerManager.instance.CHAT_REQ(value);
         _inputField.text = string.Empty;

@@ -20,8 +20,8 @@ public class ViewOptionSound : ViewOption
 
 	private void OnEnable()
 	{
-		this._sliderSound.value = GameData.SoundVolume;
-		// 0.1 is the threshold for "on". Volumes below it show as off.
+		// 0.1 is the threshold for "on". Volumes below it show as off. The state is set before the
+		// slider, so the slider's listener finds it matching.
 		if (GameData.SoundVolume >= 0.1f)
 		{
 			this.IsOn = true;
@@ -32,6 +32,7 @@ public class ViewOptionSound : ViewOption
 			this.IsOn = false;
 			this.SetHandleSprite(false);
 		}
+		this._sliderSound.value = GameData.SoundVolume;
 	}
 
 	private void OnPressedBtnConfirm()

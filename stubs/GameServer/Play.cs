@@ -59,7 +59,7 @@ namespace GameServer
         internal static void CountShowdown(User user, SHOWDOWN_PLAYER_INFO p, int value)
         {
             GAME_STATS st = user.Stats;
-            user.Won += (ulong)p.delta_chip;
+            st.total_winning += (ulong)p.delta_chip;
             st.biggest_winning = Math.Max(st.biggest_winning, (ulong)p.delta_chip);
             if (value > user.BestHand)
             {
@@ -68,12 +68,11 @@ namespace GameServer
             }
         }
 
-        /// <summary>The statistics as sent, with the figures the client shows as they come: raises as a percent of the hands played, winnings a hand.</summary>
+        /// <summary>The statistics as sent, with raises as a percent of the hands played (the client shows it as it comes).</summary>
         static GAME_STATS ShownStats(User user)
         {
             GAME_STATS st = user.Stats;
             st.num_raise = st.total_played == 0 ? 0 : user.Raises * 100 / st.total_played;
-            st.total_winning = st.total_played == 0 ? 0 : user.Won / (ulong)st.total_played;
             return st;
         }
     }

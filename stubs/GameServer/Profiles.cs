@@ -91,7 +91,7 @@ namespace GameServer
             st.num_folded_turn = played / 10;
             st.num_folded_river = played / 20;
             bot.Raises = 15 + seed * 5;
-            bot.Won = 1500UL * (ulong)(seed + 1) * (ulong)played;
+            st.total_winning = 1500UL * (ulong)(seed + 1) * (ulong)played;
             st.biggest_winning = 120000UL * (ulong)(seed + 1);
             st.best_hand = (int)HAND_RANKING.HR_FULL_HOUSE + "|1|14|2|14|3|14|1|13|4|13";
             st.num_played_stakes = "[" + string.Join(",", stakes) + "]";

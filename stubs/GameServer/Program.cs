@@ -30,7 +30,7 @@ namespace GameServer
             int port = server.Start(game.host, game.port);
             Console.WriteLine("game server on " + server.Host + ":" + port);
             Console.WriteLine("video chat signaling on " + video.host + ":" + server.StartSignaling(video.host, video.port));
-            // Links are reset on the way out: the client takes a polite close for more data.
+            // Links are reset on the way out.
             _signals = new[] { PosixSignalRegistration.Create(PosixSignal.SIGTERM, c => server.Stop()), PosixSignalRegistration.Create(PosixSignal.SIGINT, c => server.Stop()) };
             string line;
             while ((line = Console.ReadLine()) != "quit")

@@ -38,10 +38,7 @@ namespace GameServer
             }
         }
 
-        /// <summary>
-        /// Resets the link rather than closing it politely: the client notices a lost link only by
-        /// a read error (a zero-byte read makes it read again).
-        /// </summary>
+        /// <summary>Resets the link rather than closing it politely.</summary>
         public void Close()
         {
             if (_closed)

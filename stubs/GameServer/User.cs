@@ -39,11 +39,10 @@ namespace GameServer
         public readonly List<FRIEND_INFO> Friends = new List<FRIEND_INFO>();
         public readonly List<GIFT_INFO> Gifts = new List<GIFT_INFO>();
         public readonly GAME_STATS Stats = new GAME_STATS();
-        /// <summary>Behind the figures Stats shows: hands with a bet or raise (and whether this hand has one), chips won,
+        /// <summary>Behind the figures Stats shows: hands with a bet or raise (and whether this hand has one),
         /// the best hand's value, hands by stakes (entry 0 before the 13 levels and one after, as the client reads no last entry for the most played).</summary>
         public int Raises;
         public bool Raised;
-        public ulong Won;
         public int BestHand = -1;
         public readonly int[] PlayedStakes = new int[15];
         public readonly Dictionary<Link, Session> Links = new Dictionary<Link, Session>();

@@ -21,10 +21,17 @@ public class LinkTests
             bool? connected = null;
             ConnectionChecker.Instance._eOnCompleteConnection += result => connected = result;
             Host.UseRealTime();
+            // The link drops in the middle of a frame: the reconnected link starts its frames afresh.
+            run.Me.Links[Link.Lobby].Stream.Write(System.BitConverter.GetBytes(4096), 0, 4);
+            run.Me.Links[Link.Lobby].Stream.Write(new byte[2], 0, 2);
+            run.Until(() => false, 1);
             run.Server.Drop(run.Me.Uid);
             Assert.True(run.Until(() => connected != null, 15));
             Assert.True(connected);
             Assert.Equal(ConnectionState.Connected, Lobby);
+            Assert.False(UiAlert.IsActive());
+            Click(Active("UiOpenerMission/_btnMissionNormal") ? "UiOpenerMission/_btnMissionNormal" : "UiOpenerMission/_btnMissionHightLight");
+            Assert.True(run.Until(() => Active("Ui/_rootPop/DAILY_MISSION(Root)/bg_popup/dataRoot/_scrollviewParent/_viewMissionTemplet(Clone)") || UiAlert.IsActive(), 10));
             Assert.False(UiAlert.IsActive());
         }
     }

@@ -72,6 +72,18 @@ public class SignInTests
             run.Start();
             run.SignIn();
         }
+
+        // A server that refuses the link: the failed connect throws nothing.
+        using (var run = new ProgramRun(false))
+        {
+            run.Server.Stop();
+            run.Start();
+            Assert.True(run.Until(() => Active("Init/_btns/_btnGuest") && Active("PrivacyPolicy")));
+            Click("PrivacyPolicy/_btnOk");
+            Click("Init/_btns/_btnGuest");
+            run.Until(() => false, 1);
+            Assert.Empty(Host.Exceptions);
+        }
     }
 
     [Fact]

@@ -75,6 +75,12 @@ public class TableExtrasTests
             Click(Options + "sound/_btnConfirm");
             Assert.Equal(0.1f, MasterAudio.GetBusVolume("IN_GAME_EFFECT"));
             Assert.True(Shows(Options + "sound/_sliderSound [slider]: 0.1"));
+            // Muted, then a saved volume of 0.5 (another window's): reopening shows it, on.
+            Click(Options + "sound/_btnConfirm");
+            Click(Options + "_btnClose");
+            GameData.SoundVolume = 0.5f;
+            OpenOptions();
+            Assert.True(Shows(Options + "sound/_sliderSound [slider]: 0.5") && Shows(Options + "sound/state/_textOnOff: ON"));
         }
     }
 
@@ -184,10 +190,17 @@ public class TableExtrasTests
             Assert.True(run.Until(() => Shows(Slot(0) + "chat/bubble/_textChat: " + msg.Substring(0, 15) + "\\n" + msg.Substring(15, 14) + "\\n" + msg.Substring(29))), "bubble");
             var history = Host.Find("ViewChat/_chatPannelObject/_scrollview/_contents").transform;
             Assert.Contains(Enumerable.Range(0, history.childCount), i => history.GetChild(i).Find("textMsg").GetComponent<Text>().text == "<color=#44d4ff>" + run.Me.Name + "</color> : " + msg);
+            // An edit that ends without a submit (the field loses focus), and an empty submit, send nothing.
+            Host.Find("ViewChat/_chatPannelObject/_inputField").GetComponent<InputField>().onEndEdit.Invoke("Good");
+            Assert.True(Host.Type("ViewChat/_chatPannelObject/_inputField", ""));
+            // Hidden and shown again, the chat still takes the table's messages.
+            Host.Find("ViewChat").SetActive(false);
+            Host.Find("ViewChat").SetActive(true);
             Assert.True(run.Until(() => table.Turn != table.SeatOf(run.Me) && !Active("ActionBar/Guide"), 300));
             Click("ViewChat/_quickMsgParent/quick#2");
             Assert.True(run.Until(() => Shows(Slot(0) + "chat/bubble/_textChat: Nice hand!")), "quick phrase");
             Assert.True(Shows("ViewChat/MiniLine/_textUserName: <color=#44d4ff>" + run.Me.Name + "</color> : Nice hand!"));
+            Assert.DoesNotContain(Enumerable.Range(0, history.childCount), i => history.GetChild(i).Find("textMsg").GetComponent<Text>().text is string t && (t.EndsWith(" : Good") || t.EndsWith(" : ")));
         }
     }
 
